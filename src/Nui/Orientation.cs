@@ -1,0 +1,9 @@
+namespace Nui {
+	/// <summary>
+	/// Direction in which elements are laid out.
+	/// </summary>
+	public enum Orientation {
+		Horizontal, 
+		Vertical
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Inherits CommonCB unchanged, so ShowInterstitial returns false.
+/// </summary>
+public class iOSCB : CommonCB
+{
+
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+using GARMETIX;
+
+/// <summary>
+/// iOS version of the GARMETIXSystem
+/// </summary>
+public class iOSFAA : GARMETIXSystem
+{
+    public iOSFAA() : base()
+	{
+
+	}
+}

@@ -1,0 +1,5 @@
+/// <summary>
+/// Default iOS implementation <see cref="TJSystem"/>.
+/// </summary>
+public class iOSTJ : TJSystem
+{}
