@@ -299,7 +299,7 @@ public class ButtonProcesses : MonoBehaviour
 				{
 					if (!Example.comp.doWeHaveOurProducts())											// first check for state of product request
 					{
-						if (Example.comp.requestProductsStatus == Example.PRODUCTSStatus.NONE ||
+						if (Example.comp.requestProductsStatus == Example.PRODUCTSStatus.PRODUCTS_KICK_FAIL ||
 							Example.comp.requestProductsStatus == Example.PRODUCTSStatus.PRODUCTS_FAIL)
 						{
 							Example.comp.doRequestProducts();			// try to request Products

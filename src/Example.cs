@@ -435,7 +435,7 @@ public float musicVolume;
 	{
 		yield return new WaitForSeconds(1.0f);
 		userID = SystemInfo.deviceUniqueIdentifier;
-		GARMETIXManager.system.SetUserInfo(userID);
+		GARMETIXManager.system.SetUserInfo(userID, null, null);
     }
 
     /// <summary>
@@ -1071,7 +1071,7 @@ public float musicVolume;
 		currentQuizStatus.timeTaken = 0.0f;
 		            answerXQuestionsTypeYStatus = 0;
             answerXQuestionsStatus = 0;
-			numPassesAvailable = PlayerProgress.GetNumPowerups((int)QuizQuestCreate.POWERUPID.PUP_SECOND_CHANCE);
+			numPassesAvailable = PlayerProgress.GetNumPowerups((int)QuizQuestCreate.POWERUPID.SECONDCHANCE);
 			// At most 3 second-chance passes per level, because 3 spare slots follow numQuestions
 			// in numberList.
 			int max = 3;
@@ -1316,7 +1316,7 @@ public float musicVolume;
 		if (currentQuizStatus.answerChosen == -1 && currentQuizStatus.status == QuizStatus.ANSWERING_QUESTION)
 		{
 			// see if we time in the text
-		if (QuizQuestCreate.comp.powerup[(int)QuizQuestCreate.POWERUPID.PUP_FREEZE_TIMER].active == true || QuizQuestCreate.comp.powerup[(int)QuizQuestCreate.POWERUPID.PUP_50_50_FIRST].active == true || QuizQuestCreate.comp.powerup[(int)QuizQuestCreate.POWERUPID.PUP_SECOND_CHANCE].active == true)
+		if (QuizQuestCreate.comp.powerup[(int)QuizQuestCreate.POWERUPID.POWERPILL].active == true || QuizQuestCreate.comp.powerup[(int)QuizQuestCreate.POWERUPID.FIFTYFIFTY].active == true || QuizQuestCreate.comp.powerup[(int)QuizQuestCreate.POWERUPID.SECONDCHANCE].active == true)
 			{
 				if (passStatus < 5)
 					{
@@ -1557,26 +1557,26 @@ public float musicVolume;
 			if (newSetOfQuests == false)
 				{
 				// see if we have finished a powerup!
-				while (QuizQuestCreate.powerupUsedListCount[(int)QuizQuestCreate.POWERUPID.PUP_FREEZE_TIMER] > 0)
+				while (QuizQuestCreate.powerupUsedListCount[(int)QuizQuestCreate.POWERUPID.POWERPILL] > 0)
 					{
-					alreadyDone = Quests.comp.PowerUpEvent ((int)QuizQuestCreate.POWERUPID.PUP_FREEZE_TIMER);
-					QuizQuestCreate.powerupUsedListCount[(int)QuizQuestCreate.POWERUPID.PUP_FREEZE_TIMER]--;
+					alreadyDone = Quests.comp.PowerUpEvent ((int)QuizQuestCreate.POWERUPID.POWERPILL);
+					QuizQuestCreate.powerupUsedListCount[(int)QuizQuestCreate.POWERUPID.POWERPILL]--;
 					if (alreadyDone == true)
 						break;
 					}
 				if (alreadyDone == false)
-				while (QuizQuestCreate.powerupUsedListCount[(int)QuizQuestCreate.POWERUPID.PUP_50_50_FIRST] > 0)
+				while (QuizQuestCreate.powerupUsedListCount[(int)QuizQuestCreate.POWERUPID.FIFTYFIFTY] > 0)
 					{
-					alreadyDone = Quests.comp.PowerUpEvent ((int)QuizQuestCreate.POWERUPID.PUP_50_50_FIRST);
-					QuizQuestCreate.powerupUsedListCount[(int)QuizQuestCreate.POWERUPID.PUP_50_50_FIRST]--;
+					alreadyDone = Quests.comp.PowerUpEvent ((int)QuizQuestCreate.POWERUPID.FIFTYFIFTY);
+					QuizQuestCreate.powerupUsedListCount[(int)QuizQuestCreate.POWERUPID.FIFTYFIFTY]--;
 					if (alreadyDone == true)
 						break;
 					}
 				if (alreadyDone == false)
-				while (QuizQuestCreate.powerupUsedListCount[(int)QuizQuestCreate.POWERUPID.PUP_SECOND_CHANCE] > 0)
+				while (QuizQuestCreate.powerupUsedListCount[(int)QuizQuestCreate.POWERUPID.SECONDCHANCE] > 0)
 					{
-					alreadyDone = Quests.comp.PowerUpEvent ((int)QuizQuestCreate.POWERUPID.PUP_SECOND_CHANCE);
-					QuizQuestCreate.powerupUsedListCount[(int)QuizQuestCreate.POWERUPID.PUP_SECOND_CHANCE]--;
+					alreadyDone = Quests.comp.PowerUpEvent ((int)QuizQuestCreate.POWERUPID.SECONDCHANCE);
+					QuizQuestCreate.powerupUsedListCount[(int)QuizQuestCreate.POWERUPID.SECONDCHANCE]--;
 					if (alreadyDone == true)
 						break;
 					}
@@ -1749,7 +1749,7 @@ public float musicVolume;
 						// After the last answer has faded back in, the pass ends and the
 						// second-chance powerup is cleared.
 						passStatus = 0;
-						QuizQuestCreate.comp.powerup[(int)QuizQuestCreate.POWERUPID.PUP_SECOND_CHANCE].active = false;
+						QuizQuestCreate.comp.powerup[(int)QuizQuestCreate.POWERUPID.SECONDCHANCE].active = false;
 						}
 				}
 				
@@ -2344,10 +2344,10 @@ public void updateMyFacebookLevel()
 		if (QuizQuestCreate.comp.mapTransition == QuizQuestCreate.MAP_TRANSITION.TRANSITION_NONE)
 			return false;
 
-		if (QuizQuestCreate.comp.mapTransition < QuizQuestCreate.MAP_TRANSITION.TRANSITION_LITTLE_DOTS_LINEUP)
+		if (QuizQuestCreate.comp.mapTransition < QuizQuestCreate.MAP_TRANSITION.TRANSITION_SMALL_DOTS)
 			return true;
 
-		if (QuizQuestCreate.comp.mapTransition  > QuizQuestCreate.MAP_TRANSITION.TRANSITION_LITTLE_DOTS_LINEUP)
+		if (QuizQuestCreate.comp.mapTransition  > QuizQuestCreate.MAP_TRANSITION.TRANSITION_SMALL_DOTS)
 			return false;
 		
 		if (dot <= QuizQuestCreate.comp.mapTransitionVars.currentdot)
@@ -2585,19 +2585,19 @@ void OnInit()
 				GARMETIXManager.system.LogEvent("FE_LIVES_PURCHASED_ITEM1",ecparams,false);
 				break;
 			case flurryEvent.FE_POWERUPS_PURCHASED_ITEM1:
-				ecparams.Add ("Total Panic Pill PUPs", PlayerProgress.GetNumPowerups((int)QuizQuestCreate.POWERUPID.PUP_FREEZE_TIMER).ToString ());
+				ecparams.Add ("Total Panic Pill PUPs", PlayerProgress.GetNumPowerups((int)QuizQuestCreate.POWERUPID.POWERPILL).ToString ());
 				GARMETIXManager.system.LogEvent("FE_POWERUPS_PURCHASED_ITEM1",ecparams,false);
 				break;
 			case flurryEvent.FE_POWERUPS_PURCHASED_ITEM2:
-				ecparams.Add ("Total Fifty Fifty PUPs", PlayerProgress.GetNumPowerups((int)QuizQuestCreate.POWERUPID.PUP_50_50_FIRST).ToString ());
+				ecparams.Add ("Total Fifty Fifty PUPs", PlayerProgress.GetNumPowerups((int)QuizQuestCreate.POWERUPID.FIFTYFIFTY).ToString ());
 				GARMETIXManager.system.LogEvent("FE_POWERUPS_PURCHASED_ITEM2",ecparams,false);
 				break;
 			case flurryEvent.FE_POWERUPS_PURCHASED_ITEM3:
-				ecparams.Add ("Total Pass PUPs", PlayerProgress.GetNumPowerups((int)QuizQuestCreate.POWERUPID.PUP_SECOND_CHANCE).ToString ());
+				ecparams.Add ("Total Pass PUPs", PlayerProgress.GetNumPowerups((int)QuizQuestCreate.POWERUPID.SECONDCHANCE).ToString ());
 				GARMETIXManager.system.LogEvent("FE_POWERUPS_PURCHASED_ITEM3",ecparams,false);
 				break;
 			case flurryEvent.FE_POWERUPS_PURCHASED_ITEM4:
-				ecparams.Add ("Total Panic Pill PUPs", PlayerProgress.GetNumPowerups((int)QuizQuestCreate.POWERUPID.PUP_FREEZE_TIMER).ToString ());
+				ecparams.Add ("Total Panic Pill PUPs", PlayerProgress.GetNumPowerups((int)QuizQuestCreate.POWERUPID.POWERPILL).ToString ());
 				GARMETIXManager.system.LogEvent("FE_POWERUPS_PURCHASED_ITEM4",ecparams,false);
 				break;
 			case flurryEvent.FE_REPEAT_PURCHASED:

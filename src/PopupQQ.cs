@@ -678,7 +678,7 @@ public class PopupQQ : MonoBehaviour
 				// request failed. That way a request still in flight is not repeated.
 				if(Example.comp.doWeHaveOurProducts() == false && tryProductsAgain == false)
 				{
-					if(Example.comp.requestProductsStatus == Example.PRODUCTSStatus.PRODUCTS_NOTREQUESTED ||
+					if(Example.comp.requestProductsStatus == Example.PRODUCTSStatus.PRODUCTS_KICK_FAIL ||
 					   Example.comp.requestProductsStatus == Example.PRODUCTSStatus.PRODUCTS_FAIL)
 					{
 						Example.comp.doRequestProducts();
@@ -1553,7 +1553,7 @@ public class PopupQQ : MonoBehaviour
 						popupMenuArray[popupMenuArrayIndex] = popupid.PURCHASE_FAIL;
 						popupStatus = popupstatus.GOTO_MENU;
 					}
-					if(Example.comp.requestPurchaseResult == IAP.PurchaseResult.Purchased)
+					if(Example.comp.requestPurchaseResult == IAP.PurchaseResult.Succeeded)
 					{
 						popupMenuArray[popupMenuArrayIndex] = popupid.PURCHASE_POWERUPS_SUCCESS;
 						popupStatus = popupstatus.GOTO_MENU;
@@ -1588,7 +1588,7 @@ public class PopupQQ : MonoBehaviour
 						popupMenuArray[popupMenuArrayIndex] = popupid.PURCHASE_FAIL;
 						popupStatus = popupstatus.GOTO_MENU;
 					}
-					if(Example.comp.requestPurchaseResult == IAP.PurchaseResult.Purchased)
+					if(Example.comp.requestPurchaseResult == IAP.PurchaseResult.Succeeded)
 					{
 						popupMenuArray[popupMenuArrayIndex] = popupid.PURCHASE_REPEAT_SUCCESS;
 						popupStatus = popupstatus.GOTO_MENU;
@@ -1616,7 +1616,7 @@ public class PopupQQ : MonoBehaviour
 						popupMenuArray[popupMenuArrayIndex] = popupid.PURCHASE_FAIL;
 						popupStatus = popupstatus.GOTO_MENU;
 					}
-					if(Example.comp.requestPurchaseResult == IAP.PurchaseResult.Purchased)
+					if(Example.comp.requestPurchaseResult == IAP.PurchaseResult.Succeeded)
 					{
 						QuizQuestCreate.comp.facebookButton.hiddenRecursive = true;
 						popupMenuArray[popupMenuArrayIndex] = popupid.PURCHASE_PAYWALL_SUCCESS;
@@ -1653,7 +1653,7 @@ public class PopupQQ : MonoBehaviour
 						popupMenuArray[popupMenuArrayIndex] = popupid.PURCHASE_FAIL;
 						popupStatus = popupstatus.GOTO_MENU;
 					}
-					if(Example.comp.requestPurchaseResult == IAP.PurchaseResult.Purchased)
+					if(Example.comp.requestPurchaseResult == IAP.PurchaseResult.Succeeded)
 					{
 						popupMenuArray[popupMenuArrayIndex] = popupid.PURCHASE_LIVES_SUCCESS;
 						popupStatus = popupstatus.GOTO_MENU;
@@ -1704,7 +1704,7 @@ public class PopupQQ : MonoBehaviour
 						popupMenuArray[popupMenuArrayIndex] = popupid.PURCHASE_FAIL;
 						popupStatus = popupstatus.GOTO_MENU;
 					}
-					if(Example.comp.requestPurchaseResult == IAP.PurchaseResult.Purchased)
+					if(Example.comp.requestPurchaseResult == IAP.PurchaseResult.Succeeded)
 					{
 						popupMenuArray[popupMenuArrayIndex] = popupid.PURCHASE_SPECIALS_SUCCESS;
 						popupStatus = popupstatus.GOTO_MENU;
@@ -1769,9 +1769,9 @@ public class PopupQQ : MonoBehaviour
 				
 			case popupid.NO_LIVES_POPUP:
 				PopupQQ2.comp.createStringWithTimeInserted();
-				// While the game is paused, this popup closes on its own once a life has come
-				// back.
-				if(Example.gameStatus == (int)Example.GAMESTATUS.GAME_PAUSED)
+				// While the game waits on the map, this popup closes on its own once a life has
+				// come back.
+				if(Example.gameStatus == Example.MAP_SELECTION)
 				{
 					if(PlayerProgress.GetNumLives() > 0)
 					{

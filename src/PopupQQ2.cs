@@ -1444,11 +1444,11 @@ public class PopupQQ2 : MonoBehaviour {
 			PopupQQ.statsLabel[7].hidden = false;
 			// The rank key rises by one for every three quests beaten. For example, 7 quests gives
 			// "statuslevel3Mess", so the text table needs a key for each rank reached.
-			string temp_stat = "statuslevel" + ((PlayerProgress.GetNumberOfQuestsBeaten()/3)+1) + "Mess";
+			string rank_stat = "statuslevel" + ((PlayerProgress.GetNumberOfQuestsBeaten()/3)+1) + "Mess";
 			
-			string new_temp_stat = Supersonic.TextHandler.GetString(temp_stat);
+			string new_rank_stat = Supersonic.TextHandler.GetString(rank_stat);
 
-			PopupQQ.statsDataLabel[7].text = new_temp_stat;
+			PopupQQ.statsDataLabel[7].text = new_rank_stat;
 
 			PopupQQ.statsDataLabel[7].hidden = false;
 
@@ -3106,7 +3106,7 @@ public class PopupQQ2 : MonoBehaviour {
 		// stack and returns without building the store. tryProductsAgain skips that wait.
 		if ((Example.comp.doWeHaveOurProducts() == false) && (PopupQQ.comp.tryProductsAgain == false))
 		{
-			if ((Example.comp.requestProductsStatus == Example.PRODUCTSStatus.PRODUCTS_FAIL)  || (Example.comp.requestProductsStatus == Example.PRODUCTSStatus.PRODUCTS_NOTSTARTED))
+			if ((Example.comp.requestProductsStatus == Example.PRODUCTSStatus.PRODUCTS_FAIL)  || (Example.comp.requestProductsStatus == Example.PRODUCTSStatus.PRODUCTS_KICK_FAIL))
 			{
 				Example.comp.doRequestProducts();
 			}
@@ -3349,7 +3349,7 @@ public class PopupQQ2 : MonoBehaviour {
 	{
 		if ((Example.comp.doWeHaveOurProducts() == false) && (PopupQQ.comp.tryProductsAgain == false))
 		{
-			if ((Example.comp.requestProductsStatus == Example.PRODUCTSStatus.PRODUCTS_FAIL)  || (Example.comp.requestProductsStatus == Example.PRODUCTSStatus.PRODUCTS_NOTSTARTED))
+			if ((Example.comp.requestProductsStatus == Example.PRODUCTSStatus.PRODUCTS_FAIL)  || (Example.comp.requestProductsStatus == Example.PRODUCTSStatus.PRODUCTS_KICK_FAIL))
 			{
 				Example.comp.doRequestProducts();
 			}
@@ -3503,7 +3503,7 @@ public class PopupQQ2 : MonoBehaviour {
 	{
 		if ((Example.comp.doWeHaveOurProducts() == false) && (PopupQQ.comp.tryProductsAgain == false) )
 		{
-			if ((Example.comp.requestProductsStatus == Example.PRODUCTSStatus.PRODUCTS_FAIL)  || (Example.comp.requestProductsStatus == Example.PRODUCTSStatus.PRODUCTS_NOTSTARTED))
+			if ((Example.comp.requestProductsStatus == Example.PRODUCTSStatus.PRODUCTS_FAIL)  || (Example.comp.requestProductsStatus == Example.PRODUCTSStatus.PRODUCTS_KICK_FAIL))
 			{
 				Example.comp.doRequestProducts();
 			}
@@ -3760,7 +3760,7 @@ public class PopupQQ2 : MonoBehaviour {
 	{
 		if ((Example.comp.doWeHaveOurProducts() == false) && (PopupQQ.comp.tryProductsAgain == false) )
 		{
-			if ((Example.comp.requestProductsStatus == Example.PRODUCTSStatus.PRODUCTS_FAIL)  || (Example.comp.requestProductsStatus == Example.PRODUCTSStatus.PRODUCTS_NOTSTARTED))
+			if ((Example.comp.requestProductsStatus == Example.PRODUCTSStatus.PRODUCTS_FAIL)  || (Example.comp.requestProductsStatus == Example.PRODUCTSStatus.PRODUCTS_KICK_FAIL))
 			{
 				Example.comp.doRequestProducts();
 			}
@@ -3854,7 +3854,7 @@ public class PopupQQ2 : MonoBehaviour {
 	{
 		if ((Example.comp.doWeHaveOurProducts() == false) && (PopupQQ.comp.tryProductsAgain == false))
 		{
-			if ((Example.comp.requestProductsStatus == Example.PRODUCTSStatus.PRODUCTS_FAIL)  || (Example.comp.requestProductsStatus == Example.PRODUCTSStatus.PRODUCTS_NOTSTARTED))
+			if ((Example.comp.requestProductsStatus == Example.PRODUCTSStatus.PRODUCTS_FAIL)  || (Example.comp.requestProductsStatus == Example.PRODUCTSStatus.PRODUCTS_KICK_FAIL))
 			{
 				Example.comp.doRequestProducts();
 			}

@@ -273,7 +273,7 @@ public class Tutorials : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Queues a tutorial only during QUIZ_QUEST, with no popup and no map transition.
+	/// Queues a tutorial only during PLAYING_GAME, with no popup and no map transition.
 	/// doThisTutorial is reset so each request is queued once.
 	/// </summary>
 	void LookToSeeIfATutorialShouldBeStarted()
@@ -283,7 +283,7 @@ public class Tutorials : MonoBehaviour
 			return;
 		}
 		
-		if(QuizQuestCreate.comp.mapTransition!=QuizQuestCreate.MAP_TRANSITION_NOTHING)
+		if(QuizQuestCreate.comp.mapTransition!=QuizQuestCreate.MAP_TRANSITION.TRANSITION_NONE)
 		{
 		return;
 		}
@@ -293,7 +293,7 @@ public class Tutorials : MonoBehaviour
 		{
 		switch (Example.gameStatus)
 			{
-				case Example.QUIZ_QUEST:
+				case Example.PLAYING_GAME:
 				{
 					{
 						if(Example.comp.doThisTutorial==Example.tutorial.TUTORIAL_FIRST_POWERUP_POWERPILL)

@@ -105,7 +105,12 @@ namespace UnityEngine
 			{
 				if (!mb.destroyed && mb.awoken && mb.owner.activeInHierarchy)
 				{
-					SendMessage(mb, "OnApplicationPause", paused);
+					// As in the engine, an IEnumerator OnApplicationPause runs as a coroutine.
+					IEnumerator routine = SendMessage(mb, "OnApplicationPause", paused) as IEnumerator;
+					if (routine != null)
+					{
+						StartCoroutine(mb, routine);
+					}
 				}
 			}
 		}

@@ -1,0 +1,42 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Sets up the game service (achievements) for the running platform.
+/// </summary>
+public class SocialGamingManager : MonoBehaviour
+{
+	private static SocialGamingManager _instance;
+	private static SocialGamingSystem _system;
+
+	public static SocialGamingManager instance
+	{
+		get
+		{
+			return _instance;
+		}
+	}
+
+	/// <summary>
+	/// Null until Start has run; Main waits for it and then calls Init.
+	/// </summary>
+	public static SocialGamingSystem system
+	{
+		get
+		{
+			return _system;
+		}
+	}
+
+	void Awake()
+	{
+		_instance = this;
+	}
+
+	// Running in Start means every other object has woken. The Android build uses Google Play.
+	IEnumerator Start()
+	{
+		_system = gameObject.AddComponent<AndroidSocialGaming>();
+		yield return null;
+	}
+}
