@@ -23,7 +23,9 @@ public class Splash : MonoBehaviour
 
 	IEnumerator Start () 
     {
-        yield return null;
+        DataDownload.instance.BeginDownload(true);
+        yield return StartCoroutine(DataDownload.instance.WaitUntilCompleted());
+        Toolbox.SceneLoad.BeginAsyncLoad("Game");
 	}
 
     private void OnGUI()

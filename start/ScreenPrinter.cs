@@ -1,0 +1,203 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+
+namespace Start
+{
+	/// <summary>
+	/// Prints what the screen shows: each visible control on screen, top to bottom, with its name,
+	/// world position and its text or texture. Controls that share a name get "#1", "#2", ... in
+	/// that order, and `tap` accepts either form.
+	/// </summary>
+	public static class ScreenPrinter
+	{
+		/// <summary>
+		/// A shown control with its printed name.
+		/// </summary>
+		public class Entry
+		{
+			public string name;
+			public NuiControl control;
+			public Vector2 position;
+			public string content;
+		}
+
+		public static void Print(TextWriter output)
+		{
+			List<Entry> entries = Entries();
+			output.WriteLine("-- screen: " + StatusName() + ", " + entries.Count + " controls --");
+			foreach (Entry entry in entries)
+			{
+				output.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0,-28} ({1,5:0}, {2,5:0})  {3}",
+					entry.name, entry.position.x, entry.position.y, entry.content));
+			}
+		}
+
+		/// <summary>
+		/// The visible control of that name (or "name#k"), or null.
+		/// </summary>
+		public static NuiControl Find(string name)
+		{
+			List<Entry> entries = Entries();
+			foreach (Entry entry in entries)
+			{
+				if (string.Equals(entry.name, name, StringComparison.OrdinalIgnoreCase))
+				{
+					return entry.control;
+				}
+			}
+			foreach (Entry entry in entries)
+			{
+				if (string.Equals(entry.control.name, name, StringComparison.OrdinalIgnoreCase))
+				{
+					return entry.control;
+				}
+			}
+			return null;
+		}
+
+		public static Vector2 WorldPosition(NuiControl control)
+		{
+			return control.worldPosition;
+		}
+
+		/// <summary>
+		/// The centre of the rectangle that the control covers: where a tap presses it.
+		/// </summary>
+		public static Vector2 Centre(NuiControl control)
+		{
+			Rect rect = control.worldRect;
+			return new Vector2(rect.xMin + rect.width * 0.5f, rect.yMin + rect.height * 0.5f);
+		}
+
+		/// <summary>
+		/// A point on the screen's middle row, as near its centre as can be, that no visible button
+		/// or slider covers: a drag that starts there presses nothing.
+		/// </summary>
+		public static Vector2 FreePoint()
+		{
+			Vector2 halfScreen = TouchBox.orthoSize * 0.5f;
+			List<Rect> pressable = new List<Rect>();
+			foreach (Entry entry in Entries())
+			{
+				if (entry.control is NuiButton || entry.control is NuiSlider)
+				{
+					pressable.Add(entry.control.worldRect);
+				}
+			}
+			const float Step = 20f;
+			for (float x = 0f; x < halfScreen.x; x += Step)
+			{
+				foreach (float side in new float[] { x, -x })
+				{
+					Vector2 point = new Vector2(side, 0f);
+					if (!pressable.Exists(rect => rect.Contains(point)))
+					{
+						return point;
+					}
+				}
+			}
+			return Vector2.zero;
+		}
+
+		/// <summary>
+		/// The visible controls on screen that draw something, top to bottom, then left to right.
+		/// </summary>
+		public static List<Entry> Entries()
+		{
+			Vector2 halfScreen = TouchBox.orthoSize * 0.5f;
+			List<Entry> entries = new List<Entry>();
+			foreach (GameObject gameObject in Engine.AllGameObjects)
+			{
+				NuiControl control = gameObject.GetComponent<NuiControl>();
+				if (control == null || !control.isVisible)
+				{
+					continue;
+				}
+				string content = Content(control);
+				if (content == null)
+				{
+					continue;
+				}
+				Vector2 position = WorldPosition(control);
+				if (Math.Abs(position.x) > halfScreen.x || Math.Abs(position.y) > halfScreen.y)
+				{
+					continue;
+				}
+				Entry entry = new Entry();
+				entry.control = control;
+				entry.name = gameObject.name;
+				entry.position = position;
+				entry.content = content;
+				entries.Add(entry);
+			}
+
+			// A stable sort: top to bottom, then left to right, then creation order.
+			List<Entry> sorted = new List<Entry>(entries);
+			sorted.Sort((a, b) =>
+			{
+				int order = b.position.y.CompareTo(a.position.y);
+				if (order == 0)
+				{
+					order = a.position.x.CompareTo(b.position.x);
+				}
+				if (order == 0)
+				{
+					order = entries.IndexOf(a).CompareTo(entries.IndexOf(b));
+				}
+				return order;
+			});
+
+			Dictionary<string, int> counts = new Dictionary<string, int>();
+			foreach (Entry entry in sorted)
+			{
+				int count;
+				counts.TryGetValue(entry.name, out count);
+				counts[entry.name] = count + 1;
+			}
+			Dictionary<string, int> numbers = new Dictionary<string, int>();
+			foreach (Entry entry in sorted)
+			{
+				if (counts[entry.name] > 1)
+				{
+					int number;
+					numbers.TryGetValue(entry.name, out number);
+					numbers[entry.name] = number + 1;
+					entry.name = entry.name + "#" + (number + 1);
+				}
+			}
+			return sorted;
+		}
+
+		/// <summary>
+		/// The text in quotes, or the texture's name; null when the control draws nothing.
+		/// </summary>
+		static string Content(NuiControl control)
+		{
+			string text = control.displayText;
+			if (!string.IsNullOrEmpty(text))
+			{
+				return "\"" + text.Replace("\n", "\\n") + "\"";
+			}
+			string texture = control.textureName;
+			if (!string.IsNullOrEmpty(texture))
+			{
+				return texture;
+			}
+			return null;
+		}
+
+		static string StatusName()
+		{
+			switch (Example.gameStatus)
+			{
+				case Example.START_MENU: return "start menu";
+				case Example.PLAYING_GAME: return "quiz";
+				case Example.MAP_SELECTION: return "map";
+			}
+			return "status " + Example.gameStatus;
+		}
+	}
+}
