@@ -1,6 +1,3 @@
-using System;
-using System.IO;
-using UnityEngine;
 using Xunit;
 
 public class StartTests
@@ -8,33 +5,24 @@ public class StartTests
 	[Fact]
 	public void TheGameStartsAndShowsTheStartMenuWithItsPlayButton()
 	{
-		string oldPersistent = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
-		string persistent = Path.Combine(Path.GetTempPath(), "start-test-" + Guid.NewGuid().ToString("N"));
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", persistent);
-		try
+		using (GameRun game = new GameRun())
 		{
-			Engine.Reset();
-			// As in a freshly started process, whatever another test left in the screen statics.
-			Example.gameStatus = Example.START_MENU;
-			Example.newGameStatus = Example.START_MENU;
-			Start.Scenes.Register();
-			StringWriter output = new StringWriter();
-
-			Assert.True(Start.Commands.Boot(output), output.ToString());
-			Start.Commands.Run("show", output);
-
-			Assert.Equal(Example.START_MENU, Example.gameStatus);
-			Assert.NotNull(Start.ScreenPrinter.Find("mainmenubutton"));
-			Assert.Contains("mainmenubutton", output.ToString());
+			string screen = game.Screen();
+			Assert.Contains("-- screen: start menu", screen);
+			Assert.Contains("mainmenubutton", screen);
+			Assert.Contains("\"Play\"", screen);
 		}
-		finally
+	}
+
+	[Fact]
+	public void PlayShowsTheMapWithTheFirstLevelButton()
+	{
+		using (GameRun game = new GameRun())
 		{
-			Engine.Reset();
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", oldPersistent);
-			if (Directory.Exists(persistent))
-			{
-				Directory.Delete(persistent, true);
-			}
+			game.Tap("mainmenubutton");
+			string screen = game.Screen();
+			Assert.Contains("-- screen: map", screen);
+			Assert.Contains("selectbutton#1", screen);
 		}
 	}
 }
