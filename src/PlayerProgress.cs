@@ -1229,9 +1229,10 @@ public class PlayerProgress{
 			NeedtoSave |= PlayerProgress.SAVE_TIMES;
 		}
 		
-		// This is not clamped at zero, and it does not call seeIfLocalNotificationRequired, so no
-		// "out of lives" reminder is scheduled from here.
+		// This is not clamped at zero.
 		numLives--;
+		
+		seeIfLocalNotificationRequired();
 	
 		NeedtoSave |= PlayerProgress.SAVESETTINGS;
 	}
