@@ -3497,6 +3497,14 @@ public class PopupQQ2 : MonoBehaviour {
 				PopupQQ.priceLabelText[i].hidden = true;
 			}
 		}
+
+		// Button 6 opens the Tapjoy offer wall when the config turns Tapjoy on.
+		if (PlayerProgress.GetTapjoyOn())
+		{
+			PopupQQ.popupLabel[6].text = Supersonic.TextHandler.GetString("tapjoyoffersMess");
+
+			PopupQQ.popupButton[6].hiddenRecursive = false;
+		}
 	}
 
 	public void setupStorePowerups(bool special)
