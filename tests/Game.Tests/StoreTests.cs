@@ -1,0 +1,302 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+/// <summary>
+/// Issue #9: the store, the paywall, ads, analytics, the rate prompt and local notifications,
+/// played from the start through typed commands.
+/// </summary>
+public class StoreTests
+{
+	/// <summary>
+	/// Closes the run before (it is not used again) and restarts its save with the saved ints
+	/// given (key, value, ...) changed, as a player who got that far would have them.
+	/// </summary>
+	static GameRun Resume(GameRun before, Dictionary<string, string> settings, params object[] keysAndValues)
+	{
+		before.Quit();
+		string file = Path.Combine(before.folder, "playerprefs.txt");
+		List<string> lines = File.ReadAllLines(file).ToList();
+		for (int i = 0; i < keysAndValues.Length; i += 2)
+		{
+			string key = (string)keysAndValues[i];
+			string line = "int\t" + key + "\t" + keysAndValues[i + 1];
+			int at = lines.FindIndex(l => l.Split('\t')[1] == key);
+			if (at < 0)
+			{
+				lines.Add(line);
+			}
+			else
+			{
+				lines[at] = line;
+			}
+		}
+		File.WriteAllLines(file, lines);
+		return new GameRun(before.folder, settings);
+	}
+
+	/// <summary>
+	/// The clock the game saves its times on: seconds counted from the day of the year.
+	/// </summary>
+	static int Now()
+	{
+		DateTime now = DateTime.Now;
+		return now.DayOfYear * 86400 + (int)now.TimeOfDay.TotalSeconds;
+	}
+
+	/// <summary>
+	/// The map is centred on the current level, so its button is the one at y 0.
+	/// </summary>
+	static void TapCurrentLevel(GameRun game)
+	{
+		string screen = game.Screen();
+		Match button = Regex.Match(screen, @"^(selectbutton(#\d+)?)\s+\(\s*-?\d+,\s+0\)", RegexOptions.Multiline);
+		Assert.True(button.Success, screen);
+		game.Tap(button.Groups[1].Value);
+	}
+
+	static void OpenStore(GameRun game)
+	{
+		game.Tap("mainmenubutton", "pauseButton");
+		game.WaitFor("\"Paused\"");
+		game.Tap("popupbutton#1");
+		game.WaitFor("\"Store\"");
+	}
+
+	/// <summary>
+	/// Loses the current level: wrong answers until the level ends, then back to the map.
+	/// </summary>
+	static void LoseLevel(GameRun game)
+	{
+		TapCurrentLevel(game);
+		game.Tap("startbutton");
+		for (int i = 0; i < 6 && !game.Screen().Contains("You lose a life"); i++)
+		{
+			game.Tap("answerbutton#1");
+		}
+		game.Tap("startbutton");
+		game.WaitFor("\"Back to Map\"");
+		game.Tap("popupbutton");
+		// Events of the level (an achievement the first time) show their popups on the way.
+		for (string screen = game.Screen(); screen.Contains("popupxbutton"); screen = game.Screen())
+		{
+			game.Tap("popupxbutton");
+		}
+		Assert.Contains("-- screen: map", game.Screen());
+	}
+
+	[Fact]
+	public void TheStorePagesOfferTheProductsThatBillingListed()
+	{
+		// Level 11 with no lives left and a Panic Pill used: every store page is open.
+		using (GameRun first = new GameRun())
+		using (GameRun game = Resume(first, null, "Chapter", 1, "Level", 0, "numLives", 0, "TokenTime", Now() + 1700, "numPanicPillsUsed", 1))
+		{
+			OpenStore(game);
+			string screen = game.Screen();
+			Assert.Contains("\"Power-ups\"", screen);
+			Assert.Contains("\"Specials\"", screen);
+			Assert.Contains("\"Lives\"", screen);
+
+			game.Tap("popupbutton#1");
+			screen = game.Screen();
+			Assert.Contains("\"Panic Pills x 10\"", screen);
+			Assert.Contains("\"Panic Pill Mega Pack x 25\"", screen);
+			Assert.Contains("\"Special offer!\"", screen);
+			Assert.DoesNotContain("\"Closed\"", screen);
+			Assert.Equal(4, Regex.Matches(screen, "\"Buy\"").Count);
+
+			game.Tap("popupbackbutton", "popupbutton#2");
+			screen = game.Screen();
+			Assert.Contains("\"Remove Ads\"", screen);
+			Assert.Equal(2, Regex.Matches(screen, "\"Buy\"").Count);
+
+			game.Tap("popupbackbutton", "popupbutton#3");
+			screen = game.Screen();
+			Assert.Contains("\"Refill Lives\"", screen);
+			Assert.Equal(2, Regex.Matches(screen, "\"Buy\"").Count);
+		}
+	}
+
+	[Fact]
+	public void APurchaseThatBillingDoesNotPayEndsOnTheFailedPageAndGrantsNothing()
+	{
+		using (GameRun first = new GameRun())
+		using (GameRun game = Resume(first, null, "Chapter", 1, "Level", 0, "numLives", 0, "TokenTime", Now() + 1700, "numPanicPillsUsed", 1))
+		{
+			OpenStore(game);
+			game.Tap("popupbutton#1", "popupbutton#4");
+			Assert.Contains("purchase of com.example.quiz.panicpills30 cancelled", game.printed);
+			Assert.Contains("\"Purchase failed. Please try again later.\"", game.Screen());
+			game.Tap("popupbackbutton", "popupbackbutton", "popupbutton#3", "popupbutton#1");
+			Assert.Contains("\"Purchase failed. Please try again later.\"", game.Screen());
+
+			Assert.Equal("3", game.Saved("numPowerUps0"));
+			Assert.Equal("0", game.Saved("numLives"));
+			Assert.DoesNotContain("FE_PURCHASE_MADE", game.printed);
+		}
+	}
+
+	[Fact]
+	public void RemoveAdsBoughtTakesTheBannerDownAndStaysBoughtAfterARestart()
+	{
+		using (GameRun first = new GameRun())
+		{
+			using (GameRun game = Resume(first, null, "Chapter", 1, "Level", 0))
+			{
+				OpenStore(game);
+				Assert.Contains("[Flurry] BannerBottom ad shown", game.printed);
+				game.Tap("popupbutton#2");
+				game.Call("GoogleIAB", "SucceedNextPurchaseForTest");
+				game.Tap("popupbutton#1");
+				string screen = game.Screen();
+				Assert.Contains("\"You purchased:\"", screen);
+				Assert.Contains("\"Remove Ads\"", screen);
+				Assert.Contains("[Flurry] ad removed from space", game.printed);
+				Assert.Contains("[Flurry] event FE_REMOVEADS_PURCHASED", game.printed);
+				game.Quit();
+				Assert.Equal("1", game.Saved("NoAdverts"));
+			}
+			using (GameRun game = new GameRun(first.folder))
+			{
+				OpenStore(game);
+				game.Do("wait 40");
+				Assert.DoesNotContain("BannerBottom ad shown", game.printed);
+				game.Tap("popupbutton#2");
+				string screen = game.Screen();
+				Assert.Contains("\"Remove Ads\"", screen);
+				Assert.DoesNotContain("priceLabelText0", screen);
+				Assert.Contains("priceLabelText1", screen);
+			}
+		}
+	}
+
+	[Fact]
+	public void APaywallLevelStaysLockedWithItsCountdownUntilTheWaitHasPassed()
+	{
+		using (GameRun first = new GameRun())
+		using (GameRun game = Resume(first, null, "Chapter", 2, "Level", 0))
+		{
+			game.Tap("mainmenubutton");
+			TapCurrentLevel(game);
+			string screen = game.Screen();
+			Assert.Contains("\"Level Locked\"", screen);
+			Assert.Matches("timeunlock#4 +\\( -190, +-40\\)  \"[78]\"", screen);
+			Assert.Contains("FE_REACHED_PAYWALL1", game.printed);
+
+			game.Tap("popupbutton");
+			Assert.Contains("\"Purchase failed. Please try again later.\"", game.Screen());
+			game.Tap("popupxbutton");
+			TapCurrentLevel(game);
+			Assert.Contains("\"Level Locked\"", game.Screen());
+
+			// The wait is real time: the start time saved with the lock is moved back past it.
+			int started = int.Parse(game.Saved("timeStartOfPaywall0"));
+			using (GameRun later = Resume(game, null, "timeStartOfPaywall0", started - 28801))
+			{
+				later.Tap("mainmenubutton");
+				TapCurrentLevel(later);
+				Assert.Contains("\"Level 21 - Sport\"", later.Screen());
+				Assert.Contains("FE_PASSED_PAYWALL1_TIMER_EXPIRED", later.printed);
+			}
+		}
+	}
+
+	[Fact]
+	public void TheBannerIsRequestedASecondAfterTheStart()
+	{
+		using (GameRun game = new GameRun())
+		{
+			Assert.DoesNotContain("BannerBottom ad shown", game.printed);
+			Assert.Contains("[Flurry] BannerBottom ad shown in space", game.Do("wait 1"));
+			Assert.DoesNotContain("BannerBottom ad shown", game.Do("wait 65"));
+		}
+	}
+
+	[Fact]
+	public void TheInterstitialShowsOnTheWayBackToTheMapAfterAMarkedLevelAtMostOnceAMinute()
+	{
+		// Level 6 (index 5) is marked in CHARTBOOSTADS.
+		using (GameRun first = new GameRun())
+		using (GameRun game = Resume(first, null, "Chapter", 0, "Level", 5))
+		{
+			game.Tap("mainmenubutton");
+			int start = game.printed.Length;
+			LoseLevel(game);
+			Assert.Contains("[Chartboost] interstitial shown at location LevelComplete", game.printed.Substring(start));
+
+			start = game.printed.Length;
+			LoseLevel(game);
+			Assert.DoesNotContain("interstitial shown", game.printed.Substring(start));
+
+			game.Do("wait 60");
+			LoseLevel(game);
+			Assert.Contains("interstitial shown", game.printed.Substring(start));
+		}
+	}
+
+	[Fact]
+	public void MoreGamesAndTapjoyOffersOpenFromTheirButtons()
+	{
+		using (GameRun first = new GameRun())
+		using (GameRun game = Resume(first, null, "Chapter", 1, "Level", 0, "numLives", 0, "TokenTime", Now() + 1700))
+		{
+			game.Tap("mainmenubutton", "pauseButton");
+			Assert.Contains("\"More\\nGames\"", game.Screen());
+			game.Tap("popupbutton#5");
+			Assert.Contains("[Chartboost] more apps page shown", game.printed);
+			Assert.Contains("[Flurry] event FE_MORE_GAMES_CLICKED", game.printed);
+			Assert.Contains("\"Paused\"", game.Screen());
+
+			game.Tap("popupbutton#1", "popupbutton#3");
+			Assert.Contains("\"Free\\nOffers\"", game.Screen());
+			game.Tap("popupbutton#3");
+			Assert.Contains("[Tapjoy] offer wall shown", game.printed);
+			Assert.Contains("\"Refill Lives\"", game.Screen());
+		}
+	}
+
+	[Fact]
+	public void AnalyticsEventsArePrintedAsTheyAreLoggedWithThePlayer()
+	{
+		using (GameRun first = new GameRun())
+		using (GameRun game = Resume(first, null, "Chapter", 1, "Level", 0))
+		{
+			OpenStore(game);
+			Assert.Matches(@"\[Flurry\] event FE_STORE_MENU_CLICKED \{playerID=\w+, AorB=[01], ABTestNumber=1\}", game.printed);
+			game.Tap("popupbutton#1");
+			Assert.Contains("[Flurry] event FE_STORE_POWERUPS_CLICKED", game.printed);
+		}
+	}
+
+	[Fact]
+	public void TheRatePromptShowsOnTheMapAboveLevel10AndOkTurnsItOffForGood()
+	{
+		Dictionary<string, string> ok = new Dictionary<string, string> { { "ETCETERA_ALERT_BUTTON", "OK!" } };
+		using (GameRun first = new GameRun())
+		using (GameRun game = Resume(first, ok, "Chapter", 1, "Level", 1))
+		{
+			game.Tap("mainmenubutton");
+			Assert.DoesNotContain("review prompt", game.Do("wait 590"));
+			Assert.Contains("[Etcetera] review prompt \"Enjoying Quiz Quest?\"", game.Do("wait 15"));
+			// Saved as off: a restart loads it and asks no more.
+			Assert.Equal("1", game.Saved("NoMoreRateThisApp"));
+		}
+	}
+
+	[Fact]
+	public void LosingTheLastLifeSchedulesTheLivesReminder()
+	{
+		using (GameRun first = new GameRun())
+		using (GameRun game = Resume(first, null, "Chapter", 0, "Level", 5, "numLives", 1, "TokenTime", Now() + 1700))
+		{
+			game.Tap("mainmenubutton");
+			LoseLevel(game);
+			Assert.Equal("0", game.Saved("numLives"));
+			Assert.Matches("\\[Etcetera\\] notification #\\d+ \"WBWS\": Your lives are full again. Time to play! \\(due in \\d+ s", game.printed);
+		}
+	}
+}
