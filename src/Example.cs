@@ -2892,8 +2892,8 @@ void OnFindPlayersFacebook(bool found, IEnumerable<ParseHelper.Player> players)
 {
     if (found)
     {
-		// A player not found on the server is added. _localPlayer is then filled in by
-		// OnAddNewPlayerToDatabase, so _allPlayers may not include the local player on this pass.
+		// A player not found on the server is added. _localPlayer is then filled in, and added to
+		// _allPlayers, by OnAddNewPlayerToDatabase.
 		ParseHelper.Player localPlayer = players.FirstOrDefault(p => (p.facebookId.CompareTo(FB.UserId)) == 0);
         if (localPlayer == null)
         {
@@ -2924,6 +2924,8 @@ void OnAddNewPlayerToDatabase(bool added, ParseHelper.Player player)
     if (added)
     {
        _localPlayer = player;
+       if (_allPlayers != null)
+           _allPlayers.Add(player);
  	} 
 }
 
