@@ -1246,16 +1246,18 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 		PopupQQ.comp.quest3background.parent = PopupQQ.comp.questMenuItemContainer;
 		PopupQQ.comp.quest3background.upTouchOffset = new Nui.TouchOffset(-10f);
 
-		// The quest boxes are buttons only for their pressed image and touch offset; their
-		// handlers do nothing.
+		// A quest box tapped picks that quest to skip.
 		PopupQQ.comp.quest1background.onTouchEnded += delegate(NuiButton a, CustomTouch b)
 		{
+			ButtonProcesses.comp.processQuest1ButtonPress();
 		};
 		PopupQQ.comp.quest2background.onTouchEnded += delegate(NuiButton a, CustomTouch b)
 		{
+			ButtonProcesses.comp.processQuest2ButtonPress();
 		};
 		PopupQQ.comp.quest3background.onTouchEnded += delegate(NuiButton a, CustomTouch b)
 		{
+			ButtonProcesses.comp.processQuest3ButtonPress();
 		};
 
 		i = 4;
