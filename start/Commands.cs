@@ -7,8 +7,8 @@ using UnityEngine;
 namespace Start
 {
 	/// <summary>
-	/// The typed commands, one a line, that play the game: show, tap NAME, drag DY, back,
-	/// wait SECONDS, quit. Each runs the frames it needs at a fixed frame time.
+	/// The typed commands, one a line, that play the game: show, tap NAME, drag DY, drag NAME DX,
+	/// back, wait SECONDS, quit. Each runs the frames it needs at a fixed frame time.
 	/// </summary>
 	public static class Commands
 	{
@@ -91,6 +91,11 @@ namespace Start
 					return true;
 
 				case "drag":
+					if (words.Length == 3 && TryNumber(words[2], out number))
+					{
+						DragControl(words[1], number, output);
+						return true;
+					}
 					if (words.Length != 2 || !TryNumber(words[1], out number))
 					{
 						break;
@@ -124,7 +129,7 @@ namespace Start
 					return false;
 			}
 
-			output.WriteLine("error: unknown command '" + line.Trim() + "' (show, tap NAME, drag DY, back, wait SECONDS, quit)");
+			output.WriteLine("error: unknown command '" + line.Trim() + "' (show, tap NAME, drag DY, drag NAME DX, back, wait SECONDS, quit)");
 			return true;
 		}
 
@@ -180,6 +185,35 @@ namespace Start
 			Engine.SetTouches(new Touch(0, pixel, Vector2.zero, FrameTime, 0, TouchPhase.Ended));
 			Frames(1);
 			Seconds(DragGlideSeconds);
+		}
+
+		/// <summary>
+		/// A finger goes down on the control's centre (a slider's thumb), moves dx world units
+		/// right (left when negative) over several frames and lifts.
+		/// </summary>
+		static void DragControl(string name, float dx, TextWriter output)
+		{
+			NuiControl control = ScreenPrinter.Find(name);
+			if (control == null)
+			{
+				output.WriteLine("error: no visible control named '" + name + "'");
+				return;
+			}
+
+			Vector2 world = ScreenPrinter.Centre(control);
+			Vector2 pixel = WorldToPixel(world);
+			Engine.SetTouches(new Touch(0, pixel, Vector2.zero, FrameTime, 1, TouchPhase.Began));
+			Frames(1);
+			for (int i = 1; i <= DragMoveFrames; i++)
+			{
+				Vector2 next = WorldToPixel(new Vector2(world.x + dx * i / DragMoveFrames, world.y));
+				Engine.SetTouches(new Touch(0, next, next - pixel, FrameTime, 0, TouchPhase.Moved));
+				Frames(1);
+				pixel = next;
+			}
+			Engine.SetTouches(new Touch(0, pixel, Vector2.zero, FrameTime, 0, TouchPhase.Ended));
+			Frames(1);
+			Seconds(SettleSeconds);
 		}
 
 		/// <summary>

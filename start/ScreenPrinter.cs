@@ -58,8 +58,15 @@ namespace Start
 			return null;
 		}
 
+		/// <summary>
+		/// Where the control is; for a slider, where its thumb is.
+		/// </summary>
 		public static Vector2 WorldPosition(NuiControl control)
 		{
+			if (control is NuiSlider)
+			{
+				return Centre(control);
+			}
 			return control.worldPosition;
 		}
 
