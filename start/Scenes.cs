@@ -52,7 +52,7 @@ namespace Start
 		static readonly string[] sfxNames = new string[] {
 			"select", "selectletter", "backbutton", "xbutton", "zoom",
 			"CORRECT", "InCorrect1", "questprogress",
-			"fanfare2", "fanfare3", "fanfare4", "cutscenefanfare",
+			"fanfare2", "fanfare3", "fanfare4", "cutscenefanfare", "whoosh",
 		};
 
 		/// <summary>
