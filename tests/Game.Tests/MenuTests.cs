@@ -1,0 +1,354 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+/// <summary>
+/// Issue #8: the pause menu and its pages, the audio sliders, the progress pages, quests,
+/// trophies, achievements and the Android back key, played on typed commands as a player would.
+/// </summary>
+public class MenuTests
+{
+	/// <summary>
+	/// One control as `show` prints it.
+	/// </summary>
+	class Entry
+	{
+		public string name;
+		public int x;
+		public int y;
+		public string text;
+	}
+
+	/// <summary>
+	/// A save at level 13 (chapter 2, level 3), where quests have begun, with the trophies and
+	/// achievements of the levels before it already won so that no other popup comes first.
+	/// </summary>
+	static readonly string[] Level13 = {
+		"Chapter=1", "Level=2",
+		"DoesPlayerOwnTrophies0=1", "DoesPlayerOwnTrophies1=1", "DoesPlayerOwnTrophies2=1",
+		"AchievementsWon0=1", "AchievementsWon1=1", "AchievementsWon3=1",
+	};
+
+	static readonly Dictionary<string, string> RightAnswers = LoadRightAnswers();
+
+	static Dictionary<string, string> LoadRightAnswers()
+	{
+		Dictionary<string, string> answers = new Dictionary<string, string>();
+		foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources", "QQ_Questions.txt")))
+		{
+			string[] cells = line.Split('\t');
+			if (cells[0] == "QUESTION" && !answers.ContainsKey(Words(cells[1])))
+			{
+				answers[Words(cells[1])] = Words(cells[2]);
+			}
+		}
+		return answers;
+	}
+
+	static string Words(string text)
+	{
+		return string.Join(" ", text.Replace("\\n", " ").Split((char[])null, StringSplitOptions.RemoveEmptyEntries));
+	}
+
+	static List<Entry> Entries(string screen)
+	{
+		List<Entry> entries = new List<Entry>();
+		foreach (string line in screen.Split('\n'))
+		{
+			Match match = Regex.Match(line.TrimEnd('\r'), @"^(\S+)\s+\(\s*(-?\d+),\s*(-?\d+)\)\s+(.*)$");
+			if (match.Success)
+			{
+				Entry entry = new Entry();
+				entry.name = match.Groups[1].Value;
+				entry.x = int.Parse(match.Groups[2].Value);
+				entry.y = int.Parse(match.Groups[3].Value);
+				entry.text = match.Groups[4].Value.Trim('"');
+				entries.Add(entry);
+			}
+		}
+		return entries;
+	}
+
+	static Entry Find(GameRun game, string name)
+	{
+		Entry entry = Entries(game.Screen()).FirstOrDefault(e => e.name == name);
+		Assert.True(entry != null, "not shown: " + name);
+		return entry;
+	}
+
+	static string Title(GameRun game)
+	{
+		return Find(game, "popupTitle").text;
+	}
+
+	/// <summary>
+	/// Play from the start menu, through the first cut scene when it plays.
+	/// </summary>
+	static void Play(GameRun game)
+	{
+		game.Tap("mainmenubutton");
+		for (int i = 0; i < 5 && game.Screen().Contains("cutscenebackground"); i++)
+		{
+			game.Tap("cutscenebackground");
+		}
+	}
+
+	/// <summary>
+	/// Taps the level's button on the map, starts it, answers every question right and continues
+	/// from the level's end popup.
+	/// </summary>
+	static void BeatLevel(GameRun game, int level)
+	{
+		List<Entry> map = Entries(game.Screen());
+		Entry label = map.First(e => e.name.StartsWith("line1") && e.text == level.ToString());
+		game.Tap(map.First(e => e.name.StartsWith("selectbutton") && e.x == label.x && e.y == label.y - 22).name, "startbutton");
+		for (int i = 0; i < 20 && !game.Screen().Contains("popupTitle"); i++)
+		{
+			List<Entry> quiz = Entries(game.Screen());
+			string question = Words(string.Join(" ", quiz.Where(e => e.name.StartsWith("line") && e.y > 180 && e.y < 360).OrderByDescending(e => e.y).Select(e => e.text)));
+			Assert.True(RightAnswers.ContainsKey(question), "no such question: " + question);
+			Entry right = quiz.First(b => b.name.StartsWith("answerbutton")
+				&& Words(string.Join(" ", quiz.Where(e => e.name.StartsWith("line") && e.x == b.x && e.y > b.y && e.y <= b.y + 60).OrderByDescending(e => e.y).Select(e => e.text))) == RightAnswers[question]);
+			game.Tap(right.name);
+		}
+		game.WaitFor("\"Continue\"", 5f);
+		game.Tap("popupbutton");
+	}
+
+	/// <summary>
+	/// Runs the game once for a new player and quits, changes its save (KEY=VALUE, ints), and
+	/// plays on from that save, on the map.
+	/// </summary>
+	static void FromSave(string[] changes, Action<GameRun> play)
+	{
+		using (GameRun first = new GameRun())
+		{
+			first.Quit();
+			string file = Path.Combine(first.folder, "playerprefs.txt");
+			List<string> lines = File.ReadAllLines(file).ToList();
+			foreach (string change in changes)
+			{
+				string[] pair = change.Split('=');
+				lines.RemoveAll(line => line.StartsWith("int\t" + pair[0] + "\t"));
+				lines.Add("int\t" + pair[0] + "\t" + pair[1]);
+			}
+			File.WriteAllLines(file, lines);
+			using (GameRun game = new GameRun(first.folder))
+			{
+				Play(game);
+				play(game);
+			}
+		}
+	}
+
+	[Fact]
+	public void ThePauseMenuOpensEachOfItsPages()
+	{
+		using (GameRun game = new GameRun())
+		{
+			Play(game);
+			game.Tap("pauseButton");
+			Assert.Equal("Paused", Title(game));
+
+			string[] pages = { "popupbutton#1", "Store", "popupbutton#2", "Progress", "popupbutton#3", "Daily Rewards", "popupbutton#4", "Settings" };
+			for (int i = 0; i < pages.Length; i += 2)
+			{
+				game.Tap(pages[i]);
+				Assert.Equal(pages[i + 1], Title(game));
+				game.Tap("popupbackbutton");
+				Assert.Equal("Paused", Title(game));
+			}
+
+			game.Tap("popupbutton#6");
+			Assert.Equal("More", Title(game));
+			game.Tap("popupbutton#1");
+			Assert.Equal("Credits", Title(game));
+			Assert.Contains("Thank you for playing!", game.Screen());
+			game.Tap("popupbackbutton", "popupbutton#2");
+			Assert.Equal("Notices", Title(game));
+			Assert.Equal("Version number: unknown", Find(game, "popuptext2").text);
+
+			game.Tap("popupxbutton");
+			string screen = game.Screen();
+			Assert.Contains("-- screen: map", screen);
+			Assert.DoesNotContain("popupTitle", screen);
+		}
+	}
+
+	[Fact]
+	public void NoticesShowTheVersionOfTheDataTakenFromAnEarlierDownload()
+	{
+		Toolbox.TextWad.CreateWadOutput wad = Toolbox.TextWad.CreateWad(new Dictionary<string, string> { { "unusedtext", "nothing" } });
+		using (GameRun game = new GameRun(beforeBoot: run => File.WriteAllText(Path.Combine(run.folder, "texts"), wad.wad)))
+		{
+			Play(game);
+			game.Tap("pauseButton", "popupbutton#6", "popupbutton#2");
+			Assert.Equal("Notices", Title(game));
+			Assert.Equal(wad.version, Find(game, "popuptext2").text);
+		}
+	}
+
+	[Fact]
+	public void TheAudioSlidersSetTheVolumesWhichAreKeptAcrossARestart()
+	{
+		using (GameRun game = new GameRun())
+		{
+			Play(game);
+			game.Tap("pauseButton", "popupbutton#4");
+			Assert.Equal("Music Volume", Find(game, "title#1").text);
+			// The track is 576 units long and both volumes start at a half.
+			game.Do("drag slider#1 -144", "drag slider#2 144");
+			Assert.Equal(-144, Find(game, "slider#1").x);
+			Assert.Equal(144, Find(game, "slider#2").x);
+			game.Tap("popupxbutton");
+			Assert.Equal("250", game.Saved("MusicVol"));
+			Assert.Equal("750", game.Saved("SFXVol"));
+			game.Quit();
+
+			using (GameRun again = new GameRun(game.folder))
+			{
+				Play(again);
+				again.Tap("pauseButton", "popupbutton#4");
+				Assert.Equal(-144, Find(again, "slider#1").x);
+				Assert.Equal(144, Find(again, "slider#2").x);
+			}
+		}
+	}
+
+	[Fact]
+	public void TheProgressPagesShowQuestsTrophiesBothAchievementPagesAndStats()
+	{
+		using (GameRun game = new GameRun())
+		{
+			Play(game);
+			game.Tap("pauseButton", "popupbutton#2");
+			Assert.Equal("Progress", Title(game));
+
+			game.Tap("popupbutton#1");
+			Assert.Equal("Quests", Title(game));
+			Assert.Contains("Quests begin when you reach Paris", game.Screen());
+
+			game.Tap("popupbackbutton", "popupbutton#2");
+			Assert.Equal("Trophies", Title(game));
+			Assert.Contains("TrophyFrame.png", game.Screen());
+			Assert.DoesNotContain("trophyMapImage", game.Screen());
+
+			game.Tap("popupbackbutton", "popupbutton#3");
+			Assert.Equal("Achievements", Title(game));
+			Assert.Equal("Level Beginner (0%)", Find(game, "achievementtitle#1").text);
+			game.Tap("page2button");
+			Assert.Equal("Halfway There (0%)", Find(game, "achievementtitle#1").text);
+			Assert.Equal("Page 2/2", Find(game, "popuptext2").text);
+
+			game.Tap("popupbackbutton", "popupbutton#4");
+			Assert.Equal("Stats", Title(game));
+			Assert.Equal("0/15", Find(game, "data2").text);
+			Assert.Equal("0/30", Find(game, "data3").text);
+		}
+	}
+
+	[Fact]
+	public void BeatingALevelMakesAQuestProgress()
+	{
+		FromSave(Level13, game =>
+		{
+			BeatLevel(game, 13);
+			game.WaitFor("\"Complete 3 levels (1/3)\"", 5f);
+			Assert.Equal("1", game.Saved("HasPlayerBeatenQuests0"));
+		});
+	}
+
+	[Fact]
+	public void TheLastQuestOfASetBeatenShowsItsPopupAndPaysTheSetReward()
+	{
+		FromSave(Level13.Concat(new[] { "HasPlayerBeatenQuests0=2", "HasPlayerBeatenQuests1=65535", "HasPlayerBeatenQuests2=65535" }).ToArray(), game =>
+		{
+			BeatLevel(game, 13);
+			game.WaitFor("\"Quest complete!\"", 5f);
+			Assert.Equal("65535", game.Saved("HasPlayerBeatenQuests0"));
+			game.WaitFor("\"New quests are ready!\"", 15f);
+			game.WaitFor("\"Continue\"", 15f);
+			game.Tap("popupbutton");
+
+			// Set 0 pays QUESTREWARDS slot 0, three lives, or three 50:50s when lives are full.
+			Assert.Equal("Quest Reward", Title(game));
+			Assert.Equal("3 x 50:50 power-ups", Find(game, "popuptext2").text);
+			Assert.Equal("6", game.Saved("numPowerUps1"));
+		});
+	}
+
+	[Fact]
+	public void AQuestBoxTappedSkipsThatQuest()
+	{
+		FromSave(Level13, game =>
+		{
+			game.Tap("pauseButton", "popupbutton#2", "popupbutton#1");
+			Assert.Equal("Answer 10 questions in a row correctly", Find(game, "quest2Label").text);
+			game.Tap("quest2background");
+			Assert.StartsWith("Skip this quest", Find(game, "popuptext2").text);
+			game.Tap("page1button");
+
+			Assert.Equal("Quest complete!", Title(game));
+			Assert.Equal("Complete!", Find(game, "quest2Label2").text);
+			Assert.Equal("65535", game.Saved("HasPlayerBeatenQuests1"));
+			Assert.Equal("0", game.Saved("HasPlayerBeatenQuests0"));
+		});
+	}
+
+	[Fact]
+	public void ReachingATrophysLevelFindsItAndShowsItOnTheTrophyMap()
+	{
+		FromSave(new[] { "Level=1", "AchievementsWon0=1" }, game =>
+		{
+			// The first trophy's level index is 2, reached when level 2 is beaten.
+			BeatLevel(game, 2);
+			game.WaitFor("\"You found a trophy!\"", 5f);
+			Assert.Equal("The Bronze Quill", Find(game, "popuptext2").text);
+			Assert.Equal("1", game.Saved("DoesPlayerOwnTrophies0"));
+
+			game.Tap("popupbutton");
+			Assert.Equal("Trophies", Title(game));
+			Assert.Equal("TrophyFragment_04.png", Find(game, "trophyMapImage").text);
+		});
+	}
+
+	[Fact]
+	public void BeatingTheFirstLevelWinsAnAchievementThatIsShownAndReported()
+	{
+		using (GameRun game = new GameRun())
+		{
+			Play(game);
+			BeatLevel(game, 1);
+			game.WaitFor("\"Achievement won!\"", 5f);
+			Assert.Equal("Level Beginner", Find(game, "popuptext2").text);
+			Assert.Equal("You completed your first level!", Find(game, "popuptext3").text);
+			Assert.Equal("1", game.Saved("AchievementsWon0"));
+
+			game.Tap("popupxbutton");
+			Assert.Contains("-- screen: map", game.Screen());
+			object service = game.Type("GoogleSocialGamingLookUpData").GetProperty("instance").GetValue(null);
+			Assert.Equal(100, service.GetType().GetMethod("GetAchievementCurrentValue").Invoke(service, new object[] { "drq_ach_levelbeginning" }));
+		}
+	}
+
+	[Fact]
+	public void TheBackKeyOnTheQuizReturnsToTheMap()
+	{
+		using (GameRun game = new GameRun())
+		{
+			Play(game);
+			game.Tap("selectbutton#1", "startbutton");
+			Assert.Contains("-- screen: quiz", game.Screen());
+			Assert.Contains("answerbutton", game.Screen());
+
+			game.Do("back");
+			string screen = game.Screen();
+			Assert.Contains("-- screen: map", screen);
+			Assert.DoesNotContain("answerbutton", screen);
+			Assert.Contains("selectbutton", screen);
+		}
+	}
+}
