@@ -103,7 +103,8 @@ namespace Start
 		}
 
 		/// <summary>
-		/// The visible controls on screen that draw something, top to bottom, then left to right.
+		/// The visible controls on screen (placed on it, or reaching onto it) that draw something,
+		/// top to bottom, then left to right.
 		/// </summary>
 		public static List<Entry> Entries()
 		{
@@ -122,7 +123,10 @@ namespace Start
 					continue;
 				}
 				Vector2 position = WorldPosition(control);
-				if (Math.Abs(position.x) > halfScreen.x || Math.Abs(position.y) > halfScreen.y)
+				Rect rect = control.worldRect;
+				bool overlaps = rect.width > 0f && rect.height > 0f
+					&& rect.xMax > -halfScreen.x && rect.xMin < halfScreen.x && rect.yMax > -halfScreen.y && rect.yMin < halfScreen.y;
+				if (!overlaps && (Math.Abs(position.x) > halfScreen.x || Math.Abs(position.y) > halfScreen.y))
 				{
 					continue;
 				}
