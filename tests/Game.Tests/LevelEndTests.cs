@@ -85,6 +85,12 @@ public class LevelEndTests : IDisposable
 
 	static int RightAnswer(GameRun game)
 	{
+		// A first-power-up tutorial, if one has come up, is read and closed first.
+		for (int i = 0; i < 3 && game.Screen().Contains("tutorialxbutton"); i++)
+		{
+			game.Tap("tutorialxbutton");
+		}
+
 		object example = game.Type("Example").GetProperty("comp").GetValue(null);
 		return (int)example.GetType().GetMethod("getCorrectAnswer").Invoke(example, null);
 	}
@@ -265,6 +271,7 @@ public class LevelEndTests : IDisposable
 			game.Call("GoogleIAB", "SucceedNextPurchaseForTest");
 			game.Tap("startbutton");
 			game.Do("wait 1");
+			Shown(game.Screen(), "\"You purchased:\"");
 			Assert.Equal("5", game.Saved("numLives"));
 			game.Tap("popupbutton#2");
 
