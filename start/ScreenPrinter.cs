@@ -103,7 +103,8 @@ namespace Start
 		}
 
 		/// <summary>
-		/// The visible controls on screen that draw something, top to bottom, then left to right.
+		/// The visible controls on screen (by position, or by some of the rectangle they cover) that draw
+		/// something, top to bottom, then left to right.
 		/// </summary>
 		public static List<Entry> Entries()
 		{
@@ -122,7 +123,9 @@ namespace Start
 					continue;
 				}
 				Vector2 position = WorldPosition(control);
-				if (Math.Abs(position.x) > halfScreen.x || Math.Abs(position.y) > halfScreen.y)
+				Rect rect = control.worldRect;
+				if ((Math.Abs(position.x) > halfScreen.x || Math.Abs(position.y) > halfScreen.y)
+					&& (rect.xMax < -halfScreen.x || rect.xMin > halfScreen.x || rect.yMax < -halfScreen.y || rect.yMin > halfScreen.y))
 				{
 					continue;
 				}
