@@ -1571,6 +1571,13 @@ public class ButtonProcesses : MonoBehaviour
 				// used one of these guys
 				QuizQuestCreate.powerupUsedListCount[powerupnum]++;
 
+				// the first use of each powerup asks for its tutorial (tutorial 1..3 = powerup 0..2)
+				if (PlayerProgress.firstTimePowerup (powerupnum))
+				{
+					Example.comp.doThisTutorial = (Example.tutorial)(powerupnum + 1);
+					PlayerProgress.SetFirstPowerups (powerupnum);
+				}
+
 				// The companion animation and text
 				string[] texts = { "commentpup1usedMess", "commentpup2usedMess", "commentpup3usedMess" };
 
