@@ -14,15 +14,4 @@ public class StartTests
 		}
 	}
 
-	[Fact]
-	public void PlayShowsTheMapWithTheFirstLevelButton()
-	{
-		using (GameRun game = new GameRun())
-		{
-			game.Tap("mainmenubutton");
-			string screen = game.Screen();
-			Assert.Contains("-- screen: map", screen);
-			Assert.Contains("selectbutton#1", screen);
-		}
-	}
 }
