@@ -13,5 +13,4 @@ public class StartTests
 			Assert.Contains("\"Play\"", screen);
 		}
 	}
-
 }
