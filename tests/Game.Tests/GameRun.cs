@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Loader;
+using System.Text.RegularExpressions;
+using System.Threading;
 using Xunit;
 
 /// <summary>
@@ -138,6 +141,174 @@ public sealed class GameRun : IDisposable
 		commands.GetMethod("Quit").Invoke(null, null);
 	}
 
+	/// <summary>Quits this run, sets the saved ints given (key, value, ...) and resumes its save in a
+	/// new run (this run's settings stay set until it is disposed).</summary>
+	public GameRun Resume(params object[] keysAndValues)
+	{
+		Quit();
+		Edit(folder, keysAndValues);
+		return new GameRun(folder);
+	}
+
+	/// <summary>Sets saved ints (key, value, ...) in the player prefs file of a save folder, as a
+	/// player who got that far, or a later day, would have them.</summary>
+	public static void Edit(string folder, params object[] keysAndValues)
+	{
+		string file = Path.Combine(folder, "playerprefs.txt");
+		List<string> lines = File.ReadAllLines(file).ToList();
+		for (int i = 0; i < keysAndValues.Length; i += 2)
+		{
+			string key = "int\t" + keysAndValues[i] + "\t";
+			lines.RemoveAll(line => line.StartsWith(key, StringComparison.Ordinal));
+			lines.Add(key + keysAndValues[i + 1]);
+		}
+		File.WriteAllLines(file, lines);
+	}
+
+	static readonly Regex RowLine = new Regex(@"^(\S+)\s+\(\s*(-?\d+),\s*(-?\d+)\)\s+(.*)$");
+
+	/// <summary>The controls that `show` printed.</summary>
+	public static List<Row> Rows(string screen)
+	{
+		List<Row> rows = new List<Row>();
+		foreach (string line in screen.Split('\n'))
+		{
+			Match m = RowLine.Match(line.TrimEnd('\r'));
+			if (m.Success)
+			{
+				rows.Add(new Row { name = m.Groups[1].Value, x = int.Parse(m.Groups[2].Value), y = int.Parse(m.Groups[3].Value), content = m.Groups[4].Value.TrimEnd() });
+			}
+		}
+		return rows;
+	}
+
+	/// <summary>The control of that name on the screen; fails when it is not shown.</summary>
+	public Row Find(string name)
+	{
+		Row row = Rows(Screen()).FirstOrDefault(r => r.name == name);
+		Assert.True(row != null, "not shown: " + name);
+		return row;
+	}
+
+	/// <summary>The map button under the label of level n (1-based).</summary>
+	public static Row LevelButton(string screen, int level)
+	{
+		List<Row> rows = Rows(screen);
+		Row label = rows.First(r => r.name.StartsWith("line1") && r.content == "\"" + level + "\"");
+		return rows.First(r => r.name.StartsWith("selectbutton") && r.x == label.x && r.y == label.y - 22);
+	}
+
+	public void TapLevel(int level)
+	{
+		Tap(LevelButton(Screen(), level).name);
+	}
+
+	/// <summary>A fresh player on the intro of level 1, past the opening cut scene.</summary>
+	public static GameRun FirstLevelIntro()
+	{
+		GameRun game = new GameRun();
+		game.Tap("mainmenubutton");
+		game.SkipCutScene();
+		game.TapLevel(1);
+		return game;
+	}
+
+	/// <summary>Taps the cut scene on until it has gone.</summary>
+	public void SkipCutScene()
+	{
+		for (int i = 0; i < 10 && Screen().Contains("cutscenebackground"); i++)
+		{
+			Tap("cutscenebackground");
+		}
+		Assert.DoesNotContain("cutscenebackground", Screen());
+	}
+
+	static Dictionary<string, string> rightAnswers;
+
+	/// <summary>The answer slot (0-3) that holds the right answer, as a player who knows it sees; a
+	/// first-power-up tutorial that has come up is read and closed first.</summary>
+	public int RightSlot()
+	{
+		for (int i = 0; i < 3 && Screen().Contains("tutorialxbutton"); i++)
+		{
+			Tap("tutorialxbutton");
+		}
+		if (rightAnswers == null)
+		{
+			rightAnswers = new Dictionary<string, string>();
+			foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources", "QQ_Questions.txt")))
+			{
+				string[] cells = line.Split('\t');
+				if (cells[0] == "QUESTION")
+				{
+					rightAnswers.TryAdd(Words(cells[1]), Words(cells[2]));
+				}
+			}
+		}
+		List<Row> rows = Rows(Screen());
+		string question = Text(rows, 180, 360);
+		string answer;
+		Assert.True(rightAnswers.TryGetValue(question, out answer), "no such question: " + question);
+		for (int slot = 0; slot < 4; slot++)
+		{
+			// The answer's one or two lines stand above its button, which is at y 100 - 130 * slot.
+			if (Text(rows, 100 - 130 * slot, 160 - 130 * slot) == answer)
+			{
+				return slot;
+			}
+		}
+		throw new Exception("no right answer on screen: " + answer);
+	}
+
+	/// <summary>The words of the text lines in the middle of the screen between those heights.</summary>
+	static string Text(List<Row> rows, int above, int upTo)
+	{
+		return Words(string.Join(" ", rows.Where(r => r.name.StartsWith("line") && r.x == 0 && r.y > above && r.y <= upTo)
+			.OrderByDescending(r => r.y).Select(r => r.text)));
+	}
+
+	static string Words(string text)
+	{
+		return string.Join(" ", text.Replace("\\n", " ").Split((char[])null, StringSplitOptions.RemoveEmptyEntries));
+	}
+
+	/// <summary>Taps the right answer, or a wrong one (the slot after it), that many times.</summary>
+	public void Answer(bool right, int times = 1)
+	{
+		for (int i = 0; i < times; i++)
+		{
+			int slot = RightSlot();
+			Tap("answerbutton#" + ((right ? slot : slot + 1) % 4 + 1));
+		}
+	}
+
+	/// <summary>The game's clock for lives and waits: seconds counted from the day of the year.</summary>
+	public static int SecondsOfYear()
+	{
+		DateTime now = DateTime.Now;
+		return now.DayOfYear * 86400 + now.Hour * 3600 + now.Minute * 60 + now.Second;
+	}
+
+	/// <summary>The game's day number for the daily reward.</summary>
+	public static int Today()
+	{
+		DateTime now = DateTime.Now;
+		return 365 * now.Year + now.DayOfYear;
+	}
+
+	/// <summary>Runs the game a tenth of a second at a time, giving real time to the network and to
+	/// the Parse answers (task continuations on the thread pool), until done holds (at most 10 s).</summary>
+	public void Until(Func<bool> done)
+	{
+		Stopwatch watch = Stopwatch.StartNew();
+		while (!done() && watch.Elapsed < TimeSpan.FromSeconds(10))
+		{
+			Do("wait 0.1");
+			Thread.Sleep(10);
+		}
+		Assert.True(done(), "timed out\n" + Screen());
+	}
+
 	void Set(string name, string value)
 	{
 		oldSettings[name] = Environment.GetEnvironmentVariable(name);
@@ -191,4 +362,15 @@ public sealed class GameRun : IDisposable
 			}
 		}
 	}
+}
+
+/// <summary>One control as `show` prints it: its name (with #k), position and text or texture.</summary>
+public sealed class Row
+{
+	public string name;
+	public int x, y;
+	public string content;
+
+	/// <summary>The content without its quotes.</summary>
+	public string text { get { return content.Trim('"'); } }
 }

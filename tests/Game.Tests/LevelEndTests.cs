@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -10,122 +8,12 @@ using Xunit;
 /// Issue #7, second half: the level end, the return to the map, lives, the daily reward and
 /// saving, each played from the start on typed commands.
 /// </summary>
-public class LevelEndTests : IDisposable
+public class LevelEndTests
 {
-	readonly List<string> folders = new List<string>();
-
-	public void Dispose()
-	{
-		foreach (string folder in folders)
-		{
-			try
-			{
-				Directory.Delete(folder, true);
-			}
-			catch (IOException)
-			{
-			}
-		}
-	}
-
-	/// <summary>
-	/// A save folder of a new player who has quit once, with these saved values changed (the
-	/// way a player reaches a later level, or a later day, between two runs).
-	/// </summary>
-	string SavedGame(params object[] keysAndValues)
-	{
-		string folder = Path.Combine(Path.GetTempPath(), "level-end-" + Guid.NewGuid().ToString("N"));
-		folders.Add(folder);
-		using (GameRun first = new GameRun(folder))
-		{
-			first.Quit();
-		}
-		SetSaved(folder, keysAndValues);
-		return folder;
-	}
-
-	static void SetSaved(string folder, params object[] keysAndValues)
-	{
-		string file = Path.Combine(folder, "playerprefs.txt");
-		string[] lines = File.ReadAllLines(file);
-		for (int i = 0; i < keysAndValues.Length; i += 2)
-		{
-			string key = (string)keysAndValues[i];
-			int line = Array.FindIndex(lines, l => l.StartsWith("int\t" + key + "\t"));
-			Assert.True(line >= 0, "not saved: " + key);
-			lines[line] = "int\t" + key + "\t" + keysAndValues[i + 1];
-		}
-		File.WriteAllLines(file, lines);
-	}
-
-	/// <summary>The game's clock for lives: seconds counted from the day of the year.</summary>
-	static int SecondsOfYear()
-	{
-		DateTime now = DateTime.Now;
-		return now.DayOfYear * 86400 + now.Hour * 3600 + now.Minute * 60 + now.Second;
-	}
-
-	/// <summary>The game's day number for the daily reward.</summary>
-	static int Today()
-	{
-		DateTime now = DateTime.Now;
-		return 365 * now.Year + now.DayOfYear;
-	}
-
-	/// <summary>Taps the right answer, as a player who knows it.</summary>
-	static void AnswerRight(GameRun game)
-	{
-		game.Tap("answerbutton#" + (RightAnswer(game) + 1));
-	}
-
-	static void AnswerWrong(GameRun game)
-	{
-		game.Tap("answerbutton#" + ((RightAnswer(game) + 1) % 4 + 1));
-	}
-
-	static int RightAnswer(GameRun game)
-	{
-		// A first-power-up tutorial, if one has come up, is read and closed first.
-		for (int i = 0; i < 3 && game.Screen().Contains("tutorialxbutton"); i++)
-		{
-			game.Tap("tutorialxbutton");
-		}
-
-		object example = game.Type("Example").GetProperty("comp").GetValue(null);
-		return (int)example.GetType().GetMethod("getCorrectAnswer").Invoke(example, null);
-	}
-
-	static readonly Regex Row = new Regex(@"^(\S+)\s+\(\s*(-?\d+),\s*(-?\d+)\)\s+(.*)$", RegexOptions.Multiline);
-
-	/// <summary>The screen's rows: name, x, y and content.</summary>
-	static List<Tuple<string, int, int, string>> Rows(string screen)
-	{
-		return Row.Matches(screen).Cast<Match>().Select(m => Tuple.Create(m.Groups[1].Value, int.Parse(m.Groups[2].Value), int.Parse(m.Groups[3].Value), m.Groups[4].Value.TrimEnd())).ToList();
-	}
-
-	/// <summary>Taps the map button under the number of that level.</summary>
-	static void TapLevel(GameRun game, int level)
-	{
-		List<Tuple<string, int, int, string>> rows = Rows(game.Screen());
-		Tuple<string, int, int, string> number = rows.First(r => r.Item1.StartsWith("line1") && r.Item4 == "\"" + level + "\"");
-		Tuple<string, int, int, string> button = rows.First(r => r.Item1.StartsWith("selectbutton") && r.Item2 == number.Item2 && r.Item3 == number.Item3 - 22 && r.Item4 == "MapPuzzleIcon_01");
-		game.Tap(button.Item1);
-	}
-
 	static void StartLevel(GameRun game, int level)
 	{
-		TapLevel(game, level);
+		game.TapLevel(level);
 		game.Tap("startbutton");
-	}
-
-	/// <summary>Taps the cut scene on until it has gone.</summary>
-	static void TapThroughCutScene(GameRun game)
-	{
-		for (int i = 0; i < 10 && game.Screen().Contains("cutscenebackground"); i++)
-		{
-			game.Tap("cutscenebackground");
-		}
-		Assert.DoesNotContain("cutscenebackground", game.Screen());
 	}
 
 	/// <summary>Plays the level through with right answers and comes back to the map.</summary>
@@ -134,11 +22,11 @@ public class LevelEndTests : IDisposable
 		StartLevel(game, level);
 		for (int i = 0; i < 10 && !game.Screen().Contains("Wow!"); i++)
 		{
-			AnswerRight(game);
+			game.Answer(true);
 		}
 		BackToMap(game);
 		game.Do("wait 4");
-		TapThroughCutScene(game);
+		game.SkipCutScene();
 	}
 
 	/// <summary>Closes the level's result and event popups until the map is shown.</summary>
@@ -180,22 +68,20 @@ public class LevelEndTests : IDisposable
 	/// <summary>The lives count the map shows beside the heart.</summary>
 	static string LivesShown(GameRun game)
 	{
-		List<Tuple<string, int, int, string>> rows = Rows(game.Screen());
-		Tuple<string, int, int, string> heart = rows.First(r => r.Item1 == "livesicon");
-		return rows.First(r => r.Item1.StartsWith("text") && r.Item2 == heart.Item2 + 45 && r.Item3 > heart.Item3).Item4;
+		List<Row> rows = GameRun.Rows(game.Screen());
+		Row heart = rows.First(r => r.name == "livesicon");
+		return rows.First(r => r.name.StartsWith("text") && r.x == heart.x + 45 && r.y > heart.y).content;
 	}
 
 	[Fact]
 	public void APerfectRoundUnlocksTheNextLevelAndOpensItsRewardChest()
 	{
-		using (GameRun game = new GameRun(SavedGame("Level", 2)))
+		using (GameRun first = new GameRun())
+		using (GameRun game = first.Resume("Level", 2))
 		{
 			game.Tap("mainmenubutton");
 			StartLevel(game, 3);
-			for (int i = 0; i < 5; i++)
-			{
-				AnswerRight(game);
-			}
+			game.Answer(true, 5);
 
 			// Level 3's reward is 2 lives; with lives full it becomes two 50:50s.
 			string screen = game.WaitFor("popupbutton", 5);
@@ -211,16 +97,11 @@ public class LevelEndTests : IDisposable
 	[Fact]
 	public void ANearMissCostsALifeAndItsPaidContinueFailsUnpaidLeavingTheBrokenHeart()
 	{
-		using (GameRun game = new GameRun())
+		using (GameRun game = GameRun.FirstLevelIntro())
 		{
-			game.Tap("mainmenubutton");
-			TapThroughCutScene(game);
-			StartLevel(game, 1);
-			for (int i = 0; i < 4; i++)
-			{
-				AnswerRight(game);
-			}
-			AnswerWrong(game);
+			game.Tap("startbutton");
+			game.Answer(true, 4);
+			game.Answer(false);
 
 			string screen = game.WaitFor("Answer_X.png", 5);
 			Shown(screen, "\"So close! You lose a life, but you can\\ncontinue.\"");
@@ -256,15 +137,13 @@ public class LevelEndTests : IDisposable
 	[Fact]
 	public void APaidContinueGivesTheLifeBackAndResumesAtTheMissedQuestion()
 	{
-		using (GameRun game = new GameRun(SavedGame("Level", 1)))
+		using (GameRun first = new GameRun())
+		using (GameRun game = first.Resume("Level", 1))
 		{
 			game.Tap("mainmenubutton");
 			StartLevel(game, 2);
-			for (int i = 0; i < 4; i++)
-			{
-				AnswerRight(game);
-			}
-			AnswerWrong(game);
+			game.Answer(true, 4);
+			game.Answer(false);
 			game.WaitFor("Answer_X.png", 5);
 			game.Tap("startbutton");
 
@@ -278,7 +157,7 @@ public class LevelEndTests : IDisposable
 			string screen = game.Screen();
 			Shown(screen, "\"5/5\"");
 			Assert.DoesNotContain("popupbackground", screen);
-			AnswerRight(game);
+			game.Answer(true);
 			Shown(game.Screen(), "\"Wow! A perfect round!\"");
 			Assert.Equal("2", game.Saved("Level"));
 		}
@@ -287,15 +166,10 @@ public class LevelEndTests : IDisposable
 	[Fact]
 	public void TheFirstLevelWonMarchesTheDotsToLevelTwoThenPlaysTheCutSceneAfterIt()
 	{
-		using (GameRun game = new GameRun())
+		using (GameRun game = GameRun.FirstLevelIntro())
 		{
-			game.Tap("mainmenubutton");
-			TapThroughCutScene(game);
-			StartLevel(game, 1);
-			for (int i = 0; i < 5; i++)
-			{
-				AnswerRight(game);
-			}
+			game.Tap("startbutton");
+			game.Answer(true, 5);
 			Shown(game.Screen(), "\"Wow! A perfect round!\"");
 			game.Tap("popupbutton");
 			Shown(game.Screen(), "\"Level Beginner\"");
@@ -306,8 +180,8 @@ public class LevelEndTests : IDisposable
 			Assert.DoesNotContain("MapPuzzleDot_01", screen);
 			screen = game.WaitFor("\"Splendid start! Every level you\\nbeat moves you one step along\\nthe map.\"", 5);
 			Assert.Equal(4, Count(screen, "MapPuzzleDot_01"));
-			TapThroughCutScene(game);
-			TapLevel(game, 2);
+			game.SkipCutScene();
+			game.TapLevel(2);
 			Shown(game.Screen(), "\"Level 2 - Science and Nature\"");
 		}
 	}
@@ -315,14 +189,12 @@ public class LevelEndTests : IDisposable
 	[Fact]
 	public void ALevelWonShowsItsQuestTrophyAndAchievementsOneAtATimeThenTheCutSceneBeforeTheMarch()
 	{
-		using (GameRun game = new GameRun(SavedGame("Chapter", 1, "Level", 8)))
+		using (GameRun first = new GameRun())
+		using (GameRun game = first.Resume("Chapter", 1, "Level", 8))
 		{
 			game.Tap("mainmenubutton");
 			StartLevel(game, 19);
-			for (int i = 0; i < 5; i++)
-			{
-				AnswerRight(game);
-			}
+			game.Answer(true, 5);
 			game.Tap("popupbutton");
 
 			string screen = game.Screen();
@@ -346,7 +218,7 @@ public class LevelEndTests : IDisposable
 			int dots = Count(screen, "MapPuzzleDot_01");
 			game.Do("wait 3");
 			Assert.Equal(dots, Count(game.Screen(), "MapPuzzleDot_01"));
-			TapThroughCutScene(game);
+			game.SkipCutScene();
 			game.Do("wait 3");
 			Assert.True(Count(game.Screen(), "MapPuzzleDot_01") > dots, game.Screen());
 			Assert.Equal("9", game.Saved("Level"));
@@ -356,119 +228,125 @@ public class LevelEndTests : IDisposable
 	[Fact]
 	public void TheLastLifeLostShowsTheNoLivesCountdownItsStoreAndALifeComingBackPerPeriod()
 	{
-		string folder = SavedGame("numLives", 1, "TokenTime", SecondsOfYear() + 1200);
-		using (GameRun game = new GameRun(folder))
+		using (GameRun first = new GameRun())
 		{
-			game.Tap("mainmenubutton");
-			TapThroughCutScene(game);
-			Assert.Equal("\"1\"", LivesShown(game));
-			StartLevel(game, 1);
-			AnswerWrong(game);
-			game.Tap("startbutton");
-			Assert.Equal("0", game.Saved("numLives"));
+			using (GameRun game = first.Resume("numLives", 1, "TokenTime", GameRun.SecondsOfYear() + 1200))
+			{
+				game.Tap("mainmenubutton");
+				game.SkipCutScene();
+				Assert.Equal("\"1\"", LivesShown(game));
+				StartLevel(game, 1);
+				game.Answer(false);
+				game.Tap("startbutton");
+				Assert.Equal("0", game.Saved("numLives"));
 
-			// Play again with no life left: the countdown to the next life, 20 minutes away.
-			game.Tap("startbutton");
-			string screen = game.Screen();
-			Assert.Matches("\"You are out of lives! Your next\\\\nlife arrives in 00:(19|20):\\d\\d\\.", screen);
-			string before = Rows(screen).First(r => r.Item1 == "popuptext2").Item4;
-			Thread.Sleep(1100);
-			game.Do("wait 1");
-			Assert.NotEqual(before, Rows(game.Screen()).First(r => r.Item1 == "popuptext2").Item4);
+				// Play again with no life left: the countdown to the next life, 20 minutes away.
+				game.Tap("startbutton");
+				string screen = game.Screen();
+				Assert.Matches("\"You are out of lives! Your next\\\\nlife arrives in 00:(19|20):\\d\\d\\.", screen);
+				string before = GameRun.Rows(screen).First(r => r.name == "popuptext2").content;
+				Thread.Sleep(1100);
+				game.Do("wait 1");
+				Assert.NotEqual(before, GameRun.Rows(game.Screen()).First(r => r.name == "popuptext2").content);
 
-			game.Tap("popupbutton");
-			screen = game.Screen();
-			Shown(screen, "\"Lives\"");
-			Shown(screen, "\"Refill Lives\"");
-			game.Tap("popupbackbutton", "popupxbutton", "popupbutton");
-			Shown(game.Screen(), "-- screen: map");
-			Assert.Equal("\"0\"", LivesShown(game));
-			game.Quit();
-		}
+				game.Tap("popupbutton");
+				screen = game.Screen();
+				Shown(screen, "\"Lives\"");
+				Shown(screen, "\"Refill Lives\"");
+				game.Tap("popupbackbutton", "popupxbutton", "popupbutton");
+				Shown(game.Screen(), "-- screen: map");
+				Assert.Equal("\"0\"", LivesShown(game));
+				game.Quit();
+			}
 
-		// A period (TimeToNewToken1, 30 minutes) and a bit later, two lives have come back.
-		SetSaved(folder, "TokenTime", SecondsOfYear() - 1801);
-		using (GameRun game = new GameRun(folder))
-		{
-			game.Tap("mainmenubutton");
-			Assert.Equal("\"2\"", LivesShown(game));
-			Assert.Equal("2", game.Saved("numLives"));
-			Assert.InRange(int.Parse(game.Saved("TokenTime")) - SecondsOfYear(), 1790, 1800);
-			game.Quit();
-		}
+			// A period (TimeToNewToken1, 30 minutes) and a bit later, two lives have come back.
+			GameRun.Edit(first.folder, "TokenTime", GameRun.SecondsOfYear() - 1801);
+			using (GameRun game = new GameRun(first.folder))
+			{
+				game.Tap("mainmenubutton");
+				Assert.Equal("\"2\"", LivesShown(game));
+				Assert.Equal("2", game.Saved("numLives"));
+				Assert.InRange(int.Parse(game.Saved("TokenTime")) - GameRun.SecondsOfYear(), 1790, 1800);
+				game.Quit();
+			}
 
-		// After a long time away lives refill only up to MaxRegenTokens, and the countdown goes.
-		SetSaved(folder, "TokenTime", SecondsOfYear() - 100000);
-		using (GameRun game = new GameRun(folder))
-		{
-			game.Tap("mainmenubutton");
-			Assert.Equal("\"5\"", LivesShown(game));
-			Assert.DoesNotMatch("\"\\(\\d\\d:\\d\\d\\)\"", game.Screen());
+			// After a long time away lives refill only up to MaxRegenTokens, and the countdown goes.
+			GameRun.Edit(first.folder, "TokenTime", GameRun.SecondsOfYear() - 100000);
+			using (GameRun game = new GameRun(first.folder))
+			{
+				game.Tap("mainmenubutton");
+				Assert.Equal("\"5\"", LivesShown(game));
+				Assert.DoesNotMatch("\"\\(\\d\\d:\\d\\d\\)\"", game.Screen());
+			}
 		}
 	}
 
 	[Fact]
 	public void TheFirstPlayOfADayAddsThatDaysLivesAndThePauseMenuShowsTheStreak()
 	{
-		string folder = SavedGame("Level", 1, "LastPlayDate", Today() - 1, "TodaysDayNum", 4, "numLives", 1, "TokenTime", SecondsOfYear() + 1000);
-		using (GameRun game = new GameRun(folder))
+		using (GameRun first = new GameRun())
 		{
-			game.Tap("mainmenubutton");
-			string screen = game.Screen();
-			Shown(screen, "\"Daily Rewards\"");
-			Shown(screen, "\"Today is Day 5\"");
-			Shown(screen, "\"Play on day 5 to win 5 life\"");
-			Assert.Equal("6", game.Saved("numLives"));
-			Assert.Equal("5", game.Saved("TodaysDayNum"));
-			game.Tap("popupxbutton");
-			Assert.Equal("\"6\"", LivesShown(game));
+			using (GameRun game = first.Resume("Level", 1, "LastPlayDate", GameRun.Today() - 1, "TodaysDayNum", 4, "numLives", 1, "TokenTime", GameRun.SecondsOfYear() + 1000))
+			{
+				game.Tap("mainmenubutton");
+				string screen = game.Screen();
+				Shown(screen, "\"Daily Rewards\"");
+				Shown(screen, "\"Today is Day 5\"");
+				Shown(screen, "\"Play on day 5 to win 5 life\"");
+				Assert.Equal("6", game.Saved("numLives"));
+				Assert.Equal("5", game.Saved("TodaysDayNum"));
+				game.Tap("popupxbutton");
+				Assert.Equal("\"6\"", LivesShown(game));
 
-			// After day 5 the streak starts again at day 1.
-			game.Tap("pauseButton", "popupbutton#3");
-			screen = game.Screen();
-			Shown(screen, "\"Tomorrow is Day 1\"");
-			Shown(screen, "\"Play on day 3 to win 3 life\"");
-			game.Quit();
-		}
+				// After day 5 the streak starts again at day 1.
+				game.Tap("pauseButton", "popupbutton#3");
+				screen = game.Screen();
+				Shown(screen, "\"Tomorrow is Day 1\"");
+				Shown(screen, "\"Play on day 3 to win 3 life\"");
+				game.Quit();
+			}
 
-		// A second play on the same day gives nothing more.
-		using (GameRun game = new GameRun(folder))
-		{
-			game.Tap("mainmenubutton");
-			Assert.DoesNotContain("Daily Rewards", game.Screen());
-			Assert.Equal("\"6\"", LivesShown(game));
+			// A second play on the same day gives nothing more.
+			using (GameRun game = new GameRun(first.folder))
+			{
+				game.Tap("mainmenubutton");
+				Assert.DoesNotContain("Daily Rewards", game.Screen());
+				Assert.Equal("\"6\"", LivesShown(game));
+			}
 		}
 	}
 
 	[Fact]
 	public void QuitAndRestartResumesTheSameLevelLivesAndPowerUps()
 	{
-		string folder = SavedGame("Level", 2);
-		using (GameRun game = new GameRun(folder))
+		using (GameRun first = new GameRun())
 		{
-			game.Tap("mainmenubutton");
-			WinLevel(game, 3);
-			WinLevel(game, 4);
-			StartLevel(game, 5);
-			AnswerWrong(game);
-			game.Tap("startbutton", "popupbutton");
-			Shown(game.Screen(), "-- screen: map");
-			game.Quit();
-		}
+			using (GameRun game = first.Resume("Level", 2))
+			{
+				game.Tap("mainmenubutton");
+				WinLevel(game, 3);
+				WinLevel(game, 4);
+				StartLevel(game, 5);
+				game.Answer(false);
+				game.Tap("startbutton", "popupbutton");
+				Shown(game.Screen(), "-- screen: map");
+				game.Quit();
+			}
 
-		using (GameRun game = new GameRun(folder))
-		{
-			game.Tap("mainmenubutton");
-			Assert.Equal("\"4\"", LivesShown(game));
-			string screen = game.Screen();
-			Assert.True(Regex.IsMatch(screen, "\"\\((29|30):\\d\\d\\)\""), screen);
-			TapLevel(game, 5);
-			screen = game.Screen();
-			Shown(screen, "\"Level 5 - Arts and Literature\"");
-			// Level 3's chest gave two 50:50s; the Passes are as they were.
-			List<string> counts = Rows(screen).Where(r => r.Item1.StartsWith("poweruptext")).Select(r => r.Item4).ToList();
-			Assert.Contains("\"x5\"", counts);
-			Assert.Contains("\"x3\"", counts);
+			using (GameRun game = new GameRun(first.folder))
+			{
+				game.Tap("mainmenubutton");
+				Assert.Equal("\"4\"", LivesShown(game));
+				string screen = game.Screen();
+				Assert.True(Regex.IsMatch(screen, "\"\\((29|30):\\d\\d\\)\""), screen);
+				game.TapLevel(5);
+				screen = game.Screen();
+				Shown(screen, "\"Level 5 - Arts and Literature\"");
+				// Level 3's chest gave two 50:50s; the Passes are as they were.
+				List<string> counts = GameRun.Rows(screen).Where(r => r.name.StartsWith("poweruptext")).Select(r => r.content).ToList();
+				Assert.Contains("\"x5\"", counts);
+				Assert.Contains("\"x3\"", counts);
+			}
 		}
 	}
 }

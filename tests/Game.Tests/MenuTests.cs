@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
@@ -12,76 +11,18 @@ using Xunit;
 public class MenuTests
 {
 	/// <summary>
-	/// One control as `show` prints it.
-	/// </summary>
-	class Entry
-	{
-		public string name;
-		public int x;
-		public int y;
-		public string text;
-	}
-
-	/// <summary>
 	/// A save at level 13 (chapter 2, level 3), where quests have begun, with the trophies and
 	/// achievements of the levels before it already won so that no other popup comes first.
 	/// </summary>
-	static readonly string[] Level13 = {
-		"Chapter=1", "Level=2",
-		"DoesPlayerOwnTrophies0=1", "DoesPlayerOwnTrophies1=1", "DoesPlayerOwnTrophies2=1",
-		"AchievementsWon0=1", "AchievementsWon1=1", "AchievementsWon3=1",
+	static readonly object[] Level13 = {
+		"Chapter", 1, "Level", 2,
+		"DoesPlayerOwnTrophies0", 1, "DoesPlayerOwnTrophies1", 1, "DoesPlayerOwnTrophies2", 1,
+		"AchievementsWon0", 1, "AchievementsWon1", 1, "AchievementsWon3", 1,
 	};
-
-	static readonly Dictionary<string, string> RightAnswers = LoadRightAnswers();
-
-	static Dictionary<string, string> LoadRightAnswers()
-	{
-		Dictionary<string, string> answers = new Dictionary<string, string>();
-		foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources", "QQ_Questions.txt")))
-		{
-			string[] cells = line.Split('\t');
-			if (cells[0] == "QUESTION" && !answers.ContainsKey(Words(cells[1])))
-			{
-				answers[Words(cells[1])] = Words(cells[2]);
-			}
-		}
-		return answers;
-	}
-
-	static string Words(string text)
-	{
-		return string.Join(" ", text.Replace("\\n", " ").Split((char[])null, StringSplitOptions.RemoveEmptyEntries));
-	}
-
-	static List<Entry> Entries(string screen)
-	{
-		List<Entry> entries = new List<Entry>();
-		foreach (string line in screen.Split('\n'))
-		{
-			Match match = Regex.Match(line.TrimEnd('\r'), @"^(\S+)\s+\(\s*(-?\d+),\s*(-?\d+)\)\s+(.*)$");
-			if (match.Success)
-			{
-				Entry entry = new Entry();
-				entry.name = match.Groups[1].Value;
-				entry.x = int.Parse(match.Groups[2].Value);
-				entry.y = int.Parse(match.Groups[3].Value);
-				entry.text = match.Groups[4].Value.Trim('"');
-				entries.Add(entry);
-			}
-		}
-		return entries;
-	}
-
-	static Entry Find(GameRun game, string name)
-	{
-		Entry entry = Entries(game.Screen()).FirstOrDefault(e => e.name == name);
-		Assert.True(entry != null, "not shown: " + name);
-		return entry;
-	}
 
 	static string Title(GameRun game)
 	{
-		return Find(game, "popupTitle").text;
+		return game.Find("popupTitle").text;
 	}
 
 	/// <summary>
@@ -90,10 +31,7 @@ public class MenuTests
 	static void Play(GameRun game)
 	{
 		game.Tap("mainmenubutton");
-		for (int i = 0; i < 5 && game.Screen().Contains("cutscenebackground"); i++)
-		{
-			game.Tap("cutscenebackground");
-		}
+		game.SkipCutScene();
 	}
 
 	/// <summary>
@@ -102,45 +40,27 @@ public class MenuTests
 	/// </summary>
 	static void BeatLevel(GameRun game, int level)
 	{
-		List<Entry> map = Entries(game.Screen());
-		Entry label = map.First(e => e.name.StartsWith("line1") && e.text == level.ToString());
-		game.Tap(map.First(e => e.name.StartsWith("selectbutton") && e.x == label.x && e.y == label.y - 22).name, "startbutton");
+		game.TapLevel(level);
+		game.Tap("startbutton");
 		for (int i = 0; i < 20 && !game.Screen().Contains("popupTitle"); i++)
 		{
-			List<Entry> quiz = Entries(game.Screen());
-			string question = Words(string.Join(" ", quiz.Where(e => e.name.StartsWith("line") && e.y > 180 && e.y < 360).OrderByDescending(e => e.y).Select(e => e.text)));
-			Assert.True(RightAnswers.ContainsKey(question), "no such question: " + question);
-			Entry right = quiz.First(b => b.name.StartsWith("answerbutton")
-				&& Words(string.Join(" ", quiz.Where(e => e.name.StartsWith("line") && e.x == b.x && e.y > b.y && e.y <= b.y + 60).OrderByDescending(e => e.y).Select(e => e.text))) == RightAnswers[question]);
-			game.Tap(right.name);
+			game.Answer(true);
 		}
 		game.WaitFor("\"Continue\"", 5f);
 		game.Tap("popupbutton");
 	}
 
 	/// <summary>
-	/// Runs the game once for a new player and quits, changes its save (KEY=VALUE, ints), and
+	/// Runs the game once for a new player and quits, changes its save (key, value, ... ints), and
 	/// plays on from that save, on the map.
 	/// </summary>
-	static void FromSave(string[] changes, Action<GameRun> play)
+	static void FromSave(object[] changes, Action<GameRun> play)
 	{
 		using (GameRun first = new GameRun())
+		using (GameRun game = first.Resume(changes))
 		{
-			first.Quit();
-			string file = Path.Combine(first.folder, "playerprefs.txt");
-			List<string> lines = File.ReadAllLines(file).ToList();
-			foreach (string change in changes)
-			{
-				string[] pair = change.Split('=');
-				lines.RemoveAll(line => line.StartsWith("int\t" + pair[0] + "\t"));
-				lines.Add("int\t" + pair[0] + "\t" + pair[1]);
-			}
-			File.WriteAllLines(file, lines);
-			using (GameRun game = new GameRun(first.folder))
-			{
-				Play(game);
-				play(game);
-			}
+			Play(game);
+			play(game);
 		}
 	}
 
@@ -169,7 +89,7 @@ public class MenuTests
 			Assert.Contains("Thank you for playing!", game.Screen());
 			game.Tap("popupbackbutton", "popupbutton#2");
 			Assert.Equal("Notices", Title(game));
-			Assert.Equal("Version number: unknown", Find(game, "popuptext2").text);
+			Assert.Equal("Version number: unknown", game.Find("popuptext2").text);
 
 			game.Tap("popupxbutton");
 			string screen = game.Screen();
@@ -187,7 +107,7 @@ public class MenuTests
 			Play(game);
 			game.Tap("pauseButton", "popupbutton#6", "popupbutton#2");
 			Assert.Equal("Notices", Title(game));
-			Assert.Equal(wad.version, Find(game, "popuptext2").text);
+			Assert.Equal(wad.version, game.Find("popuptext2").text);
 		}
 	}
 
@@ -198,11 +118,11 @@ public class MenuTests
 		{
 			Play(game);
 			game.Tap("pauseButton", "popupbutton#4");
-			Assert.Equal("Music Volume", Find(game, "title#1").text);
+			Assert.Equal("Music Volume", game.Find("title#1").text);
 			// The track is 576 units long and both volumes start at a half.
 			game.Do("drag slider#1 -144", "drag slider#2 144");
-			Assert.Equal(-144, Find(game, "slider#1").x);
-			Assert.Equal(144, Find(game, "slider#2").x);
+			Assert.Equal(-144, game.Find("slider#1").x);
+			Assert.Equal(144, game.Find("slider#2").x);
 			game.Tap("popupxbutton");
 			Assert.Equal("250", game.Saved("MusicVol"));
 			Assert.Equal("750", game.Saved("SFXVol"));
@@ -212,8 +132,8 @@ public class MenuTests
 			{
 				Play(again);
 				again.Tap("pauseButton", "popupbutton#4");
-				Assert.Equal(-144, Find(again, "slider#1").x);
-				Assert.Equal(144, Find(again, "slider#2").x);
+				Assert.Equal(-144, again.Find("slider#1").x);
+				Assert.Equal(144, again.Find("slider#2").x);
 			}
 		}
 	}
@@ -238,15 +158,15 @@ public class MenuTests
 
 			game.Tap("popupbackbutton", "popupbutton#3");
 			Assert.Equal("Achievements", Title(game));
-			Assert.Equal("Level Beginner (0%)", Find(game, "achievementtitle#1").text);
+			Assert.Equal("Level Beginner (0%)", game.Find("achievementtitle#1").text);
 			game.Tap("page2button");
-			Assert.Equal("Halfway There (0%)", Find(game, "achievementtitle#1").text);
-			Assert.Equal("Page 2/2", Find(game, "popuptext2").text);
+			Assert.Equal("Halfway There (0%)", game.Find("achievementtitle#1").text);
+			Assert.Equal("Page 2/2", game.Find("popuptext2").text);
 
 			game.Tap("popupbackbutton", "popupbutton#4");
 			Assert.Equal("Stats", Title(game));
-			Assert.Equal("0/15", Find(game, "data2").text);
-			Assert.Equal("0/30", Find(game, "data3").text);
+			Assert.Equal("0/15", game.Find("data2").text);
+			Assert.Equal("0/30", game.Find("data3").text);
 		}
 	}
 
@@ -264,7 +184,7 @@ public class MenuTests
 	[Fact]
 	public void TheLastQuestOfASetBeatenShowsItsPopupAndPaysTheSetReward()
 	{
-		FromSave(Level13.Concat(new[] { "HasPlayerBeatenQuests0=2", "HasPlayerBeatenQuests1=65535", "HasPlayerBeatenQuests2=65535" }).ToArray(), game =>
+		FromSave(Level13.Concat(new object[] { "HasPlayerBeatenQuests0", 2, "HasPlayerBeatenQuests1", 65535, "HasPlayerBeatenQuests2", 65535 }).ToArray(), game =>
 		{
 			BeatLevel(game, 13);
 			game.WaitFor("\"Quest complete!\"", 5f);
@@ -275,7 +195,7 @@ public class MenuTests
 
 			// Set 0 pays QUESTREWARDS slot 0, three lives, or three 50:50s when lives are full.
 			Assert.Equal("Quest Reward", Title(game));
-			Assert.Equal("3 x 50:50 power-ups", Find(game, "popuptext2").text);
+			Assert.Equal("3 x 50:50 power-ups", game.Find("popuptext2").text);
 			Assert.Equal("6", game.Saved("numPowerUps1"));
 		});
 	}
@@ -286,13 +206,13 @@ public class MenuTests
 		FromSave(Level13, game =>
 		{
 			game.Tap("pauseButton", "popupbutton#2", "popupbutton#1");
-			Assert.Equal("Answer 10 questions in a row correctly", Find(game, "quest2Label").text);
+			Assert.Equal("Answer 10 questions in a row correctly", game.Find("quest2Label").text);
 			game.Tap("quest2background");
-			Assert.StartsWith("Skip this quest", Find(game, "popuptext2").text);
+			Assert.StartsWith("Skip this quest", game.Find("popuptext2").text);
 			game.Tap("page1button");
 
 			Assert.Equal("Quest complete!", Title(game));
-			Assert.Equal("Complete!", Find(game, "quest2Label2").text);
+			Assert.Equal("Complete!", game.Find("quest2Label2").text);
 			Assert.Equal("65535", game.Saved("HasPlayerBeatenQuests1"));
 			Assert.Equal("0", game.Saved("HasPlayerBeatenQuests0"));
 		});
@@ -301,17 +221,17 @@ public class MenuTests
 	[Fact]
 	public void ReachingATrophysLevelFindsItAndShowsItOnTheTrophyMap()
 	{
-		FromSave(new[] { "Level=1", "AchievementsWon0=1" }, game =>
+		FromSave(new object[] { "Level", 1, "AchievementsWon0", 1 }, game =>
 		{
 			// The first trophy's level index is 2, reached when level 2 is beaten.
 			BeatLevel(game, 2);
 			game.WaitFor("\"You found a trophy!\"", 5f);
-			Assert.Equal("The Bronze Quill", Find(game, "popuptext2").text);
+			Assert.Equal("The Bronze Quill", game.Find("popuptext2").text);
 			Assert.Equal("1", game.Saved("DoesPlayerOwnTrophies0"));
 
 			game.Tap("popupbutton");
 			Assert.Equal("Trophies", Title(game));
-			Assert.Equal("TrophyFragment_04.png", Find(game, "trophyMapImage").text);
+			Assert.Equal("TrophyFragment_04.png", game.Find("trophyMapImage").text);
 		});
 	}
 
@@ -323,8 +243,8 @@ public class MenuTests
 			Play(game);
 			BeatLevel(game, 1);
 			game.WaitFor("\"Achievement won!\"", 5f);
-			Assert.Equal("Level Beginner", Find(game, "popuptext2").text);
-			Assert.Equal("You completed your first level!", Find(game, "popuptext3").text);
+			Assert.Equal("Level Beginner", game.Find("popuptext2").text);
+			Assert.Equal("You completed your first level!", game.Find("popuptext3").text);
 			Assert.Equal("1", game.Saved("AchievementsWon0"));
 
 			game.Tap("popupxbutton");

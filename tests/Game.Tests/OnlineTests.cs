@@ -1,15 +1,12 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Text.Json;
-using System.Text.RegularExpressions;
-using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -74,45 +71,6 @@ public class OnlineTests
 		}
 	}
 
-	sealed class Entry
-	{
-		public string name;
-		public int x;
-		public int y;
-		public string content;
-	}
-
-	static readonly Regex ScreenLine = new Regex(@"^(\S+)\s+\(\s*(-?\d+),\s*(-?\d+)\)\s+(.*)$");
-
-	static List<Entry> Entries(string screen)
-	{
-		List<Entry> entries = new List<Entry>();
-		foreach (string line in screen.Split('\n'))
-		{
-			Match match = ScreenLine.Match(line.TrimEnd('\r'));
-			if (match.Success)
-			{
-				entries.Add(new Entry { name = match.Groups[1].Value, x = int.Parse(match.Groups[2].Value), y = int.Parse(match.Groups[3].Value), content = match.Groups[4].Value });
-			}
-		}
-		return entries;
-	}
-
-	/// <summary>
-	/// Runs the game a tenth of a second at a time, giving real time to the network and to the
-	/// Parse answers (task continuations on the thread pool), until done holds (at most 10 s).
-	/// </summary>
-	static void Until(GameRun game, Func<bool> done)
-	{
-		Stopwatch watch = Stopwatch.StartNew();
-		while (!done() && watch.Elapsed < TimeSpan.FromSeconds(10))
-		{
-			game.Do("wait 0.1");
-			Thread.Sleep(10);
-		}
-		Assert.True(done(), "timed out\n" + game.Screen());
-	}
-
 	/// <summary>The progress stored for that Facebook id in the Parse folder, or null.</summary>
 	static long? StoredProgress(string parseFolder, string facebookId)
 	{
@@ -163,11 +121,9 @@ public class OnlineTests
 				using (GameRun game = new GameRun(annFolder, asAnn))
 				{
 					game.Quit();
+					Assert.Equal("0", game.Saved("Level"));
 				}
-				string prefs = Path.Combine(annFolder, "playerprefs.txt");
-				string[] lines = File.ReadAllLines(prefs);
-				Assert.Contains("int\tLevel\t0", lines);
-				File.WriteAllLines(prefs, lines.Select(l => l == "int\tLevel\t0" ? "int\tLevel\t6" : l));
+				GameRun.Edit(annFolder, "Level", 6);
 
 				int pills;
 				using (GameRun game = new GameRun(annFolder, asAnn))
@@ -178,14 +134,14 @@ public class OnlineTests
 					Assert.Contains("\"+3\"", screen);
 
 					game.Tap("fblogo");
-					Until(game, () => game.Saved("likedonfacebook") == "1");
+					game.Until(() => game.Saved("likedonfacebook") == "1");
 					Assert.Equal((pills + 3).ToString(), game.Saved("numPowerUps0"));
 					Assert.Equal((long?)0, StoredProgress(parse, "100"));
 					Assert.DoesNotContain("fblogo", game.Screen());
 
 					// Entering the map pushes the level to Parse.
 					game.Tap("mainmenubutton");
-					Until(game, () => StoredProgress(parse, "100") == 6);
+					game.Until(() => StoredProgress(parse, "100") == 6);
 					game.Quit();
 				}
 
@@ -193,13 +149,14 @@ public class OnlineTests
 				using (GameRun game = new GameRun(null, new Dictionary<string, string> { { "PARSE_DATA_PATH", parse }, { "FACEBOOK_USER_FILE", bob } }))
 				{
 					game.Tap("fblogo");
-					Until(game, () => StoredProgress(parse, "200") == 0);
-					game.Tap("mainmenubutton", "cutscenebackground", "cutscenebackground");
+					game.Until(() => StoredProgress(parse, "200") == 0);
+					game.Tap("mainmenubutton");
+					game.SkipCutScene();
 					game.Do("drag 300");
-					Until(game, () => game.Screen().Contains("fbframe"));
-					List<Entry> entries = Entries(game.Screen());
-					Entry level7 = entries.Single(e => e.name.StartsWith("line1") && e.content == "\"7\"");
-					Entry frame = entries.Single(e => e.name == "fbframe");
+					game.Until(() => game.Screen().Contains("fbframe"));
+					List<Row> entries = GameRun.Rows(game.Screen());
+					Row level7 = entries.Single(e => e.name.StartsWith("line1") && e.content == "\"7\"");
+					Row frame = entries.Single(e => e.name == "fbframe");
 					Assert.Contains(entries, e => e.name.StartsWith("selectbutton") && e.x == level7.x && e.y == frame.y);
 					Assert.Equal(level7.x + 75, frame.x);
 					Assert.Contains("/100.png", pictures.requested);
@@ -211,7 +168,7 @@ public class OnlineTests
 				{
 					int asked = pictures.requested.Count(p => p == "/200.png");
 					game.Tap("fblogo");
-					Until(game, () => pictures.requested.Count(p => p == "/200.png") > asked);
+					game.Until(() => pictures.requested.Count(p => p == "/200.png") > asked);
 					game.Do("wait 1");
 					Assert.Equal((pills + 3).ToString(), game.Saved("numPowerUps0"));
 				}
@@ -230,7 +187,7 @@ public class OnlineTests
 		using (GameRun game = new GameRun(null, new Dictionary<string, string> { { "PARSE_DATA_PATH", parse }, { "FACEBOOK_USER_FILE", Path.Combine(parse, "none.json") } }))
 		{
 			game.Tap("fblogo");
-			Until(game, () => game.printed.Contains("DID NOT LOG IN"));
+			game.Until(() => game.printed.Contains("DID NOT LOG IN"));
 			Assert.Contains("fblogo", game.Screen());
 			game.Tap("mainmenubutton");
 			Assert.Contains("-- screen: map", game.Screen());
@@ -283,10 +240,12 @@ public class OnlineTests
 					Assert.True(File.Exists(Path.Combine(folder, "texts")));
 
 					// pause -> More -> Notices shows the data version.
-					game.Tap("mainmenubutton", "cutscenebackground", "cutscenebackground", "pausebutton", "popupbutton#6", "popupbutton#2");
+					game.Tap("mainmenubutton");
+					game.SkipCutScene();
+					game.Tap("pausebutton", "popupbutton#6", "popupbutton#2");
 					string screen = game.Screen();
 					Assert.Contains("\"Notices\"", screen);
-					Assert.Equal("\"" + version + "\"", Entries(screen).Single(e => e.name == "popuptext2").content);
+					Assert.Equal("\"" + version + "\"", GameRun.Rows(screen).Single(e => e.name == "popuptext2").content);
 					game.Quit();
 				}
 			}
@@ -310,7 +269,7 @@ public class OnlineTests
 		using (GameRun game = new GameRun(null, new Dictionary<string, string> { { "GAME_DATA_URL", bucket.url } }))
 		{
 			Assert.Contains("/data/android/texts/live/texts.txt", bucket.requested);
-			Assert.Equal("\"Play\"", Entries(game.Screen()).Single(e => e.name == "mainmenulabel").content);
+			Assert.Equal("\"Play\"", GameRun.Rows(game.Screen()).Single(e => e.name == "mainmenulabel").content);
 		}
 	}
 }

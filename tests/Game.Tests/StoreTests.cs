@@ -1,7 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -11,53 +8,6 @@ using Xunit;
 /// </summary>
 public class StoreTests
 {
-	/// <summary>
-	/// Closes the run before (it is not used again) and restarts its save with the saved ints
-	/// given (key, value, ...) changed, as a player who got that far would have them.
-	/// </summary>
-	static GameRun Resume(GameRun before, Dictionary<string, string> settings, params object[] keysAndValues)
-	{
-		before.Quit();
-		string file = Path.Combine(before.folder, "playerprefs.txt");
-		List<string> lines = File.ReadAllLines(file).ToList();
-		for (int i = 0; i < keysAndValues.Length; i += 2)
-		{
-			string key = (string)keysAndValues[i];
-			string line = "int\t" + key + "\t" + keysAndValues[i + 1];
-			int at = lines.FindIndex(l => l.Split('\t')[1] == key);
-			if (at < 0)
-			{
-				lines.Add(line);
-			}
-			else
-			{
-				lines[at] = line;
-			}
-		}
-		File.WriteAllLines(file, lines);
-		return new GameRun(before.folder, settings);
-	}
-
-	/// <summary>
-	/// The clock the game saves its times on: seconds counted from the day of the year.
-	/// </summary>
-	static int Now()
-	{
-		DateTime now = DateTime.Now;
-		return now.DayOfYear * 86400 + (int)now.TimeOfDay.TotalSeconds;
-	}
-
-	/// <summary>
-	/// The map is centred on the current level, so its button is the one at y 0.
-	/// </summary>
-	static void TapCurrentLevel(GameRun game)
-	{
-		string screen = game.Screen();
-		Match button = Regex.Match(screen, @"^(selectbutton(#\d+)?)\s+\(\s*-?\d+,\s+0\)", RegexOptions.Multiline);
-		Assert.True(button.Success, screen);
-		game.Tap(button.Groups[1].Value);
-	}
-
 	static void OpenStore(GameRun game)
 	{
 		game.Tap("mainmenubutton", "pauseButton");
@@ -67,11 +17,11 @@ public class StoreTests
 	}
 
 	/// <summary>
-	/// Loses the current level: wrong answers until the level ends, then back to the map.
+	/// Loses the level: wrong answers until the level ends, then back to the map.
 	/// </summary>
-	static void LoseLevel(GameRun game)
+	static void LoseLevel(GameRun game, int level)
 	{
-		TapCurrentLevel(game);
+		game.TapLevel(level);
 		game.Tap("startbutton");
 		for (int i = 0; i < 6 && !game.Screen().Contains("You lose a life"); i++)
 		{
@@ -93,7 +43,7 @@ public class StoreTests
 	{
 		// Level 11 with no lives left and a Panic Pill used: every store page is open.
 		using (GameRun first = new GameRun())
-		using (GameRun game = Resume(first, null, "Chapter", 1, "Level", 0, "numLives", 0, "TokenTime", Now() + 1700, "numPanicPillsUsed", 1))
+		using (GameRun game = first.Resume("Chapter", 1, "Level", 0, "numLives", 0, "TokenTime", GameRun.SecondsOfYear() + 1700, "numPanicPillsUsed", 1))
 		{
 			OpenStore(game);
 			string screen = game.Screen();
@@ -125,7 +75,7 @@ public class StoreTests
 	public void APurchaseThatBillingDoesNotPayEndsOnTheFailedPageAndGrantsNothing()
 	{
 		using (GameRun first = new GameRun())
-		using (GameRun game = Resume(first, null, "Chapter", 1, "Level", 0, "numLives", 0, "TokenTime", Now() + 1700, "numPanicPillsUsed", 1))
+		using (GameRun game = first.Resume("Chapter", 1, "Level", 0, "numLives", 0, "TokenTime", GameRun.SecondsOfYear() + 1700, "numPanicPillsUsed", 1))
 		{
 			OpenStore(game);
 			game.Tap("popupbutton#1", "popupbutton#4");
@@ -145,7 +95,7 @@ public class StoreTests
 	{
 		using (GameRun first = new GameRun())
 		{
-			using (GameRun game = Resume(first, null, "Chapter", 1, "Level", 0))
+			using (GameRun game = first.Resume("Chapter", 1, "Level", 0))
 			{
 				OpenStore(game);
 				Assert.Contains("[Flurry] BannerBottom ad shown", game.printed);
@@ -178,10 +128,10 @@ public class StoreTests
 	public void APaywallLevelStaysLockedWithItsCountdownUntilTheWaitHasPassed()
 	{
 		using (GameRun first = new GameRun())
-		using (GameRun game = Resume(first, null, "Chapter", 2, "Level", 0))
+		using (GameRun game = first.Resume("Chapter", 2, "Level", 0))
 		{
 			game.Tap("mainmenubutton");
-			TapCurrentLevel(game);
+			game.TapLevel(21);
 			string screen = game.Screen();
 			Assert.Contains("\"Level Locked\"", screen);
 			Assert.Matches("timeunlock#4 +\\( -190, +-40\\)  \"[78]\"", screen);
@@ -190,15 +140,15 @@ public class StoreTests
 			game.Tap("popupbutton");
 			Assert.Contains("\"Purchase failed. Please try again later.\"", game.Screen());
 			game.Tap("popupxbutton");
-			TapCurrentLevel(game);
+			game.TapLevel(21);
 			Assert.Contains("\"Level Locked\"", game.Screen());
 
 			// The wait is real time: the start time saved with the lock is moved back past it.
 			int started = int.Parse(game.Saved("timeStartOfPaywall0"));
-			using (GameRun later = Resume(game, null, "timeStartOfPaywall0", started - 28801))
+			using (GameRun later = game.Resume("timeStartOfPaywall0", started - 28801))
 			{
 				later.Tap("mainmenubutton");
-				TapCurrentLevel(later);
+				later.TapLevel(21);
 				Assert.Contains("\"Level 21 - Sport\"", later.Screen());
 				Assert.Contains("FE_PASSED_PAYWALL1_TIMER_EXPIRED", later.printed);
 			}
@@ -221,19 +171,19 @@ public class StoreTests
 	{
 		// Level 6 (index 5) is marked in CHARTBOOSTADS.
 		using (GameRun first = new GameRun())
-		using (GameRun game = Resume(first, null, "Chapter", 0, "Level", 5))
+		using (GameRun game = first.Resume("Chapter", 0, "Level", 5))
 		{
 			game.Tap("mainmenubutton");
 			int start = game.printed.Length;
-			LoseLevel(game);
+			LoseLevel(game, 6);
 			Assert.Contains("[Chartboost] interstitial shown at location LevelComplete", game.printed.Substring(start));
 
 			start = game.printed.Length;
-			LoseLevel(game);
+			LoseLevel(game, 6);
 			Assert.DoesNotContain("interstitial shown", game.printed.Substring(start));
 
 			game.Do("wait 60");
-			LoseLevel(game);
+			LoseLevel(game, 6);
 			Assert.Contains("interstitial shown", game.printed.Substring(start));
 		}
 	}
@@ -242,7 +192,7 @@ public class StoreTests
 	public void MoreGamesAndTapjoyOffersOpenFromTheirButtons()
 	{
 		using (GameRun first = new GameRun())
-		using (GameRun game = Resume(first, null, "Chapter", 1, "Level", 0, "numLives", 0, "TokenTime", Now() + 1700))
+		using (GameRun game = first.Resume("Chapter", 1, "Level", 0, "numLives", 0, "TokenTime", GameRun.SecondsOfYear() + 1700))
 		{
 			game.Tap("mainmenubutton", "pauseButton");
 			Assert.Contains("\"More\\nGames\"", game.Screen());
@@ -263,7 +213,7 @@ public class StoreTests
 	public void AnalyticsEventsArePrintedAsTheyAreLoggedWithThePlayer()
 	{
 		using (GameRun first = new GameRun())
-		using (GameRun game = Resume(first, null, "Chapter", 1, "Level", 0))
+		using (GameRun game = first.Resume("Chapter", 1, "Level", 0))
 		{
 			OpenStore(game);
 			Assert.Matches(@"\[Flurry\] event FE_STORE_MENU_CLICKED \{playerID=\w+, AorB=[01], ABTestNumber=1\}", game.printed);
@@ -276,8 +226,8 @@ public class StoreTests
 	public void TheRatePromptShowsOnTheMapAboveLevel10AndOkTurnsItOffForGood()
 	{
 		Dictionary<string, string> ok = new Dictionary<string, string> { { "ETCETERA_ALERT_BUTTON", "OK!" } };
-		using (GameRun first = new GameRun())
-		using (GameRun game = Resume(first, ok, "Chapter", 1, "Level", 1))
+		using (GameRun first = new GameRun(null, ok))
+		using (GameRun game = first.Resume("Chapter", 1, "Level", 1))
 		{
 			game.Tap("mainmenubutton");
 			Assert.DoesNotContain("review prompt", game.Do("wait 590"));
@@ -291,10 +241,10 @@ public class StoreTests
 	public void LosingTheLastLifeSchedulesTheLivesReminder()
 	{
 		using (GameRun first = new GameRun())
-		using (GameRun game = Resume(first, null, "Chapter", 0, "Level", 5, "numLives", 1, "TokenTime", Now() + 1700))
+		using (GameRun game = first.Resume("Chapter", 0, "Level", 5, "numLives", 1, "TokenTime", GameRun.SecondsOfYear() + 1700))
 		{
 			game.Tap("mainmenubutton");
-			LoseLevel(game);
+			LoseLevel(game, 6);
 			Assert.Equal("0", game.Saved("numLives"));
 			Assert.Matches("\\[Etcetera\\] notification #\\d+ \"WBWS\": Your lives are full again. Time to play! \\(due in \\d+ s", game.printed);
 		}
