@@ -5,23 +5,20 @@ namespace UnityEngine
 {
 	public class AndroidJavaObject
 	{
-		internal readonly string className;
-
-		internal AndroidJavaObject(string className)
+		internal AndroidJavaObject()
 		{
-			this.className = className;
 		}
 
 		public ReturnType Call<ReturnType>(string methodName, params object[] args)
 		{
-			return Answer<ReturnType>(methodName);
+			return Answer<ReturnType>();
 		}
 
-		internal static T Answer<T>(string member)
+		internal static T Answer<T>()
 		{
 			if (typeof(T) == typeof(AndroidJavaObject))
 			{
-				return (T)(object)new AndroidJavaObject(member);
+				return (T)(object)new AndroidJavaObject();
 			}
 			return default(T);
 		}
@@ -29,18 +26,18 @@ namespace UnityEngine
 
 	public class AndroidJavaClass : AndroidJavaObject
 	{
-		public AndroidJavaClass(string className) : base(className)
+		public AndroidJavaClass(string className)
 		{
 		}
 
 		public ReturnType CallStatic<ReturnType>(string methodName, params object[] args)
 		{
-			return Answer<ReturnType>(methodName);
+			return Answer<ReturnType>();
 		}
 
 		public FieldType GetStatic<FieldType>(string fieldName)
 		{
-			return Answer<FieldType>(fieldName);
+			return Answer<FieldType>();
 		}
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.TextAsset, Texture, Texture2D, Material, Mesh, AudioClip,
+// Stand-in for the Unity engine (UnityEngine.TextAsset, Texture, Material, Mesh, AudioClip,
 // ScriptableObject): asset holders; no drawing, no sound.
 using System;
 
@@ -26,13 +26,6 @@ namespace UnityEngine
 
 	public class Texture : Object
 	{
-	}
-
-	public class Texture2D : Texture
-	{
-		internal Texture2D(int width, int height)
-		{
-		}
 	}
 
 	public class Material : Object

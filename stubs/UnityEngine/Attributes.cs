@@ -9,10 +9,7 @@ namespace UnityEngine
 	{
 		public AddComponentMenu(string menuName)
 		{
-			this.menuName = menuName;
 		}
-
-		internal readonly string menuName;
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
@@ -37,11 +34,8 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
 	public class SpaceAttribute : Attribute
 	{
-		internal readonly float height;
-
 		public SpaceAttribute(float height)
 		{
-			this.height = height;
 		}
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine.Component, Behaviour, MonoBehaviour): what is attached to a
-// game object, the enabled flag, and coroutines.
+// game object, and coroutines.
 using System;
 using System.Collections;
 
@@ -8,7 +8,6 @@ namespace UnityEngine
 	public class Component : Object
 	{
 		internal GameObject owner;
-		internal long creationIndex;
 		internal bool awoken;
 		internal bool enabledState;   // OnEnable called and OnDisable not called since
 		internal bool pendingAwake;   // added while a scene builder runs: Awake/OnEnable wait for the builder's end
@@ -67,24 +66,6 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		internal bool enabledFlag = true;
-
-		public bool enabled
-		{
-			get { return enabledFlag; }
-			set
-			{
-				if (enabledFlag == value)
-				{
-					return;
-				}
-				enabledFlag = value;
-				if (owner != null && !destroyed)
-				{
-					Engine.RefreshComponent(this);
-				}
-			}
-		}
 	}
 
 	public class MonoBehaviour : Behaviour

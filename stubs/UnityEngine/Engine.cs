@@ -21,7 +21,6 @@ namespace UnityEngine
 		static readonly Dictionary<(Type, string, int), MethodInfo> messageCache = new Dictionary<(Type, string, int), MethodInfo>();
 		static readonly HashSet<Type> engineBases = new HashSet<Type> { typeof(Object), typeof(Component), typeof(Behaviour), typeof(MonoBehaviour), typeof(Transform) };
 		static int deferDepth;
-		static long creationCounter;
 		static bool listsDirty;
 
 		// ---- host API ----
@@ -68,16 +67,6 @@ namespace UnityEngine
 			{
 				RunFrame(frameTime);
 			}
-		}
-
-		/// <summary>RunFrames(ceil(seconds / frameTime), frameTime) (a rounding error of 1e-4 frame is ignored).</summary>
-		public static void RunSeconds(float seconds, float frameTime)
-		{
-			if (frameTime <= 0f)
-			{
-				throw new ArgumentOutOfRangeException("frameTime");
-			}
-			RunFrames((int)Math.Ceiling(seconds / (double)frameTime - 1e-4), frameTime);
 		}
 
 		/// <summary>The touches Input reports during the next frame only.</summary>
@@ -369,13 +358,11 @@ namespace UnityEngine
 
 		internal static void RegisterGameObject(GameObject go)
 		{
-			go.creationIndex = ++creationCounter;
 			gameObjects.Add(go);
 		}
 
 		internal static void RegisterComponent(Component c)
 		{
-			c.creationIndex = ++creationCounter;
 			components.Add(c);
 			MonoBehaviour mb = c as MonoBehaviour;
 			if (mb != null)
@@ -453,8 +440,7 @@ namespace UnityEngine
 				}
 			}
 			bool active = c.owner.activeInHierarchy;
-			Behaviour b = c as Behaviour;
-			bool shouldEnable = active && c.awoken && (b == null || b.enabledFlag);
+			bool shouldEnable = active && c.awoken;
 			if (shouldEnable && !c.enabledState)
 			{
 				c.enabledState = true;

@@ -11,7 +11,6 @@ namespace UnityEngine
 		internal Transform transformComponent;
 		internal bool activeSelfFlag = true;
 		internal bool dontDestroyOnLoad;
-		internal long creationIndex;
 
 		public GameObject(string name)
 		{
@@ -40,13 +39,7 @@ namespace UnityEngine
 
 		public int layer { get; set; }
 
-		/// <summary>The object's own active flag (engine-host helper).</summary>
-		public bool activeSelf
-		{
-			get { return activeSelfFlag; }
-		}
-
-		/// <summary>Active and every parent active (engine-host helper).</summary>
+		/// <summary>Active and every parent active.</summary>
 		public bool activeInHierarchy
 		{
 			get

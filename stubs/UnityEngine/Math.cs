@@ -295,12 +295,6 @@ namespace UnityEngine
 			return Generator.Next(min, max);
 		}
 
-		/// <summary>A float in [min, max] (both ends included).</summary>
-		public static float Range(float min, float max)
-		{
-			return min + (max - min) * value;
-		}
-
 		/// <summary>A float in [0, 1] (both ends included).</summary>
 		public static float value
 		{

@@ -32,7 +32,7 @@ namespace UnityEngine
 
 		/// <summary>
 		/// A TextAsset from the file whose name without extension is the last part of path (path may hold
-		/// '/' subfolders); null if there is none. Material, Texture and Texture2D: a blank placeholder named
+		/// '/' subfolders); null if there is none. Material and Texture: a blank placeholder named
 		/// path. Other types: null. The same path and type give the same object until UnloadAsset.
 		/// </summary>
 		public static Object Load(string path, Type systemTypeInstance)
@@ -64,9 +64,9 @@ namespace UnityEngine
 			{
 				return new Material { name = name };
 			}
-			if (type == typeof(Texture2D) || type == typeof(Texture))
+			if (type == typeof(Texture))
 			{
-				return new Texture2D(0, 0) { name = name };
+				return new Texture { name = name };
 			}
 			if (type.IsAssignableFrom(typeof(TextAsset)) && type != typeof(object))
 			{

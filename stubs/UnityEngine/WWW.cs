@@ -87,9 +87,9 @@ namespace UnityEngine
 		}
 
 		/// <summary>A blank placeholder texture (images are not decoded).</summary>
-		public Texture2D texture
+		public Texture texture
 		{
-			get { return new Texture2D(0, 0) { name = "WWW texture" }; }
+			get { return new Texture { name = "WWW texture" }; }
 		}
 
 		public void Dispose()
