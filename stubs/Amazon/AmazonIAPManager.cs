@@ -3,7 +3,8 @@
 // after a handler is attached to onSdkAvailableEvent, that handler (if still attached) hears that
 // the SDK is available (in test mode); likewise a handler attached to
 // purchaseUpdatesRequestSuccessfulEvent hears the purchase updates: nothing revoked, no receipts.
-// The failure events of those two and itemDataRequestFailedEvent are never raised.
+// The failure events of those two, itemDataRequestFailedEvent and purchaseSuccessfulEvent are never
+// raised.
 using System;
 using System.Collections.Generic;
 
@@ -69,14 +70,6 @@ public static class AmazonIAPManager
 		if (itemDataRequestFinishedEvent != null)
 		{
 			itemDataRequestFinishedEvent(unavailableSkus, items);
-		}
-	}
-
-	internal static void RaisePurchaseSuccessful(AmazonReceipt receipt)
-	{
-		if (purchaseSuccessfulEvent != null)
-		{
-			purchaseSuccessfulEvent(receipt);
 		}
 	}
 

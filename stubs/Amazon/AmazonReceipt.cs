@@ -1,13 +1,6 @@
 // Stand-in for the Amazon In-App Purchasing plugin (AmazonReceipt): the receipt of a purchase.
 public class AmazonReceipt
 {
-	internal AmazonReceipt(string sku, string token, string type)
-	{
-		this.sku = sku;
-		this.token = token;
-		this.type = type;
-	}
-
 	public string sku { get; private set; }
 	public string token { get; private set; }
 

@@ -1,5 +1,6 @@
 // Stand-in for the Parse SDK (Parse.ParseClassNameAttribute, Parse.ParseFieldNameAttribute): the
-// class name names the stored class of a ParseObject subclass; the field name is kept as written.
+// class name names the stored class of a ParseObject subclass; the field name is not used (a
+// property is stored under the name its getter and setter pass).
 using System;
 
 namespace Parse
@@ -20,9 +21,6 @@ namespace Parse
 	{
 		public ParseFieldNameAttribute(string fieldName)
 		{
-			FieldName = fieldName;
 		}
-
-		public string FieldName { get; private set; }
 	}
 }
