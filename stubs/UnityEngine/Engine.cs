@@ -843,16 +843,9 @@ namespace UnityEngine
 			{
 				return;
 			}
-			List<Component> list = new List<Component>();
-			CollectActive(go, list);
 			bool received = false;
-			foreach (Component c in list)
+			foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>())
 			{
-				MonoBehaviour mb = c as MonoBehaviour;
-				if (mb == null || mb.destroyed)
-				{
-					continue;
-				}
 				if (FindMessage(mb.GetType(), methodName, 1) != null || FindMessage(mb.GetType(), methodName, 0) != null)
 				{
 					received = true;
@@ -862,19 +855,6 @@ namespace UnityEngine
 			if (!received)
 			{
 				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!", go);
-			}
-		}
-
-		static void CollectActive(GameObject go, List<Component> list)
-		{
-			if (!go.activeSelfFlag || go.destroyed)
-			{
-				return;
-			}
-			list.AddRange(go.components);
-			foreach (Transform child in go.transformComponent.children.ToArray())
-			{
-				CollectActive(child.gameObject, list);
 			}
 		}
 

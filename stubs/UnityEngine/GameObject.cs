@@ -81,14 +81,7 @@ namespace UnityEngine
 
 		public T GetComponent<T>()
 		{
-			foreach (Component c in components)
-			{
-				if (!c.destroyed && c is T)
-				{
-					return (T)(object)c;
-				}
-			}
-			return default(T);
+			return (T)(object)GetComponentOfType(typeof(T));
 		}
 
 		internal Component GetComponentOfType(Type type)
