@@ -165,7 +165,6 @@ namespace UnityEngine
 			deferDepth = 0;
 			listsDirty = false;
 			Time.deltaTimeValue = 0f;
-			Time.timeValue = 0f;
 			Time.timeSum = 0.0;
 			Time.frameCountValue = 0;
 			Input.Reset();
@@ -185,7 +184,6 @@ namespace UnityEngine
 			Time.frameCountValue++;
 			Time.deltaTimeValue = frameTime;
 			Time.timeSum += frameTime;
-			Time.timeValue = (float)Time.timeSum;
 			Input.BeginFrame();
 
 			StartPass();
@@ -230,18 +228,15 @@ namespace UnityEngine
 					return false;
 				});
 			}
-			if (due.Count > 0)
+			foreach (Action action in due)
 			{
-				foreach (Action action in due)
+				try
 				{
-					try
-					{
-						action();
-					}
-					catch (Exception e)
-					{
-						Debug.LogExceptionInternal(e);
-					}
+					action();
+				}
+				catch (Exception e)
+				{
+					Debug.LogExceptionInternal(e);
 				}
 			}
 

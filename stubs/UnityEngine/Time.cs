@@ -5,7 +5,6 @@ namespace UnityEngine
 	{
 		internal static float deltaTimeValue;
 		internal static double timeSum;   // summed in double so that many frames add up without drift
-		internal static float timeValue;
 		internal static int frameCountValue;
 
 		/// <summary>The duration of the current frame.</summary>
@@ -17,7 +16,7 @@ namespace UnityEngine
 		/// <summary>The sum of the frame times run so far.</summary>
 		public static float time
 		{
-			get { return timeValue; }
+			get { return (float)timeSum; }
 		}
 
 		/// <summary>The number of the current frame (1 during the first frame run; 0 before any frame).</summary>
@@ -29,7 +28,7 @@ namespace UnityEngine
 		/// <summary>Simulated as well: equals time.</summary>
 		public static float realtimeSinceStartup
 		{
-			get { return timeValue; }
+			get { return time; }
 		}
 	}
 }
