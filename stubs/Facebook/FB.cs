@@ -115,7 +115,7 @@ public static class FB
 			FBResult result;
 			try
 			{
-				result = new FBResult(JsonText.Encode(Answer(query, method)), null);
+				result = new FBResult(JsonText.Encode(Answer(query)), null);
 			}
 			catch (GraphException e)
 			{
@@ -142,16 +142,11 @@ public static class FB
 		}
 	}
 
-	static Dictionary<string, object> Answer(string query, HttpMethod method)
+	static Dictionary<string, object> Answer(string query)
 	{
 		if (!IsLoggedIn)
 		{
 			throw new GraphException("An active access token must be used to query information about the current user.");
-		}
-
-		if (method != HttpMethod.GET)
-		{
-			throw new GraphException("Only GET is answered.");
 		}
 
 		string error;

@@ -622,15 +622,7 @@ namespace UnityEngine
 			}
 			if (sourceGo == null)
 			{
-				Object copy = original.ShallowCopy();
-				copy.destroyed = false;
-				copy.name = original.name + "(Clone)";
-				ScriptableObject so = copy as ScriptableObject;
-				if (so != null)
-				{
-					SendScriptableOnEnable(so);
-				}
-				return copy;
+				throw new ArgumentException("Only a game object or a component can be instantiated.");
 			}
 			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			List<Component> copies = new List<Component>();
