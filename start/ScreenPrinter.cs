@@ -120,7 +120,7 @@ namespace Start
 			foreach (GameObject gameObject in Engine.AllGameObjects)
 			{
 				NuiControl control = gameObject.GetComponent<NuiControl>();
-				if (control == null || !control.isVisible)
+				if (control == null || control.hidden)
 				{
 					continue;
 				}

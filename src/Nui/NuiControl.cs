@@ -272,15 +272,6 @@ public abstract class NuiControl : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Not hidden.
-	/// </summary>
-	public bool isVisible {
-		get {
-			return !m_Hidden;
-		}
-	}
-
-	/// <summary>
 	/// The text shown, as it is laid out (text controls); null for other controls.
 	/// </summary>
 	public virtual string displayText {
