@@ -6,16 +6,7 @@ using UnityEngine;
 /// </summary>
 public class SocialGamingManager : MonoBehaviour
 {
-	private static SocialGamingManager _instance;
 	private static SocialGamingSystem _system;
-
-	public static SocialGamingManager instance
-	{
-		get
-		{
-			return _instance;
-		}
-	}
 
 	/// <summary>
 	/// Null until Start has run; Main waits for it and then calls Init.
@@ -26,11 +17,6 @@ public class SocialGamingManager : MonoBehaviour
 		{
 			return _system;
 		}
-	}
-
-	void Awake()
-	{
-		_instance = this;
 	}
 
 	// Running in Start means every other object has woken. The Android build uses Google Play.
