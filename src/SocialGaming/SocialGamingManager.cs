@@ -1,4 +1,3 @@
-using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -20,9 +19,8 @@ public class SocialGamingManager : MonoBehaviour
 	}
 
 	// Running in Start means every other object has woken. The Android build uses Google Play.
-	IEnumerator Start()
+	void Start()
 	{
 		_system = gameObject.AddComponent<AndroidSocialGaming>();
-		yield return null;
 	}
 }
