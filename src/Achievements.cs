@@ -10,15 +10,20 @@ public class Achievements : MonoBehaviour
 {
 	/// <summary>
 	/// title, task1 and task2 are text keys: task1 says what to do (achievements pages) and task2
-	/// says what was done (the popup when it is won). target is the count that wins it.
+	/// says what was done (the popup when it is won).
 	/// </summary>
 	public struct Achievement
 	{
 		public string title;
 		public string task1;
 		public string task2;
-		public int target;
 	}
+
+	/// <summary>
+	/// The count that wins each achievement: levels, chapters, quests, trophies, power-up types,
+	/// levels, right answers, special levels, quests, right answers.
+	/// </summary>
+	static readonly int[] targets = { 1, 1, 3, 3, 3, 50, 250, 5, 30, 1000 };
 
 	/// <summary>
 	/// Slot 4 (use every power-up) keeps one bit per power-up type used, set by
@@ -47,21 +52,16 @@ public class Achievements : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Fills in the text keys and targets. Keys are "achievementtitle1Mess", "achievementtask1Mess"
+	/// Fills in the text keys. Keys are "achievementtitle1Mess", "achievementtask1Mess"
 	/// and "achievementwon1Mess" for the first achievement, and so on to 10.
 	/// </summary>
 	public void setupAchievements()
 	{
-		// levels, chapters, quests, trophies, power-up types, levels, right answers, special
-		// levels, quests, right answers
-		int[] targets = { 1, 1, 3, 3, 3, 50, 250, 5, 30, 1000 };
-
 		for (int i=0; i < PlayerProgress.MAXACHIEVEMENTS; i++)
 		{
 			achievements[i].title = "achievementtitle" + (i+1) + "Mess";
 			achievements[i].task1 = "achievementtask" + (i+1) + "Mess";
 			achievements[i].task2 = "achievementwon" + (i+1) + "Mess";
-			achievements[i].target = targets[i];
 		}
 	}
 
@@ -78,7 +78,7 @@ public class Achievements : MonoBehaviour
 			}
 			else
 			{
-				int percent = getProgress(i) * 100 / achievements[i].target;
+				int percent = getProgress(i) * 100 / targets[i];
 				if (percent > 100)
 					percent = 100;
 				achievementPerCent[i] = percent;
@@ -94,7 +94,7 @@ public class Achievements : MonoBehaviour
 	{
 		for (int i=0; i < PlayerProgress.MAXACHIEVEMENTS; i++)
 		{
-			if (isWon(i) == false && getProgress(i) >= achievements[i].target)
+			if (isWon(i) == false && getProgress(i) >= targets[i])
 			{
 				if (i == POWERUPMASTER)
 				{
