@@ -40,8 +40,10 @@ public class Achievements : MonoBehaviour
 	public static int[] achievementPerCent = new int[PlayerProgress.MAXACHIEVEMENTS];
 
 	private static Achievements m_component = null;
-	public static Achievements comp {
-		get {
+	public static Achievements comp
+	{
+		get
+		{
 			return m_component;
 		}
 	}
