@@ -36,25 +36,19 @@ public class NuiMultiPicture : NuiControl {
 		}
 	}
 
-	protected string currentTextureName {
+	protected override Vector2 contentSize {
+		get {
+			return TextureSize(textureName);
+		}
+	}
+
+	public override string textureName {
 		get {
 			if (m_TextureNames == null || m_TextureIndex < 0 || m_TextureIndex >= m_TextureNames.Length) {
 				return null;
 			}
 
 			return m_TextureNames[m_TextureIndex];
-		}
-	}
-
-	protected override Vector2 contentSize {
-		get {
-			return TextureSize(currentTextureName);
-		}
-	}
-
-	public override string textureName {
-		get {
-			return currentTextureName;
 		}
 	}
 }
