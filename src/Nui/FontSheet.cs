@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 
 /// <summary>
 /// Glyph widths and line height of a font, in font pixels at scale 1 (one font pixel is one world
@@ -19,28 +18,25 @@ public class FontSheet {
 			return;
 		}
 
-		using (StringReader reader = new StringReader(text)) {
-			string line;
-			while ((line = reader.ReadLine()) != null) {
-				if (line.StartsWith("//")) {
-					continue;
+		foreach (string line in Supersonic.TextUtils.Lines(text)) {
+			if (line.StartsWith("//")) {
+				continue;
+			}
+
+			string[] cells = line.Split('\t');
+			float value;
+
+			if (cells.Length >= 2 && cells[0] == "lineHeight") {
+				if (float.TryParse(cells[1], NumberStyles.Float, CultureInfo.InvariantCulture, out value)) {
+					m_LineHeight = value;
 				}
-
-				string[] cells = line.Split('\t');
-				float value;
-
-				if (cells.Length >= 2 && cells[0] == "lineHeight") {
-					if (float.TryParse(cells[1], NumberStyles.Float, CultureInfo.InvariantCulture, out value)) {
-						m_LineHeight = value;
-					}
-				} else if (cells.Length >= 3 && cells[0] == "char") {
-					int code;
-					if (int.TryParse(cells[1], NumberStyles.Integer, CultureInfo.InvariantCulture, out code)
-						&& code >= char.MinValue && code <= char.MaxValue
-						&& float.TryParse(cells[2], NumberStyles.Float, CultureInfo.InvariantCulture, out value)) {
-						// A later entry for the same character wins.
-						m_Widths[(char)code] = value;
-					}
+			} else if (cells.Length >= 3 && cells[0] == "char") {
+				int code;
+				if (int.TryParse(cells[1], NumberStyles.Integer, CultureInfo.InvariantCulture, out code)
+					&& code >= char.MinValue && code <= char.MaxValue
+					&& float.TryParse(cells[2], NumberStyles.Float, CultureInfo.InvariantCulture, out value)) {
+					// A later entry for the same character wins.
+					m_Widths[(char)code] = value;
 				}
 			}
 		}
