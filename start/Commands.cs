@@ -166,30 +166,17 @@ namespace Start
 
 		/// <summary>
 		/// A finger goes down on the middle row of the screen, away from buttons, moves dy world
-		/// units up (down when negative) over several frames and lifts; then the map glides to a
-		/// stop.
+		/// units up (down when negative) and lifts; then the map glides to a stop.
 		/// </summary>
 		static void Drag(float dy)
 		{
-			Vector2 world = ScreenPrinter.FreePoint();
-			Vector2 pixel = WorldToPixel(world);
-			Engine.SetTouches(new Touch(0, pixel, Vector2.zero, FrameTime, 1, TouchPhase.Began));
-			Frames(1);
-			for (int i = 1; i <= DragMoveFrames; i++)
-			{
-				Vector2 next = WorldToPixel(new Vector2(world.x, world.y + dy * i / DragMoveFrames));
-				Engine.SetTouches(new Touch(0, next, next - pixel, FrameTime, 0, TouchPhase.Moved));
-				Frames(1);
-				pixel = next;
-			}
-			Engine.SetTouches(new Touch(0, pixel, Vector2.zero, FrameTime, 0, TouchPhase.Ended));
-			Frames(1);
+			Slide(ScreenPrinter.FreePoint(), 0f, dy);
 			Seconds(DragGlideSeconds);
 		}
 
 		/// <summary>
 		/// A finger goes down on the control's centre (a slider's thumb), moves dx world units
-		/// right (left when negative) over several frames and lifts.
+		/// right (left when negative) and lifts.
 		/// </summary>
 		static void DragControl(string name, float dx, TextWriter output)
 		{
@@ -200,20 +187,27 @@ namespace Start
 				return;
 			}
 
-			Vector2 world = ScreenPrinter.Centre(control);
+			Slide(ScreenPrinter.Centre(control), dx, 0f);
+			Seconds(SettleSeconds);
+		}
+
+		/// <summary>
+		/// A finger goes down at world, moves (dx, dy) world units over several frames and lifts.
+		/// </summary>
+		static void Slide(Vector2 world, float dx, float dy)
+		{
 			Vector2 pixel = WorldToPixel(world);
 			Engine.SetTouches(new Touch(0, pixel, Vector2.zero, FrameTime, 1, TouchPhase.Began));
 			Frames(1);
 			for (int i = 1; i <= DragMoveFrames; i++)
 			{
-				Vector2 next = WorldToPixel(new Vector2(world.x + dx * i / DragMoveFrames, world.y));
+				Vector2 next = WorldToPixel(new Vector2(world.x + dx * i / DragMoveFrames, world.y + dy * i / DragMoveFrames));
 				Engine.SetTouches(new Touch(0, next, next - pixel, FrameTime, 0, TouchPhase.Moved));
 				Frames(1);
 				pixel = next;
 			}
 			Engine.SetTouches(new Touch(0, pixel, Vector2.zero, FrameTime, 0, TouchPhase.Ended));
 			Frames(1);
-			Seconds(SettleSeconds);
 		}
 
 		/// <summary>
