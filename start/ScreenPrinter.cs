@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 namespace Start
@@ -146,20 +147,7 @@ namespace Start
 			}
 
 			// A stable sort: top to bottom, then left to right, then creation order.
-			List<Entry> sorted = new List<Entry>(entries);
-			sorted.Sort((a, b) =>
-			{
-				int order = b.position.y.CompareTo(a.position.y);
-				if (order == 0)
-				{
-					order = a.position.x.CompareTo(b.position.x);
-				}
-				if (order == 0)
-				{
-					order = entries.IndexOf(a).CompareTo(entries.IndexOf(b));
-				}
-				return order;
-			});
+			List<Entry> sorted = entries.OrderByDescending(entry => entry.position.y).ThenBy(entry => entry.position.x).ToList();
 
 			Dictionary<string, int> counts = new Dictionary<string, int>();
 			foreach (Entry entry in sorted)
