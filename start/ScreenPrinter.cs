@@ -149,22 +149,17 @@ namespace Start
 			// A stable sort: top to bottom, then left to right, then creation order.
 			List<Entry> sorted = entries.OrderByDescending(entry => entry.position.y).ThenBy(entry => entry.position.x).ToList();
 
-			Dictionary<string, int> counts = new Dictionary<string, int>();
-			foreach (Entry entry in sorted)
+			// Controls that share a name are numbered in that order.
+			foreach (IGrouping<string, Entry> sameName in sorted.GroupBy(entry => entry.name))
 			{
-				int count;
-				counts.TryGetValue(entry.name, out count);
-				counts[entry.name] = count + 1;
-			}
-			Dictionary<string, int> numbers = new Dictionary<string, int>();
-			foreach (Entry entry in sorted)
-			{
-				if (counts[entry.name] > 1)
+				if (sameName.Count() > 1)
 				{
-					int number;
-					numbers.TryGetValue(entry.name, out number);
-					numbers[entry.name] = number + 1;
-					entry.name = entry.name + "#" + (number + 1);
+					int number = 0;
+					foreach (Entry entry in sameName)
+					{
+						number++;
+						entry.name = entry.name + "#" + number;
+					}
 				}
 			}
 			return sorted;
