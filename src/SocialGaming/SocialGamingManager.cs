@@ -1,4 +1,3 @@
-using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -6,16 +5,7 @@ using UnityEngine;
 /// </summary>
 public class SocialGamingManager : MonoBehaviour
 {
-	private static SocialGamingManager _instance;
 	private static SocialGamingSystem _system;
-
-	public static SocialGamingManager instance
-	{
-		get
-		{
-			return _instance;
-		}
-	}
 
 	/// <summary>
 	/// Null until Start has run; Main waits for it and then calls Init.
@@ -28,15 +18,9 @@ public class SocialGamingManager : MonoBehaviour
 		}
 	}
 
-	void Awake()
-	{
-		_instance = this;
-	}
-
 	// Running in Start means every other object has woken. The Android build uses Google Play.
-	IEnumerator Start()
+	void Start()
 	{
 		_system = gameObject.AddComponent<AndroidSocialGaming>();
-		yield return null;
 	}
 }
