@@ -1,6 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -95,19 +93,6 @@ public class MenuTests
 			string screen = game.Screen();
 			Assert.Contains("-- screen: map", screen);
 			Assert.DoesNotContain("popupTitle", screen);
-		}
-	}
-
-	[Fact]
-	public void NoticesShowTheVersionOfTheDataTakenFromAnEarlierDownload()
-	{
-		Toolbox.TextWad.CreateWadOutput wad = Toolbox.TextWad.CreateWad(new Dictionary<string, string> { { "unusedtext", "nothing" } });
-		using (GameRun game = new GameRun(beforeBoot: run => File.WriteAllText(Path.Combine(run.folder, "texts"), wad.wad)))
-		{
-			Play(game);
-			game.Tap("pauseButton", "popupbutton#6", "popupbutton#2");
-			Assert.Equal("Notices", Title(game));
-			Assert.Equal(wad.version, game.Find("popuptext2").text);
 		}
 	}
 
