@@ -201,6 +201,7 @@ public class LevelEndTests
 			Shown(screen, "\"Quest progress!\"");
 			Shown(screen, "\"Complete 3 levels (1/3)\"");
 			Assert.DoesNotContain("popupTitle", screen);
+			Assert.Equal("1", game.Saved("HasPlayerBeatenQuests0"));
 
 			screen = game.WaitFor("\"You found a trophy!\"", 5);
 			Shown(screen, "\"The Bronze Quill\"");

@@ -156,17 +156,6 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void BeatingALevelMakesAQuestProgress()
-	{
-		FromSave(Level13, game =>
-		{
-			BeatLevel(game, 13);
-			game.WaitFor("\"Complete 3 levels (1/3)\"", 5f);
-			Assert.Equal("1", game.Saved("HasPlayerBeatenQuests0"));
-		});
-	}
-
-	[Fact]
 	public void TheLastQuestOfASetBeatenShowsItsPopupAndPaysTheSetReward()
 	{
 		FromSave(Level13.Concat(new object[] { "HasPlayerBeatenQuests0", 2, "HasPlayerBeatenQuests1", 65535, "HasPlayerBeatenQuests2", 65535 }).ToArray(), game =>
