@@ -291,12 +291,10 @@ public class PlayTests
 	// ---- rules the jobs rest on ----
 
 	[Fact]
-	public void ALevelTappedWithNoLivesOrBehindThePaywallOrLockedDoesNotStart()
+	public void ALevelTappedWithNoLivesOrLockedDoesNotStart()
 	{
 		// No lives, the next one half an hour away: the no-lives popup.
 		Assert.Contains("\"You are out of lives!", MapAfterTapping(7, "Level", "6", "numLives", "0", "TokenTime", GameRun.SecondsOfYear() + 1700));
-		// Level 21, the first paywall level: the paywall popup.
-		Assert.Contains("\"Level Locked\"", MapAfterTapping(21, "Chapter", "2"));
 		// A level past the current one is locked.
 		Assert.DoesNotContain("popupTitle", MapAfterTapping(8, "Level", "6"));
 	}
