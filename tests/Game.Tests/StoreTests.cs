@@ -39,7 +39,7 @@ public class StoreTests
 	}
 
 	[Fact]
-	public void TheStorePagesOfferTheProductsThatBillingListed()
+	public void TheStorePagesOfferTheProductsThatBillingListedAndAnUnpaidPurchaseGrantsNothing()
 	{
 		// Level 11 with no lives left and a Panic Pill used: every store page is open.
 		using (GameRun first = new GameRun())
@@ -51,37 +51,27 @@ public class StoreTests
 			Assert.Contains("\"Specials\"", screen);
 			Assert.Contains("\"Lives\"", screen);
 
-			game.Tap("popupbutton#1");
+			game.Tap("popupbutton#2");
+			screen = game.Screen();
+			Assert.Contains("\"Remove Ads\"", screen);
+			Assert.Equal(2, Regex.Matches(screen, "\"Buy\"").Count);
+
+			game.Tap("popupbackbutton", "popupbutton#1");
 			screen = game.Screen();
 			Assert.Contains("\"Panic Pills x 10\"", screen);
 			Assert.Contains("\"Panic Pill Mega Pack x 25\"", screen);
 			Assert.Contains("\"Special offer!\"", screen);
 			Assert.DoesNotContain("\"Closed\"", screen);
 			Assert.Equal(4, Regex.Matches(screen, "\"Buy\"").Count);
+			game.Tap("popupbutton#4");
+			Assert.Contains("purchase of com.example.quiz.panicpills30 cancelled", game.printed);
+			Assert.Contains("\"Purchase failed. Please try again later.\"", game.Screen());
 
-			game.Tap("popupbackbutton", "popupbutton#2");
-			screen = game.Screen();
-			Assert.Contains("\"Remove Ads\"", screen);
-			Assert.Equal(2, Regex.Matches(screen, "\"Buy\"").Count);
-
-			game.Tap("popupbackbutton", "popupbutton#3");
+			game.Tap("popupbackbutton", "popupbackbutton", "popupbutton#3");
 			screen = game.Screen();
 			Assert.Contains("\"Refill Lives\"", screen);
 			Assert.Equal(2, Regex.Matches(screen, "\"Buy\"").Count);
-		}
-	}
-
-	[Fact]
-	public void APurchaseThatBillingDoesNotPayEndsOnTheFailedPageAndGrantsNothing()
-	{
-		using (GameRun first = new GameRun())
-		using (GameRun game = first.Resume("Chapter", 1, "Level", 0, "numLives", 0, "TokenTime", GameRun.SecondsOfYear() + 1700, "numPanicPillsUsed", 1))
-		{
-			OpenStore(game);
-			game.Tap("popupbutton#1", "popupbutton#4");
-			Assert.Contains("purchase of com.example.quiz.panicpills30 cancelled", game.printed);
-			Assert.Contains("\"Purchase failed. Please try again later.\"", game.Screen());
-			game.Tap("popupbackbutton", "popupbackbutton", "popupbutton#3", "popupbutton#1");
+			game.Tap("popupbutton#1");
 			Assert.Contains("\"Purchase failed. Please try again later.\"", game.Screen());
 
 			Assert.Equal("3", game.Saved("numPowerUps0"));
