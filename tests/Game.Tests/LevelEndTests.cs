@@ -245,10 +245,10 @@ public class LevelEndTests
 				game.Tap("startbutton");
 				string screen = game.Screen();
 				Assert.Matches("\"You are out of lives! Your next\\\\nlife arrives in 00:(19|20):\\d\\d\\.", screen);
-				string before = GameRun.Rows(screen).First(r => r.name == "popuptext2").content;
+				string before = game.Find("popuptext2").content;
 				Thread.Sleep(1100);
 				game.Do("wait 1");
-				Assert.NotEqual(before, GameRun.Rows(game.Screen()).First(r => r.name == "popuptext2").content);
+				Assert.NotEqual(before, game.Find("popuptext2").content);
 
 				game.Tap("popupbutton");
 				screen = game.Screen();

@@ -243,9 +243,8 @@ public class OnlineTests
 					game.Tap("mainmenubutton");
 					game.SkipCutScene();
 					game.Tap("pausebutton", "popupbutton#6", "popupbutton#2");
-					string screen = game.Screen();
-					Assert.Contains("\"Notices\"", screen);
-					Assert.Equal("\"" + version + "\"", GameRun.Rows(screen).Single(e => e.name == "popuptext2").content);
+					Assert.Equal("Notices", game.Find("popupTitle").text);
+					Assert.Equal(version, game.Find("popuptext2").text);
 					game.Quit();
 				}
 			}
@@ -269,7 +268,7 @@ public class OnlineTests
 		using (GameRun game = new GameRun(null, new Dictionary<string, string> { { "GAME_DATA_URL", bucket.url } }))
 		{
 			Assert.Contains("/data/android/texts/live/texts.txt", bucket.requested);
-			Assert.Equal("\"Play\"", GameRun.Rows(game.Screen()).Single(e => e.name == "mainmenulabel").content);
+			Assert.Equal("Play", game.Find("mainmenulabel").text);
 		}
 	}
 }

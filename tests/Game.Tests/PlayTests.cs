@@ -214,11 +214,11 @@ public class PlayTests
 			game.Answer(true);
 
 			// Pass (powerup#1): a spare question takes this one's place.
-			string question = GameRun.Rows(game.Screen()).First(r => r.name == "line1#1").content;
+			string question = game.Find("line1#1").content;
 			game.Tap("powerup#1");
 			game.Do("wait 1");
+			Assert.NotEqual(question, game.Find("line1#1").content);
 			screen = game.Screen();
-			Assert.NotEqual(question, GameRun.Rows(screen).First(r => r.name == "line1#1").content);
 			Assert.Contains("\"3/5\"", screen);
 			Assert.Contains("poweruptext#1                (   45,   430)  \"x2\"", screen);
 			Assert.Contains("Button_PowerupMarker_Gr.png", screen);
