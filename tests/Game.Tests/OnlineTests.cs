@@ -118,15 +118,9 @@ public class OnlineTests
 				Dictionary<string, string> asAnn = new Dictionary<string, string> { { "PARSE_DATA_PATH", parse }, { "FACEBOOK_USER_FILE", ann } };
 
 				// Ann has played up to level index 6, where the first connect earns the pills.
-				using (GameRun game = new GameRun(annFolder, asAnn))
-				{
-					game.Quit();
-					Assert.Equal("0", game.Saved("Level"));
-				}
-				GameRun.Edit(annFolder, "Level", 6);
-
 				int pills;
-				using (GameRun game = new GameRun(annFolder, asAnn))
+				using (GameRun first = new GameRun(annFolder, asAnn))
+				using (GameRun game = first.Resume("Level", 6))
 				{
 					pills = int.Parse(game.Saved("numPowerUps0"));
 					string screen = game.Screen();
