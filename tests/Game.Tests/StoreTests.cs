@@ -17,16 +17,13 @@ public class StoreTests
 	}
 
 	/// <summary>
-	/// Loses the level: wrong answers until the level ends, then back to the map.
+	/// Loses the level: a wrong answer ends it, then back to the map.
 	/// </summary>
 	static void LoseLevel(GameRun game, int level)
 	{
 		game.TapLevel(level);
 		game.Tap("startbutton");
-		for (int i = 0; i < 6 && !game.Screen().Contains("You lose a life"); i++)
-		{
-			game.Tap("answerbutton#1");
-		}
+		game.Answer(false);
 		game.Tap("startbutton");
 		game.WaitFor("\"Back to Map\"");
 		game.Tap("popupbutton");
