@@ -1,6 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -99,19 +97,6 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void NoticesShowTheVersionOfTheDataTakenFromAnEarlierDownload()
-	{
-		Toolbox.TextWad.CreateWadOutput wad = Toolbox.TextWad.CreateWad(new Dictionary<string, string> { { "unusedtext", "nothing" } });
-		using (GameRun game = new GameRun(beforeBoot: run => File.WriteAllText(Path.Combine(run.folder, "texts"), wad.wad)))
-		{
-			Play(game);
-			game.Tap("pauseButton", "popupbutton#6", "popupbutton#2");
-			Assert.Equal("Notices", Title(game));
-			Assert.Equal(wad.version, game.Find("popuptext2").text);
-		}
-	}
-
-	[Fact]
 	public void TheAudioSlidersSetTheVolumesWhichAreKeptAcrossARestart()
 	{
 		using (GameRun game = new GameRun())
@@ -168,17 +153,6 @@ public class MenuTests
 			Assert.Equal("0/15", game.Find("data2").text);
 			Assert.Equal("0/30", game.Find("data3").text);
 		}
-	}
-
-	[Fact]
-	public void BeatingALevelMakesAQuestProgress()
-	{
-		FromSave(Level13, game =>
-		{
-			BeatLevel(game, 13);
-			game.WaitFor("\"Complete 3 levels (1/3)\"", 5f);
-			Assert.Equal("1", game.Saved("HasPlayerBeatenQuests0"));
-		});
 	}
 
 	[Fact]

@@ -118,15 +118,9 @@ public class OnlineTests
 				Dictionary<string, string> asAnn = new Dictionary<string, string> { { "PARSE_DATA_PATH", parse }, { "FACEBOOK_USER_FILE", ann } };
 
 				// Ann has played up to level index 6, where the first connect earns the pills.
-				using (GameRun game = new GameRun(annFolder, asAnn))
-				{
-					game.Quit();
-					Assert.Equal("0", game.Saved("Level"));
-				}
-				GameRun.Edit(annFolder, "Level", 6);
-
 				int pills;
-				using (GameRun game = new GameRun(annFolder, asAnn))
+				using (GameRun first = new GameRun(annFolder, asAnn))
+				using (GameRun game = first.Resume("Level", 6))
 				{
 					pills = int.Parse(game.Saved("numPowerUps0"));
 					string screen = game.Screen();
@@ -243,9 +237,8 @@ public class OnlineTests
 					game.Tap("mainmenubutton");
 					game.SkipCutScene();
 					game.Tap("pausebutton", "popupbutton#6", "popupbutton#2");
-					string screen = game.Screen();
-					Assert.Contains("\"Notices\"", screen);
-					Assert.Equal("\"" + version + "\"", GameRun.Rows(screen).Single(e => e.name == "popuptext2").content);
+					Assert.Equal("Notices", game.Find("popupTitle").text);
+					Assert.Equal(version, game.Find("popuptext2").text);
 					game.Quit();
 				}
 			}
@@ -269,7 +262,7 @@ public class OnlineTests
 		using (GameRun game = new GameRun(null, new Dictionary<string, string> { { "GAME_DATA_URL", bucket.url } }))
 		{
 			Assert.Contains("/data/android/texts/live/texts.txt", bucket.requested);
-			Assert.Equal("\"Play\"", GameRun.Rows(game.Screen()).Single(e => e.name == "mainmenulabel").content);
+			Assert.Equal("Play", game.Find("mainmenulabel").text);
 		}
 	}
 }

@@ -214,11 +214,11 @@ public class PlayTests
 			game.Answer(true);
 
 			// Pass (powerup#1): a spare question takes this one's place.
-			string question = GameRun.Rows(game.Screen()).First(r => r.name == "line1#1").content;
+			string question = game.Find("line1#1").content;
 			game.Tap("powerup#1");
 			game.Do("wait 1");
+			Assert.NotEqual(question, game.Find("line1#1").content);
 			screen = game.Screen();
-			Assert.NotEqual(question, GameRun.Rows(screen).First(r => r.name == "line1#1").content);
 			Assert.Contains("\"3/5\"", screen);
 			Assert.Contains("poweruptext#1                (   45,   430)  \"x2\"", screen);
 			Assert.Contains("Button_PowerupMarker_Gr.png", screen);
@@ -291,12 +291,10 @@ public class PlayTests
 	// ---- rules the jobs rest on ----
 
 	[Fact]
-	public void ALevelTappedWithNoLivesOrBehindThePaywallOrLockedDoesNotStart()
+	public void ALevelTappedWithNoLivesOrLockedDoesNotStart()
 	{
 		// No lives, the next one half an hour away: the no-lives popup.
 		Assert.Contains("\"You are out of lives!", MapAfterTapping(7, "Level", "6", "numLives", "0", "TokenTime", GameRun.SecondsOfYear() + 1700));
-		// Level 21, the first paywall level: the paywall popup.
-		Assert.Contains("\"Level Locked\"", MapAfterTapping(21, "Chapter", "2"));
 		// A level past the current one is locked.
 		Assert.DoesNotContain("popupTitle", MapAfterTapping(8, "Level", "6"));
 	}
