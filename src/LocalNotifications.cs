@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 public class LocalNotifications : MonoBehaviour
 {
@@ -9,7 +10,7 @@ public class LocalNotifications : MonoBehaviour
 		get { return m_Instance; }
 	}
 	static LocalNotifications m_Instance = null;
-	static int notificationID = 0;
+	static List<int> notificationIDs = new List<int>();
 
 	#endregion
 	
@@ -30,18 +31,14 @@ public class LocalNotifications : MonoBehaviour
 
 	public void CreateNew(int secondsFromNow, string alertText)
 	{
-		// Only one reminder is kept at a time, so any earlier reminder is cancelled before the new
-		// one is scheduled.
-		CancelAll();
-
-		notificationID = EtceteraAndroid.scheduleNotification( secondsFromNow, "WBWS", alertText, alertText, "extradata", -1 );
+		// Every reminder stays pending, and its ID is kept so that CancelAll can cancel it.
+		notificationIDs.Add(EtceteraAndroid.scheduleNotification( secondsFromNow, "WBWS", alertText, alertText, "extradata", -1 ));
 	}
 
 	public void CancelAll()
 	{
-		// 0 means nothing is scheduled, so a plugin ID of 0 would never be cancelled.
-		if(notificationID != 0) EtceteraAndroid.cancelNotification(notificationID);
-		notificationID = 0;
+		foreach (int id in notificationIDs) EtceteraAndroid.cancelNotification(id);
+		notificationIDs.Clear();
 	}
 
 	#endregion

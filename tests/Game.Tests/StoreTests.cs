@@ -228,12 +228,25 @@ public class StoreTests
 	public void LosingTheLastLifeSchedulesTheLivesReminder()
 	{
 		using (GameRun first = new GameRun())
-		using (GameRun game = first.Resume("Chapter", 0, "Level", 5, "numLives", 1, "TokenTime", GameRun.SecondsOfYear() + 1700))
+		using (GameRun game = first.Resume("Chapter", 0, "Level", 5, "numLives", 2, "TokenTime", GameRun.SecondsOfYear() + 1700))
 		{
 			game.Tap("mainmenubutton");
 			LoseLevel(game, 6);
+			Assert.Equal("1", game.Saved("numLives"));
+			Assert.DoesNotContain("new life", game.printed);
+
+			LoseLevel(game, 6);
 			Assert.Equal("0", game.Saved("numLives"));
-			Assert.Matches("\\[Etcetera\\] notification #\\d+ \"WBWS\": Your lives are full again. Time to play! \\(due in \\d+ s", game.printed);
+			Match lives = Regex.Match(game.printed, "\\[Etcetera\\] notification #(\\d+) \"WBWS\": You have a new life. Time to play! \\(due in \\d+ s");
+			Assert.True(lives.Success, game.printed);
+			// The reminders of the first loss are all cancelled; the lives reminder and the 1-, 2- and
+			// 7-day reminders after it all stay pending.
+			int id = int.Parse(lives.Groups[1].Value);
+			Assert.Contains("notification #" + (id + 3) + " \"WBWS\": We miss you! Come back and continue your Quiz Quest. (due in 604800 s", game.printed);
+			for (int i = 1; i <= id + 3; i++)
+			{
+				Assert.Equal(i < id, game.printed.Contains("notification #" + i + " cancelled"));
+			}
 		}
 	}
 }
