@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Handles the Android back key. While a question is being answered, with no popup or tutorial
-/// up, back leaves the quiz for the map. Other screens ignore it.
+/// Handles the Android back key. Outside the quiz (the start menu, the map and their menus), back
+/// quits the app. While a question is being answered, with no popup or tutorial up, back leaves the
+/// quiz for the map; at other times in the quiz it is ignored.
 /// </summary>
 public class AndroidQuit : MonoBehaviour
 {
@@ -23,7 +24,11 @@ public class AndroidQuit : MonoBehaviour
 			return;
 		}
 
-		if (Example.gameStatus == Example.PLAYING_GAME && Example.newGameStatus == Example.PLAYING_GAME &&
+		if (Example.gameStatus != Example.PLAYING_GAME)
+		{
+			Application.Quit();
+		}
+		else if (Example.newGameStatus == Example.PLAYING_GAME &&
 			Example.comp.currentQuizStatus.status == Example.QuizStatus.ANSWERING_QUESTION &&
 			PopupQQ.comp.doingPopup == false && Tutorials.comp.doingTutorial == false)
 		{

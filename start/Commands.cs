@@ -60,7 +60,7 @@ namespace Start
 		}
 
 		/// <summary>
-		/// Runs one command line and the frames it needs. Returns false for quit.
+		/// Runs one command line and the frames it needs. Returns false once the game has quit.
 		/// </summary>
 		public static bool Run(string line, TextWriter output)
 		{
@@ -110,7 +110,13 @@ namespace Start
 					}
 					Engine.PressKey(KeyCode.Escape);
 					Seconds(SettleSeconds);
-					return true;
+					if (!Engine.HasQuit)
+					{
+						return true;
+					}
+					// Outside the quiz, back quits the game (Application.Quit), as quit does.
+					Quit();
+					return false;
 
 				case "wait":
 					if (words.Length != 2 || !TryNumber(words[1], out number) || number < 0f)
@@ -140,7 +146,7 @@ namespace Start
 		public static void Quit()
 		{
 			Engine.SendApplicationPause(true);
-			Frames(1);
+			Engine.RunFrames(1, FrameTime);
 			PlayerPrefs.Save();
 		}
 
@@ -234,12 +240,13 @@ namespace Start
 		}
 
 		/// <summary>
-		/// Runs frames one at a time. While the game waits on a download, each frame also takes its
-		/// time on the clock, so the download's time-outs (in game time) match the network's pace.
+		/// Runs frames one at a time, none once the game has quit. While the game waits on a download,
+		/// each frame also takes its time on the clock, so the download's time-outs (in game time)
+		/// match the network's pace.
 		/// </summary>
 		static void Frames(int count)
 		{
-			for (int i = 0; i < count; i++)
+			for (int i = 0; i < count && !Engine.HasQuit; i++)
 			{
 				if (Toolbox.Download.isDownloading)
 				{

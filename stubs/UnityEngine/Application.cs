@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine.Application, AsyncOperation, SystemInfo): the data path,
-// additive scene loading through the engine host's scene builders, and the device id.
+// quitting (the host ends the run), additive scene loading through the engine host's scene builders,
+// and the device id.
 using System;
 using System.IO;
 using System.Security.Cryptography;
@@ -23,6 +24,12 @@ namespace UnityEngine
 				Directory.CreateDirectory(path);
 				return path;
 			}
+		}
+
+		/// <summary>The app is closed, as on a device: the host runs no more frames, then pauses it and writes the prefs.</summary>
+		public static void Quit()
+		{
+			Engine.HasQuit = true;
 		}
 
 		/// <summary>Only held; the host decides the frame pacing.</summary>

@@ -25,6 +25,9 @@ namespace UnityEngine
 
 		// ---- host API ----
 
+		/// <summary>Set by Application.Quit: the app has closed.</summary>
+		public static bool HasQuit { get; internal set; }
+
 		/// <summary>Registers the builder of a scene (replaces an earlier one of the same name).</summary>
 		public static void RegisterScene(string name, Action build)
 		{

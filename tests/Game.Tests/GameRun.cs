@@ -55,13 +55,16 @@ public sealed class GameRun : IDisposable
 	/// <summary>All that the game and the stand-ins have printed so far.</summary>
 	public string printed { get { return output.ToString(); } }
 
+	/// <summary>True once a command has ended the run, as quit does.</summary>
+	public bool ended { get; private set; }
+
 	/// <summary>Runs typed commands and returns what they printed.</summary>
 	public string Do(params string[] lines)
 	{
 		int start = output.GetStringBuilder().Length;
 		foreach (string line in lines)
 		{
-			commands.GetMethod("Run").Invoke(null, new object[] { line, output });
+			ended |= !(bool)commands.GetMethod("Run").Invoke(null, new object[] { line, output });
 		}
 		return output.ToString().Substring(start);
 	}

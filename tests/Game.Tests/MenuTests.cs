@@ -229,7 +229,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void TheBackKeyOnTheQuizReturnsToTheMap()
+	public void TheBackKeyOnTheQuizReturnsToTheMapAndOnTheMenusQuitsTheGame()
 	{
 		using (GameRun game = new GameRun())
 		{
@@ -243,6 +243,19 @@ public class MenuTests
 			Assert.Contains("-- screen: map", screen);
 			Assert.DoesNotContain("answerbutton", screen);
 			Assert.Contains("selectbutton", screen);
+			Assert.False(game.ended);
+
+			// On the map back quits, with the day's play saved; the restart resumes it on the start
+			// menu, where back quits too.
+			game.Do("back");
+			Assert.True(game.ended);
+			using (GameRun again = new GameRun(game.folder))
+			{
+				Assert.Equal(GameRun.Today().ToString(), again.Saved("LastPlayDate"));
+				Assert.Contains("-- screen: start menu", again.Screen());
+				again.Do("back");
+				Assert.True(again.ended);
+			}
 		}
 	}
 }
