@@ -12,15 +12,18 @@ public class AndroidSocialGaming : SocialGamingSystem
 	}
 
 	/// <summary>
-	/// Progress is recorded in GoogleSocialGamingLookUpData, and only when it has gone up, since a
-	/// game service never takes an achievement back.
+	/// Each achievement is incremental, of 100 steps: while the player is signed in, the rise since
+	/// the value held in GoogleSocialGamingLookUpData is sent, and only when progress has gone up,
+	/// since a game service never takes an achievement back; the held value then becomes the new
+	/// one. Signed out, nothing is sent and the held value stays, so a later report sends the rise.
 	/// </summary>
 	public override void ReportAchievement(string achievementId, int percentComplete)
 	{
 		GoogleSocialGamingLookUpData data = GoogleSocialGamingLookUpData.instance;
 
-		if (data != null && percentComplete > data.GetAchievementCurrentValue(achievementId))
+		if (data != null && IsAvailable() && percentComplete > data.GetAchievementCurrentValue(achievementId))
 		{
+			PlayGameServices.incrementAchievement(achievementId, percentComplete - data.GetAchievementCurrentValue(achievementId));
 			data.SetAchievementCurrentValue(achievementId, percentComplete);
 		}
 	}

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The current value of each Google Play achievement, by the game's achievement id. Example sets
-/// every value once per run from the start menu, and AndroidSocialGaming raises them as they are
-/// reported. Values are per cent, 0 to 100.
+/// every value once per run from the start menu, and AndroidSocialGaming raises them as it sends
+/// the rises to Google Play. Values are per cent, 0 to 100.
 /// </summary>
 public class GoogleSocialGamingLookUpData : MonoBehaviour
 {

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
@@ -221,10 +222,22 @@ public class MenuTests
 			Assert.Equal("You completed your first level!", game.Find("popuptext3").text);
 			Assert.Equal("1", game.Saved("AchievementsWon0"));
 
+			// Signed out, nothing reaches the game service; signed in, the next map entry sends the
+			// rise, and only once.
 			game.Tap("popupxbutton");
-			Assert.Contains("-- screen: map", game.Screen());
-			object service = game.Type("GoogleSocialGamingLookUpData").GetProperty("instance").GetValue(null);
-			Assert.Equal(100, service.GetType().GetMethod("GetAchievementCurrentValue").Invoke(service, new object[] { "drq_ach_levelbeginning" }));
+			game.WaitFor("cutscenebackground", 5);
+			game.SkipCutScene();
+			Assert.DoesNotContain("[PlayGameServices] achievement", game.printed);
+			game.Tap("googlesignin");
+			for (int entry = 0; entry < 2; entry++)
+			{
+				game.TapLevel(2);
+				game.Tap("startbutton");
+				game.Do("back");
+				Assert.Contains("-- screen: map", game.Screen());
+				Assert.Contains("[PlayGameServices] achievement drq_ach_levelbeginning incremented by 100 steps (0 -> 100)", game.printed);
+				Assert.Single(Regex.Matches(game.printed, "achievement drq_ach_levelbeginning incremented"));
+			}
 		}
 	}
 
