@@ -120,6 +120,7 @@ public class AndroidGARMETIX : GARMETIXSystem {
 	{
 		if(!_sessionActive){
 			FlurryAndroid.onStartSession(_key, __ads != GARMETIX.Ads.None, false);
+			_sessionActive = true;
 		}
 	}
 	

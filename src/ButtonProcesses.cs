@@ -1456,33 +1456,29 @@ public class ButtonProcesses : MonoBehaviour
 									i++;
 									
 								// Random.Range with int arguments excludes the upper bound, so
-								// this draws 0, 1 or 2 and answer 3 is never picked as the second
-								// wrong answer here.
-								randWrongIndex = UnityEngine.Random.Range(0, 3);
+								// this draws 0 to 3.
+								randWrongIndex = UnityEngine.Random.Range(0, 4);
 								while ((questionStatus == randWrongIndex) || (i == randWrongIndex))
-									randWrongIndex = UnityEngine.Random.Range(0, 3);
+									randWrongIndex = UnityEngine.Random.Range(0, 4);
 
 								setAnswerLocked (randWrongIndex, true);
 						   }
 						else										// no wrong ans are locked out, so pick two at random
 						   {
-								// Draws 0..2 only, so answer index 3 is never chosen by this
-								// branch; if the correct answer is one of 0..2 the two locked
-								// wrong answers come from the remaining two of 0..2.
-								randWrongIndex = UnityEngine.Random.Range(0, 3);			// 0..2
+								randWrongIndex = UnityEngine.Random.Range(0, 4);			// 0..3
 								
 								while (randWrongIndex == questionStatus)
-									randWrongIndex = UnityEngine.Random.Range(0, 3);		// not the right answer, try again
+									randWrongIndex = UnityEngine.Random.Range(0, 4);		// not the right answer, try again
 									
 								int randWrong1 = randWrongIndex;			// save the first wrong random answer, just in case we 'randomly' pick ot again
 								
 								setAnswerLocked (randWrongIndex, true);
 								
 								// and pick the next wrong at random
-								randWrongIndex = UnityEngine.Random.Range(0, 3);			// pick another random, but not the right or other wrong one
+								randWrongIndex = UnityEngine.Random.Range(0, 4);			// pick another random, but not the right or other wrong one
 								
 								while (randWrongIndex == questionStatus || randWrongIndex == randWrong1)				// not the right answer or the previous wrong one
-									randWrongIndex = UnityEngine.Random.Range(0, 3);
+									randWrongIndex = UnityEngine.Random.Range(0, 4);
 									
 								setAnswerLocked (randWrongIndex, true);
 						   }

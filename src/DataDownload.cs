@@ -151,10 +151,9 @@ public class DataDownload : MonoBehaviour
 			{
 				if(success == true)
 				{
-					// int.Parse throws on a non-numeric response, and then wait is never cleared
-					// and the download never completes.
-					int		cdnDataVersion = int.Parse(www.text);
-					if(cdnDataVersion > cachedDataVersion)
+					// A response that is not a number counts as a failed check.
+					int		cdnDataVersion;
+					if(int.TryParse(www.text, out cdnDataVersion) == true && cdnDataVersion > cachedDataVersion)
 					{
 						downloadWad = true;
 					}
@@ -237,9 +236,16 @@ public class DataDownload : MonoBehaviour
 
 	Dictionary<string,string>	ParseWad(string wad)
 	{
-		Dictionary<string, string>		result;
+		Dictionary<string, string>		result = null;
 		
-		result = Toolbox.TextWad.ParseWad(wad, null, null);
+		// A wad that cannot be read is refused, as one with a wrong checksum is.
+		try
+		{
+			result = Toolbox.TextWad.ParseWad(wad, null, null);
+		}
+		catch(Exception)
+		{
+		}
 		
 		return result;
 	}

@@ -2169,18 +2169,11 @@ public float musicVolume;
 						QuizQuestCreate.comp.mapBackgroundAnimSprites[j].active = true;
 						QuizQuestCreate.comp.mapBackgroundAnimSprites[j].picture.localRotation = 0.0f;
 						spriteTimer[j] = 0.0f;
-								// spin the spinner
-									if (QuizQuestLeveldata.comp.backgroundMapSpriteCoordData[num].spriteNum == 6 ||
-									QuizQuestLeveldata.comp.backgroundMapSpriteCoordData[num].spriteNum == 19 ||
-									QuizQuestLeveldata.comp.backgroundMapSpriteCoordData[num].spriteNum == 20 ||
-									QuizQuestLeveldata.comp.backgroundMapSpriteCoordData[num].spriteNum == 21)
-					{
 					QuizQuestCreate.comp.mapBackgroundAnimSprites[j].picture.localPositionX = QuizQuestLeveldata.comp.backgroundMapSpriteCoordData[num].x;
 						QuizQuestCreate.comp.mapBackgroundAnimSprites[j].picture.localPositionY = animY[i];
 			QuizQuestCreate.comp.mapBackgroundAnimSprites[j].picture.textureIndex = QuizQuestLeveldata.comp.backgroundMapSpriteCoordData[num].spriteNum;
 					QuizQuestCreate.comp.mapBackgroundAnimSprites[j].picture.hiddenRecursive = false;
 					QuizQuestCreate.comp.mapBackgroundAnimSprites[j].spriteNum = num;
-					}
 						break;
 				}
 				}

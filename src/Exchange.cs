@@ -84,6 +84,10 @@ public class Exchange : MonoBehaviour
 		string[] groups = TextUtils.Lines(grammar, filter);
 		
 		numSpecialItems = 0;
+		numLivesItems = 0;
+		numPupsItems = 0;
+		numRepeatItems = 0;
+		numNextLevelItems = 0;
 		
 		int i=0;
 		foreach(string g in groups)
@@ -134,8 +138,6 @@ public class Exchange : MonoBehaviour
 			i++;
 		}
 
-		// Only numSpecialItems is reset before parsing. The other per-type counts keep adding up
-		// if setupExchange runs more than once.
 		numItems = i;
 	}
 

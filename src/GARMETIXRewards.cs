@@ -71,10 +71,6 @@ public class GARMETIXRewards : MonoBehaviour
 			Dictionary<string, object> reward = (Dictionary<string, object>)rewardsToBeProcessed[0];
 			string udid = Toolbox.DeviceID.GetID();
 			PostAwardReward(udid, reward["fguid"].ToString(), System.Convert.ToInt32(reward["rewardquantity"]));
-			rewardsToBeProcessed.RemoveAt(0);
-			numRewards = System.Convert.ToInt32(reward["rewardquantity"]);
-			onRewardGiven();
-			numRewards = 0;
 		}
 	}
 	
@@ -129,6 +125,12 @@ public class GARMETIXRewards : MonoBehaviour
 		yield return www;
 		if(www.error == null)
 		{
+			// The reward is given only once the server has confirmed it as claimed.
+			Dictionary<string, object> reward = (Dictionary<string, object>)rewardsToBeProcessed[0];
+			rewardsToBeProcessed.RemoveAt(0);
+			numRewards = System.Convert.ToInt32(reward["rewardquantity"]);
+			onRewardGiven();
+			numRewards = 0;
 			BroadcastMessage("GARMETIXListener", GARMETIXRewardsMessage.processRewards);
 		}
 	}

@@ -74,8 +74,8 @@ public static class ComponentExtensions
   /// <param name="comp">This component</param>
   public static T[] GetComponentsAbove<T>(this Component comp) where T: Component
   {
-    // Fixed room for 8 results, so a ninth match throws IndexOutOfRangeException; slots that are
-    // not filled stay null at the end.
+    // Room for 8 results to begin with, doubled when full; slots that are not filled stay null at
+    // the end.
     T[] others = new T[8];
     int count = 0;
     for (Transform p = comp.transform.parent; p != null; p = p.parent)
@@ -83,6 +83,7 @@ public static class ComponentExtensions
       T other = p.GetComponent<T>();
       if (null != other)
       {
+        if (count == others.Length) System.Array.Resize(ref others, count * 2);
         others[count++] = other;
       }
     }
@@ -132,9 +133,8 @@ public static class GameObjectExtensions
   /// <param name="layer">Layer.</param>
   public static void SetLayerRecursively(this GameObject gameObject, int layer)
   {
-    // GetComponentsInChildren leaves out inactive children by default, so their layer is not
-    // changed.
-    Transform[] ts = gameObject.GetComponentsInChildren<Transform>();
+    // Inactive children are included.
+    Transform[] ts = gameObject.GetComponentsInChildren<Transform>(true);
     foreach (Transform t in ts) 
     {
       t.gameObject.layer = layer;
@@ -158,7 +158,7 @@ public static class GameObjectExtensions
       path[count++] = transform.name;
     }
     StringBuilder b = new StringBuilder();
-    if (count == maxPath) 
+    if (transform != null) 
     {
       b.Append("...|");
     }

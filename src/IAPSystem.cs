@@ -147,6 +147,10 @@ public abstract class IAPSystem : MonoBehaviour
             onOperationEnded(operation);
         }
 
-        this._currentOperation = Operation.None;
+        // A callback may already have begun the next operation, which then stays current.
+        if(this._currentOperation == operation)
+        {
+            this._currentOperation = Operation.None;
+        }
     }
 }

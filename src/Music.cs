@@ -49,11 +49,11 @@ public class Music : MonoBehaviour
 	#region "Methods"
 
 	/// <summary>
-	/// When the clip name is null, the clip comes from whatever GetObject returns for null.
+	/// When the clip name is null, the current clip plays.
 	/// </summary>
 	public void Play(string clipName = null)
 	{
-		AudioClip desiredClip = clips.GetObject<AudioClip>(clipName);
+		AudioClip desiredClip = clipName == null ? _audioSource.clip : clips.GetObject<AudioClip>(clipName);
 		AudioClip currentClip = _audioSource.clip;
 		
 		if (currentClip != desiredClip)

@@ -1031,7 +1031,10 @@ public class PlayerProgress{
 		// When lives are full, no refill deadline is running yet. Starting one here lets the newly
 		// raised cap begin refilling at once.
 		if (numLives==MaxRegenTokens)
+		{
 			CalcNewTokenTime();
+			SetMainTimeSave();
+		}
 		
 		// This is computed from the config values rather than added to MaxRegenTokens, so calling
 		// it twice does not stack the increase.

@@ -2194,6 +2194,7 @@ public class PopupQQ : MonoBehaviour
 			case popupid.NO_LIVES_POPUP :
 				
 				PopupQQ2.comp.setupNoLives();
+				popupID = popupMenuArray[popupMenuArrayIndex];
 				popupStatus = popupstatus.WAITING_FOR_INPUT;
 				break;
 				

@@ -1425,7 +1425,8 @@ public class Quests : MonoBehaviour
 				if (qtype == questType.COMPLETEXLEVELS)
 				{
 					playerStatus++;
-					if (playerStatus == questdata[qSetNum*3+i].M1)
+					// At or past the target: a quest swapped for this one may bring a higher count.
+					if (playerStatus >= questdata[qSetNum*3+i].M1)
 					{
 						SetQuestBeaten(qSetNum*3+i);
 					}
@@ -1615,11 +1616,10 @@ public class Quests : MonoBehaviour
 			switch (qType)
 			{
 			case questType.USEXPOWERUPSTYPEY:
-				// The first power-up quest whose type does not match returns false at once, so
-				// later slots in the set are never checked.
+				// A power-up quest of another type is passed over for the later slots.
 				if (pNum != questdata[qSetNum*3+i].M2)
 				{
-					return false;
+					continue;
 				}
 				playerStatus++;
 				if (playerStatus == questdata[qSetNum*3+i].M1)

@@ -1806,13 +1806,12 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 		int[] numRandomL = new int[4] { 0, 1, 2, 3 };
 		
 		
-		// Each slot j swaps with a slot drawn by the integer form of UnityEngine.Random.Range,
-		// whose upper bound is exclusive, so the partner is always slot 0, 1 or 2. Index 0 of the
-		// answer data is the correct answer, so its final position decides which button counts as
-		// right.
+		// Each slot j swaps with a slot drawn from j to 3 (the integer form of UnityEngine.Random.Range
+		// excludes its upper bound), so every order is equally likely. Index 0 of the answer data is
+		// the correct answer, so its final position decides which button counts as right.
 		for (int j = 0; j < 4; j++)
 		{
-			int na = UnityEngine.Random.Range(0, 3);
+			int na = UnityEngine.Random.Range(j, 4);
 			int ntemp = numRandomL[na];
 			numRandomL[na] = numRandomL[j];
 			numRandomL[j] = ntemp;

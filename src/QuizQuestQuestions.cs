@@ -164,9 +164,9 @@ public class QuizQuestQuestions : MonoBehaviour {
 		}
 		//randomise the list
 		for (int loop=0; loop < QuizQuestLeveldata.comp.levelData[levIndex].numQuestionsAvailable; loop++){
-			// Int Range excludes its upper bound, so the last slot is never picked as a swap
-			// target.
-			int randnum = UnityEngine.Random.Range (0, (QuizQuestLeveldata.comp.levelData[levIndex].numQuestionsAvailable-1));
+			// Each slot swaps with one drawn from itself to the last (Int Range excludes its upper
+			// bound), so every order is equally likely.
+			int randnum = UnityEngine.Random.Range (loop, QuizQuestLeveldata.comp.levelData[levIndex].numQuestionsAvailable);
 			int tempnum = Example.comp.currentQuizStatus.numberList[randnum];
 			Example.comp.currentQuizStatus.numberList[randnum] = Example.comp.currentQuizStatus.numberList[loop];
 			Example.comp.currentQuizStatus.numberList[loop] = tempnum;

@@ -28,7 +28,7 @@ public class RateThisApp : MonoBehaviour {
 
 
 		// Alert button labels are matched exactly, so any other label raises neither event.
-		EtceteraAndroidManager.alertButtonClickedEvent += (s) => {
+		EtceteraAndroidManager.alertButtonClickedEvent += m_OnAlertButton = (s) => {
 			if (s == "Cancel") {
 				onRateNowCancel();
 			}
@@ -37,6 +37,10 @@ public class RateThisApp : MonoBehaviour {
 			}
 		};
 
+	}
+
+	void OnDestroy() {
+		EtceteraAndroidManager.alertButtonClickedEvent -= m_OnAlertButton;
 	}
 
 	/// <summary>
@@ -62,6 +66,7 @@ public class RateThisApp : MonoBehaviour {
 	string m_Url;
 	string m_Title;
 	string m_Message;
+	System.Action<string> m_OnAlertButton;
 
 	int m_LaunchCount;
 	int m_HoursBetweenPrompts;

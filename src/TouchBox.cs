@@ -105,9 +105,9 @@ public class TouchBox {
 			if (ctouch.phase == TouchPhase.Began) { // called when touched
 				// Ignore if there's already a touch in this touchBox
 				if(m_TouchFingerId != null) {
-					// Began ends the whole loop, so any touches after it in this frame are skipped
-					// for this box.
-					break;
+					// The other touches of this frame, the tracked finger's among them, are still
+					// read.
+					continue;
 				}
 
 				// Compare the touch position with the button position.

@@ -96,20 +96,20 @@ namespace UnityEngine
 			return null;
 		}
 
-		/// <summary>Components of type T on this object and its children; inactive objects are left out.</summary>
-		public T[] GetComponentsInChildren<T>()
+		/// <summary>Components of type T on this object and its children; inactive objects are left out unless asked for.</summary>
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
 			List<T> found = new List<T>();
-			if (activeInHierarchy)
+			if (includeInactive || activeInHierarchy)
 			{
-				CollectInChildren(this, found);
+				CollectInChildren(this, found, includeInactive);
 			}
 			return found.ToArray();
 		}
 
-		static void CollectInChildren<T>(GameObject go, List<T> found)
+		static void CollectInChildren<T>(GameObject go, List<T> found, bool includeInactive)
 		{
-			if (!go.activeSelfFlag || go.destroyed)
+			if ((!go.activeSelfFlag && !includeInactive) || go.destroyed)
 			{
 				return;
 			}
@@ -122,7 +122,7 @@ namespace UnityEngine
 			}
 			foreach (Transform child in go.transformComponent.children.ToArray())
 			{
-				CollectInChildren(child.gameObject, found);
+				CollectInChildren(child.gameObject, found, includeInactive);
 			}
 		}
 	}

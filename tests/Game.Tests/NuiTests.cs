@@ -127,6 +127,13 @@ public class NuiTests : IDisposable
 		container.disabledRecursive = false;
 		Tap(centre);
 		Assert.Equal(2, taps);
+
+		// A second finger that lands, listed first, in the frame the first one lifts.
+		Touch(centre, TouchPhase.Began);
+		Engine.SetTouches(new Touch(1, new Vector2(420f, 880f), Vector2.zero, FrameTime, 1, TouchPhase.Began),
+			new Touch(0, new Vector2(centre.x + 320f, centre.y + 480f), Vector2.zero, FrameTime, 1, TouchPhase.Ended));
+		Engine.RunFrames(1, FrameTime);
+		Assert.Equal(3, taps);
 	}
 
 	[Fact]

@@ -247,6 +247,14 @@ public class OnlineTests
 			{
 				Assert.Contains("\"Play now\"", game.Screen());
 			}
+
+			// A version file that is not a number (an error page) counts as a failed check.
+			using (LocalServer bucket = new LocalServer(path => Encoding.UTF8.GetBytes("<html>Service unavailable</html>")))
+			using (GameRun game = new GameRun(folder, new Dictionary<string, string> { { "GAME_DATA_URL", bucket.url } }))
+			{
+				Assert.Contains("/data/android/texts/live/dv.txt", bucket.requested);
+				Assert.Contains("\"Play now\"", game.Screen());
+			}
 		}
 		finally
 		{
@@ -259,6 +267,14 @@ public class OnlineTests
 	{
 		string version;
 		using (LocalServer bucket = DataBucket(out version, wad => wad.Replace("Play now", "Play NOW")))
+		using (GameRun game = new GameRun(null, new Dictionary<string, string> { { "GAME_DATA_URL", bucket.url } }))
+		{
+			Assert.Contains("/data/android/texts/live/texts.txt", bucket.requested);
+			Assert.Equal("Play", game.Find("mainmenulabel").text);
+		}
+
+		// So is a body that is no wad at all.
+		using (LocalServer bucket = DataBucket(out version, wad => "<html>Service unavailable</html>"))
 		using (GameRun game = new GameRun(null, new Dictionary<string, string> { { "GAME_DATA_URL", bucket.url } }))
 		{
 			Assert.Contains("/data/android/texts/live/texts.txt", bucket.requested);

@@ -150,6 +150,19 @@ public class PlayTests
 			Assert.Contains("popupTitle", screen);
 			Assert.Contains("questiontickcross1           (  -70,   130)  Answer_X.png", screen);
 			Assert.True(slots.Count > 1, "the right answer was in the same slot twice");
+
+			// Over many shuffles each button holds the right answer a quarter of the time.
+			object create = game.Type("QuizQuestCreate").GetProperty("comp").GetValue(null);
+			object example = game.Type("Example").GetProperty("comp").GetValue(null);
+			FieldInfo status = example.GetType().GetField("currentQuizStatus");
+			int[] counts = new int[4];
+			for (int i = 0; i < 4000; i++)
+			{
+				create.GetType().GetMethod("setQuestionAndAnswers").Invoke(create, new object[] { 0 });
+				object quiz = status.GetValue(example);
+				counts[(int)quiz.GetType().GetField("correctAnswer").GetValue(quiz)]++;
+			}
+			Assert.All(counts, count => Assert.InRange(count, 900, 1100));
 		}
 	}
 
