@@ -37,6 +37,7 @@ public static class TextHandler
 		int k=1;
 		m_Dictionary = new Dictionary<string, string>();
 		m_DictionaryList = new List<Dictionary<string, string>>(1);
+		m_LastDictionary = null;
 
 		if(file==null)
 		{
@@ -54,8 +55,8 @@ public static class TextHandler
 				continue;
 			}
 			
-			// Blank cells are dropped, so an empty cell moves every later cell one column left.
-			var parts=line.Split (new char[]{'\t'}, System.StringSplitOptions.RemoveEmptyEntries);
+			// Blank cells are kept, so each text stays in its language's column.
+			var parts=line.Split (new char[]{'\t'});
 			
 			int numberOftokens=parts.Length;
 			
@@ -101,7 +102,8 @@ public static class TextHandler
 				
 				// Keys are compared after lower-casing, so "Mess" and "mess" endings both count.
 				// The heading row is stored too, so its label returns the chosen language's name.
-				if(key.EndsWith("mess")==true)
+				// A row with no cell for the language adds nothing.
+				if(key.EndsWith("mess")==true && k<parts.Length)
 				{
 					AddToken(key, parts[k]);
 				}
@@ -115,6 +117,7 @@ public static class TextHandler
 		int k=1;
 		m_Dictionary = new Dictionary<string, string>();
 		m_DictionaryList = new List<Dictionary<string, string>>(1);
+		m_LastDictionary = null;
 		
 		string[] lines=TextUtils.Lines (filetext);
 		int headingsdone=0;
@@ -125,7 +128,7 @@ public static class TextHandler
 				continue;
 			}
 			
-			var parts=line.Split (new char[]{'\t'}, System.StringSplitOptions.RemoveEmptyEntries);
+			var parts=line.Split (new char[]{'\t'});
 			
 			int numberOftokens=parts.Length;
 			
@@ -165,7 +168,7 @@ public static class TextHandler
 				
 				string key=parts[0].ToLower();
 				
-				if(key.EndsWith("mess")==true)
+				if(key.EndsWith("mess")==true && k<parts.Length)
 				{
 					AddToken(key, parts[k]);
 				}

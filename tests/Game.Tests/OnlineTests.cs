@@ -7,6 +7,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Text.Json;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -191,16 +192,16 @@ public class OnlineTests
 	}
 
 	/// <summary>
-	/// A wad of the bundled UI texts with the Play button's text changed. The version file holds
-	/// 1: it is read with int.Parse, and CreateWad's yymmddhhmm version is past int's range.
+	/// A wad of the bundled UI texts with the Play button's text changed (or as edit changes them).
+	/// The version file holds 1: CreateWad's yymmddhhmm version is past int's range.
 	/// </summary>
-	static LocalServer DataBucket(out string version, Func<string, string> spoil = null)
+	static LocalServer DataBucket(out string version, Func<string, string> spoil = null, Func<string, string> edit = null)
 	{
 		Dictionary<string, string> texts = new Dictionary<string, string>();
 		foreach (string name in new[] { "WBWS_Text", "WBWS_Text_B" })
 		{
 			string text = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", name + ".txt"));
-			texts[name] = text.Replace("playMess\tPlay\n", "playMess\tPlay now\n");
+			texts[name] = edit != null ? edit(text) : text.Replace("playMess\tPlay\n", "playMess\tPlay now\n");
 			Assert.NotEqual(text, texts[name]);
 		}
 		Toolbox.TextWad.CreateWadOutput output = Toolbox.TextWad.CreateWad(texts);
@@ -279,6 +280,26 @@ public class OnlineTests
 		{
 			Assert.Contains("/data/android/texts/live/texts.txt", bucket.requested);
 			Assert.Equal("Play", game.Find("mainmenulabel").text);
+		}
+	}
+
+	[Fact]
+	public void ATextTableWithTwoLanguagesIsReadFromTheChosenLanguagesColumn()
+	{
+		// ENGLISH is the second column; every French cell is blank and the pause title has no English.
+		string version;
+		Func<string, string> edit = text => Regex.Replace(text, "^(\\w+Mess)\t", "$1\t\t", RegexOptions.Multiline)
+			.Replace("langageheadingsMess\t\tENGLISH", "langageheadingsMess\tFRENCH\tENGLISH")
+			.Replace("pauseMess\t\tPaused\n", "pauseMess\tEn pause\n");
+		using (LocalServer bucket = DataBucket(out version, null, edit))
+		using (GameRun game = new GameRun(null, new Dictionary<string, string> { { "GAME_DATA_URL", bucket.url } }))
+		{
+			Assert.Equal("Play", game.Find("mainmenulabel").text);
+			game.Tap("mainmenubutton");
+			game.SkipCutScene();
+			game.Tap("pauseButton");
+			Assert.Equal("Store", game.Find("popuplabel#1").text);
+			Assert.Equal("@@@@", game.Find("popupTitle").text);
 		}
 	}
 }
