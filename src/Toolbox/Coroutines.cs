@@ -20,7 +20,7 @@ namespace Toolbox {
       // The static constructor runs on first use of the class, so that first use must come from
       // Unity's main thread.
       var go = new GameObject("[Toolbox.Coroutines.Surrogate]");
-      _surrogate = go.AddComponent<MonoBehaviour>();
+      _surrogate = go.AddComponent<Surrogate>();
     }
     /// <summary>
     /// Returns the surrogate MonoBehaviour object.
@@ -150,5 +150,12 @@ namespace Toolbox {
         yield return null;
       }
     }
+  }
+  /// <summary>
+  /// The MonoBehaviour that surrogate objects carry to run co-routines on, since the bare
+  /// MonoBehaviour cannot be added to an object.
+  /// </summary>
+  public class Surrogate : MonoBehaviour
+  {
   }
 }

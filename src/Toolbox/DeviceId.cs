@@ -32,9 +32,10 @@ namespace Toolbox
       static DeviceID()
         {
 	        
-            // FindID calls Android Java classes, so the first use of DeviceID on another platform
-            // fails in this constructor.
+            // FindID calls Android Java classes, so only an Android build looks the id up.
+#if UNITY_ANDROID
             FindID();
+#endif
         }
 
       #endregion
@@ -94,6 +95,7 @@ namespace Toolbox
 
                     // This is one implementation of the abstract class SHA1.
                     byte[] result = sha1.ComputeHash(Encoding.UTF8.GetBytes(macAddress.ToUpper()));
+                    sha1.Dispose();
                     StringBuilder sb = new StringBuilder();
                     for (int i = 0; i < result.Length; i++)
                     {

@@ -94,7 +94,7 @@ namespace Toolbox {
       if (_www == null)
       {
         GameObject go = new GameObject("[Toolbox.Download.Proxy]");
-        MonoBehaviour surrogate = go.AddComponent<MonoBehaviour>();
+        MonoBehaviour surrogate = go.AddComponent<Surrogate>();
         surrogate.StartCoroutine(DownloadCoroutine(url, timeOut, context, action, go));
       }
     }

@@ -16,9 +16,9 @@ namespace Toolbox {
     [Conditional("ENABLED")]
     public static void Info(object s, params object[] p)
     {
-      // Only a string is formatted with p; any other object is logged with ToString and p is
-      // ignored except for a context object.
-      if (s is string) {
+      // Only a string given parameters is formatted with p; any other object is logged with
+      // ToString and p is ignored except for a context object.
+      if (s is string && p.Length > 0) {
         s = string.Format(s as string, p);
       }
       UnityEngine.Debug.Log(FormatString(s), ObjectFromLastParam(p));
@@ -31,7 +31,7 @@ namespace Toolbox {
     [Conditional("ENABLED")]
     public static void Warning(object s, params object[] p)
     {
-      if (s is string) {
+      if (s is string && p.Length > 0) {
         s = string.Format(s as string, p);
       }
       UnityEngine.Debug.LogWarning(FormatString(s), ObjectFromLastParam(p));
@@ -44,7 +44,7 @@ namespace Toolbox {
     [Conditional("ENABLED")]
     public static void Error(object s, params object[] p)
     {
-      if (s is string) {
+      if (s is string && p.Length > 0) {
         s = string.Format(s as string, p);
       }
       UnityEngine.Debug.LogError(FormatString(s), ObjectFromLastParam(p));

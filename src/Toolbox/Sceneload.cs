@@ -53,7 +53,7 @@ namespace Toolbox {
       if (_asyncOperation == null)
       {
         GameObject go = new GameObject("[Toolbox.SceneLoad.Proxy]");
-        MonoBehaviour surrogate = go.AddComponent<MonoBehaviour>();
+        MonoBehaviour surrogate = go.AddComponent<Surrogate>();
         surrogate.StartCoroutine(LoadCoroutine(scene, go));
       }
     }

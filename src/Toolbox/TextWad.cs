@@ -86,9 +86,8 @@ namespace Toolbox
       if (checksumFunc == null) {
         checksumFunc = DefaultChecksumFunc;
       }
-      // RemoveEmptyEntries also drops empty texts, which moves every later item and breaks
-      // parsing.
-      string[] items = wad.Split(new string[] { separator }, StringSplitOptions.RemoveEmptyEntries);
+      // Empty texts are kept as items, so every later item stays in place.
+      string[] items = wad.Split(new string[] { separator }, StringSplitOptions.None);
       string version = items[0];
       // The layout is version, count, then key, text and checksum per asset; a short or bad wad
       // throws here rather than returning null.

@@ -376,7 +376,8 @@ namespace UnityEngine
 				Debug.LogError("AddComponent on a destroyed game object");
 				return null;
 			}
-			if (type == null || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract)
+			// As in the engine, the bare MonoBehaviour is no script that can be added.
+			if (type == null || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type == typeof(MonoBehaviour))
 			{
 				Debug.LogError("AddComponent: " + type + " is not a component type", go);
 				return null;
