@@ -83,7 +83,10 @@ public static class ComponentExtensions
       T other = p.GetComponent<T>();
       if (null != other)
       {
-        if (count == others.Length) System.Array.Resize(ref others, count * 2);
+        if (count == others.Length)
+        {
+          System.Array.Resize(ref others, count * 2);
+        }
         others[count++] = other;
       }
     }
