@@ -2147,9 +2147,10 @@ public class PopupQQ : MonoBehaviour
 			case popupid.PRE_STORE_POWERUPS:
 			case popupid.PRE_STORE_REPEAT:
 			case popupid.PRE_STORE_NEXT_LEVEL:
-				// Pre-store pages do not change popupStatus here. They wait for tryProductsAgain
-				// in WAITING_FOR_INPUT.
+				// Pre-store pages wait for tryProductsAgain in WAITING_FOR_INPUT.
 				PopupQQ2.comp.setupPreStore();
+				popupID = popupMenuArray[popupMenuArrayIndex];
+				popupStatus = popupstatus.WAITING_FOR_INPUT;
 				break;
 				
 			case popupid.STORE_SPECIALS:
