@@ -82,7 +82,7 @@ public float musicVolume;
 	public CBStatus CBMoreAppsStatus;
 	public bool showingCBMoreAppsCompletedFlag;
 
-	public CBStatus GARMETIXBottomBannerStatus;
+	public CBStatus FlurryBottomBannerStatus;
 	public static string bottomBannerAdSpace = "Dr.Q Google - Banner Bottom";
 	public static string fullscreenAdSpace = "NONE";
 
@@ -99,7 +99,7 @@ public float musicVolume;
 	public PRODUCTSStatus requestProductsStatus;
 // public stuff
 
-	//When initialising GARMETIX, we use this userID.  Just the phone's anyway which should be reasonably unique, we could start providing our own if required.
+	//When initialising Flurry, we use this userID.  Just the phone's anyway which should be reasonably unique, we could start providing our own if required.
 	public string userID;
 	
 
@@ -400,7 +400,7 @@ public float musicVolume;
 		doThisTutorial = tutorial.TUTORIAL_NONE;
 		QuizQuestCreate.comp.mapTransition = QuizQuestCreate.MAP_TRANSITION.TRANSITION_NONE;
         StartCoroutine(IAPInit());
-		StartCoroutine(CBandGARMETIXInit());
+		StartCoroutine(CBandFlurryInit());
 		
 		// Once the player agrees to rate the app, the rate prompt is turned off for good.
 		RateThisApp.onRateNowOk += delegate() {
@@ -408,8 +408,8 @@ public float musicVolume;
 		};
 		
 		
-		// GARMETIX is all set - give it a sec to get bootstrapped and then try for the banner
-		StartCoroutine(GARMETIXBootStuff());
+		// Flurry is all set - give it a sec to get bootstrapped and then try for the banner
+		StartCoroutine(FlurryBootStuff());
 		StartCoroutine(SwitchOffSplash());
 		GooglePlaySetupValues = true;
     }
@@ -431,11 +431,11 @@ public float musicVolume;
 	/// Waits 1s so the analytics system can finish starting before the user id is set.
 	/// setUpFlurryAnalyticsEvent reads userID, so events logged before this point carry a null id.
 	/// </summary>
-	IEnumerator GARMETIXBootStuff()
+	IEnumerator FlurryBootStuff()
 	{
 		yield return new WaitForSeconds(1.0f);
 		userID = SystemInfo.deviceUniqueIdentifier;
-		GARMETIXManager.system.SetUserInfo(userID, null, null);
+		FlurryManager.system.SetUserInfo(userID, null, null);
     }
 
     /// <summary>
@@ -488,9 +488,9 @@ public float musicVolume;
 	/// banner. The interstitial and banner are skipped when ads have been bought off, and the
 	/// banner is also skipped on Amazon builds.
 	/// </summary>
-	IEnumerator CBandGARMETIXInit()
+	IEnumerator CBandFlurryInit()
 	{
-// now start building the CB and GARMETIX banner ads if approved.
+// now start building the CB and Flurry banner ads if approved.
 		yield return new WaitForSeconds(1.0f);
 		
 			CBMainInterstitialStatus = CBStatus.CB_CACHE_NOTREADY;
@@ -503,13 +503,13 @@ public float musicVolume;
 			CBManager.system.CacheMoreApps(OnCBCacheMoreAppsCompleted);
 			
 			
-			GARMETIXBottomBannerStatus =  CBStatus.CB_CACHE_NOTREADY;
+			FlurryBottomBannerStatus =  CBStatus.CB_CACHE_NOTREADY;
 
 			if (PlayerProgress.GetNoAdverts()==0 && AndroidUtils.isAmazonBuild == false)
 			{
-				GARMETIX.AdType AdverType;
-				AdverType = GARMETIX.AdType.BannerBottom;
-				GARMETIXManager.system.FetchAd(bottomBannerAdSpace, AdverType, onGARMETIXFetchCompleted);
+				Flurry.AdType AdverType;
+				AdverType = Flurry.AdType.BannerBottom;
+				FlurryManager.system.FetchAd(bottomBannerAdSpace, AdverType, onFlurryFetchCompleted);
 				StartCoroutine(FlurryBottomBannerInit());
 			}
     }
@@ -518,15 +518,15 @@ public float musicVolume;
 	/// The status is set to FAIL first and only raised to READY on success. This lets the 30s retry
 	/// loop in FlurryBottomBannerInit see every failure.
 	/// </summary>
-	public void onGARMETIXFetchCompleted(bool success ,string s)
+	public void onFlurryFetchCompleted(bool success ,string s)
 	{
-		GARMETIX.AdType AdverType;
-		AdverType = GARMETIX.AdType.BannerBottom;
-		GARMETIXBottomBannerStatus =  CBStatus.CB_CACHE_FAIL;
+		Flurry.AdType AdverType;
+		AdverType = Flurry.AdType.BannerBottom;
+		FlurryBottomBannerStatus =  CBStatus.CB_CACHE_FAIL;
 		if (success)
 		{
-			GARMETIXBottomBannerStatus =  CBStatus.CB_CACHE_READY;
-			GARMETIXManager.system.ShowBannerAd(bottomBannerAdSpace, AdverType);
+			FlurryBottomBannerStatus =  CBStatus.CB_CACHE_READY;
+			FlurryManager.system.ShowBannerAd(bottomBannerAdSpace, AdverType);
 		}
 	}
 	
@@ -536,8 +536,8 @@ public float musicVolume;
 	/// </summary>
 	public void RemoveBannerAd()
 	{
-		GARMETIXBottomBannerStatus =  CBStatus.CB_CACHE_FAIL;
-		GARMETIXManager.system.RemoveAd(bottomBannerAdSpace);
+		FlurryBottomBannerStatus =  CBStatus.CB_CACHE_FAIL;
+		FlurryManager.system.RemoveAd(bottomBannerAdSpace);
 		if (AndroidUtils.isAmazonBuild)
 		{
 			AmazonAds.removeAds();
@@ -553,18 +553,18 @@ public float musicVolume;
 		while(true)
 		{
 		yield return new WaitForSeconds(30.0f);
-			if (GARMETIXBottomBannerStatus == CBStatus.CB_CACHE_FAIL)
+			if (FlurryBottomBannerStatus == CBStatus.CB_CACHE_FAIL)
 			{
-			GARMETIXBottomBannerStatus =  CBStatus.CB_CACHE_NOTREADY;
+			FlurryBottomBannerStatus =  CBStatus.CB_CACHE_NOTREADY;
 
 			if (PlayerProgress.GetNoAdverts()==0 )
 			{
-				GARMETIX.AdType AdverType;
-				AdverType = GARMETIX.AdType.BannerBottom;
-				GARMETIXManager.system.FetchAd(bottomBannerAdSpace, AdverType, onGARMETIXFetchCompleted);
+				Flurry.AdType AdverType;
+				AdverType = Flurry.AdType.BannerBottom;
+				FlurryManager.system.FetchAd(bottomBannerAdSpace, AdverType, onFlurryFetchCompleted);
 			}
 			}
-			if (GARMETIXBottomBannerStatus == CBStatus.CB_CACHE_READY)
+			if (FlurryBottomBannerStatus == CBStatus.CB_CACHE_READY)
 			break;
 		}
 	}
@@ -663,7 +663,7 @@ public float musicVolume;
 							if (product.id == "drq.iap.special.removeads")
 							{
 								PlayerProgress.SetNoAdverts();
-								//GARMETIX banner might still be there for stores without consumables so take it off now!
+								//Flurry banner might still be there for stores without consumables so take it off now!
 								RemoveBannerAd();
 							}
 
@@ -727,7 +727,7 @@ public float musicVolume;
 		if (tx.productId == "drq.iap.special.removeads")
 			{
 				PlayerProgress.SetNoAdverts();
-				//GARMETIX banner might still be there for stores without consumables so take it off now!
+				//Flurry banner might still be there for stores without consumables so take it off now!
 				RemoveBannerAd();
 			}
 		}
@@ -2487,7 +2487,7 @@ void OnInit()
 	/// </summary>
 	public void setUpFlurryAnalyticsEvent(flurryEvent fEvent)
 		{
-		GARMETIX.EventParameters ecparams = new GARMETIX.EventParameters();
+		Flurry.EventParameters ecparams = new Flurry.EventParameters();
 		ecparams.Add ("playerID", userID);
 		ecparams.Add ("AorB", PlayerProgress.GetAorB().ToString());
 		ecparams.Add ("ABTestNumber", PlayerProgress.ABTestNumber.ToString());
@@ -2497,70 +2497,70 @@ void OnInit()
 			{
 			case flurryEvent.FE_LEVEL_BEATEN:
 				ecparams.Add ("Level Beaten", buttonMapSelected.ToString());
-				GARMETIXManager.system.LogEvent("FE_LEVEL_BEATEN",ecparams,false);
+				FlurryManager.system.LogEvent("FE_LEVEL_BEATEN",ecparams,false);
 				break;
 			case flurryEvent.FE_DAILY_REWARD1:
 				ecparams.Add ("Lives reward", Supersonic.ConfigHandler.GetInt ("day1liferewards").ToString ());
 				ecparams.Add ("Total lives", current_lives.ToString ());
-				GARMETIXManager.system.LogEvent("FE_DAILY_REWARD1",ecparams,false);
+				FlurryManager.system.LogEvent("FE_DAILY_REWARD1",ecparams,false);
 				break;
 			case flurryEvent.FE_DAILY_REWARD2:
 				ecparams.Add ("Lives reward", Supersonic.ConfigHandler.GetInt ("day2liferewards").ToString ());
 				ecparams.Add ("Total lives", current_lives.ToString ());
-				GARMETIXManager.system.LogEvent("FE_DAILY_REWARD2",ecparams,false);
+				FlurryManager.system.LogEvent("FE_DAILY_REWARD2",ecparams,false);
 				break;
 			case flurryEvent.FE_DAILY_REWARD3:
 				ecparams.Add ("Lives reward", Supersonic.ConfigHandler.GetInt ("day3liferewards").ToString ());
 				ecparams.Add ("Total lives", current_lives.ToString ());
-				GARMETIXManager.system.LogEvent("FE_DAILY_REWARD3",ecparams,false);
+				FlurryManager.system.LogEvent("FE_DAILY_REWARD3",ecparams,false);
 				break;
 			case flurryEvent.FE_DAILY_REWARD4:
 				ecparams.Add ("Lives reward", Supersonic.ConfigHandler.GetInt ("day4liferewards").ToString ());
 				ecparams.Add ("Total lives", current_lives.ToString ());
-				GARMETIXManager.system.LogEvent("FE_DAILY_REWARD4",ecparams,false);
+				FlurryManager.system.LogEvent("FE_DAILY_REWARD4",ecparams,false);
 				break;
 			case flurryEvent.FE_DAILY_REWARD5:
 				ecparams.Add ("Lives reward", Supersonic.ConfigHandler.GetInt ("day5liferewards").ToString ());
 				ecparams.Add ("Total lives", current_lives.ToString ());
-				GARMETIXManager.system.LogEvent("FE_DAILY_REWARD5",ecparams,false);
+				FlurryManager.system.LogEvent("FE_DAILY_REWARD5",ecparams,false);
 				break;
 			case flurryEvent.FE_SPECIALS_MENU_CLICKED:
-				GARMETIXManager.system.LogEvent("FE_SPECIALS_MENU_CLICKED",ecparams,false);
+				FlurryManager.system.LogEvent("FE_SPECIALS_MENU_CLICKED",ecparams,false);
 				break;
 			case flurryEvent.FE_TROPHY_FOUND:
 				ecparams.Add ("Trophy number", PlayerProgress.GetLastTrophyFound().ToString());
 				ecparams.Add ("Total number found", PlayerProgress.GetNumberOfTrophiesOwned().ToString());
-				GARMETIXManager.system.LogEvent("FE_TROPHY_FOUND",ecparams,false);
+				FlurryManager.system.LogEvent("FE_TROPHY_FOUND",ecparams,false);
 				break;
 			case flurryEvent.FE_QUEST_BEATEN:
 				ecparams.Add ("Number", PlayerProgress.GetNumberOfQuestsBeaten().ToString());
-				GARMETIXManager.system.LogEvent("FE_QUEST_BEATEN",ecparams,false);
+				FlurryManager.system.LogEvent("FE_QUEST_BEATEN",ecparams,false);
 				break;
 			case flurryEvent.FE_ACHIEVEMENT_COMPLETED:
 				ecparams.Add ("Achievement just won", PlayerProgress.LastAchievementWon.ToString());
 				ecparams.Add ("Number", PlayerProgress.getNumberOfAchievements().ToString());
-				GARMETIXManager.system.LogEvent("FE_ACHIEVEMENT_COMPLETED",ecparams,false);
+				FlurryManager.system.LogEvent("FE_ACHIEVEMENT_COMPLETED",ecparams,false);
 				break;
 			case flurryEvent.FE_MORE_GAMES_CLICKED:
-				GARMETIXManager.system.LogEvent("FE_MORE_GAMES_CLICKED",ecparams,false);
+				FlurryManager.system.LogEvent("FE_MORE_GAMES_CLICKED",ecparams,false);
 				break;
 			case flurryEvent.FE_PROGRESS_PAGE_SHOWN:
-				GARMETIXManager.system.LogEvent("FE_PROGRESS_PAGE_SHOWN",ecparams,false);
+				FlurryManager.system.LogEvent("FE_PROGRESS_PAGE_SHOWN",ecparams,false);
 				break;
 			case flurryEvent.FE_QUESTS_PAGE_SELECTED:
 				ecparams.Add ("total quests beaten", PlayerProgress.GetNumberOfQuestsBeaten().ToString());
-				GARMETIXManager.system.LogEvent("FE_QUESTS_PAGE_SELECTED",ecparams,false);
+				FlurryManager.system.LogEvent("FE_QUESTS_PAGE_SELECTED",ecparams,false);
 				break;
 			case flurryEvent.FE_TROPHIES_PAGE_SELECTED:
 				ecparams.Add ("Total trophies owned", PlayerProgress.GetNumberOfTrophiesOwned().ToString());
-				GARMETIXManager.system.LogEvent("FE_TROPHIES_PAGE_SELECTED",ecparams,false);
+				FlurryManager.system.LogEvent("FE_TROPHIES_PAGE_SELECTED",ecparams,false);
 				break;
 			case flurryEvent.FE_ACHIEVEMENTS_PAGE_SELECTED:
 				ecparams.Add ("Total achievements gained", PlayerProgress.getNumberOfAchievements().ToString());
-				GARMETIXManager.system.LogEvent("FE_ACHIEVEMENTS_PAGE_SELECTED",ecparams,false);
+				FlurryManager.system.LogEvent("FE_ACHIEVEMENTS_PAGE_SELECTED",ecparams,false);
 				break;
 			case flurryEvent.FE_STATS_PAGE_SELECTED:
-				GARMETIXManager.system.LogEvent("FE_STATS_PAGE_SELECTED",ecparams,false);
+				FlurryManager.system.LogEvent("FE_STATS_PAGE_SELECTED",ecparams,false);
 				break;
 			case flurryEvent.FE_PURCHASE_MADE:
 				ecparams.Add ("Date first played", PlayerProgress.GetDateFirstPlayed().ToString());
@@ -2571,82 +2571,82 @@ void OnInit()
 				int datedif = currDate - PlayerProgress.GetDateFirstPlayed();
 				ecparams.Add ("Days since first played", datedif.ToString());
 				ecparams.Add ("PurchaseID", PopupQQ.comp.PurchaseID);
-				GARMETIXManager.system.LogEvent("FE_PURCHASE_MADE",ecparams,false);
+				FlurryManager.system.LogEvent("FE_PURCHASE_MADE",ecparams,false);
 				break;
 			case flurryEvent.FE_LIVES_PURCHASED_ITEM1:
 				ecparams.Add ("Total lives", current_lives.ToString ());
-				GARMETIXManager.system.LogEvent("FE_LIVES_PURCHASED_ITEM1",ecparams,false);
+				FlurryManager.system.LogEvent("FE_LIVES_PURCHASED_ITEM1",ecparams,false);
 				break;
 			case flurryEvent.FE_POWERUPS_PURCHASED_ITEM1:
 				ecparams.Add ("Total Panic Pill PUPs", PlayerProgress.GetNumPowerups((int)QuizQuestCreate.POWERUPID.POWERPILL).ToString ());
-				GARMETIXManager.system.LogEvent("FE_POWERUPS_PURCHASED_ITEM1",ecparams,false);
+				FlurryManager.system.LogEvent("FE_POWERUPS_PURCHASED_ITEM1",ecparams,false);
 				break;
 			case flurryEvent.FE_POWERUPS_PURCHASED_ITEM2:
 				ecparams.Add ("Total Fifty Fifty PUPs", PlayerProgress.GetNumPowerups((int)QuizQuestCreate.POWERUPID.FIFTYFIFTY).ToString ());
-				GARMETIXManager.system.LogEvent("FE_POWERUPS_PURCHASED_ITEM2",ecparams,false);
+				FlurryManager.system.LogEvent("FE_POWERUPS_PURCHASED_ITEM2",ecparams,false);
 				break;
 			case flurryEvent.FE_POWERUPS_PURCHASED_ITEM3:
 				ecparams.Add ("Total Pass PUPs", PlayerProgress.GetNumPowerups((int)QuizQuestCreate.POWERUPID.SECONDCHANCE).ToString ());
-				GARMETIXManager.system.LogEvent("FE_POWERUPS_PURCHASED_ITEM3",ecparams,false);
+				FlurryManager.system.LogEvent("FE_POWERUPS_PURCHASED_ITEM3",ecparams,false);
 				break;
 			case flurryEvent.FE_POWERUPS_PURCHASED_ITEM4:
 				ecparams.Add ("Total Panic Pill PUPs", PlayerProgress.GetNumPowerups((int)QuizQuestCreate.POWERUPID.POWERPILL).ToString ());
-				GARMETIXManager.system.LogEvent("FE_POWERUPS_PURCHASED_ITEM4",ecparams,false);
+				FlurryManager.system.LogEvent("FE_POWERUPS_PURCHASED_ITEM4",ecparams,false);
 				break;
 			case flurryEvent.FE_REPEAT_PURCHASED:
-				GARMETIXManager.system.LogEvent("FE_REPEAT_PURCHASED",ecparams,false);
+				FlurryManager.system.LogEvent("FE_REPEAT_PURCHASED",ecparams,false);
 				break;
 			case flurryEvent.FE_PAYWALL_PURCHASED:
 				ecparams.Add ("Level at", buttonMapSelected.ToString());
-				GARMETIXManager.system.LogEvent("FE_PAYWALL_PURCHASED",ecparams,false);
+				FlurryManager.system.LogEvent("FE_PAYWALL_PURCHASED",ecparams,false);
 				break;
 			case flurryEvent.FE_REMOVEADS_PURCHASED:
-				GARMETIXManager.system.LogEvent("FE_REMOVEADS_PURCHASED",ecparams,false);
+				FlurryManager.system.LogEvent("FE_REMOVEADS_PURCHASED",ecparams,false);
 				break;
 			case flurryEvent.FE_EXTRAREGEN_PURCHASED:
-				GARMETIXManager.system.LogEvent("FE_EXTRAREGEN_PURCHASED",ecparams,false);
+				FlurryManager.system.LogEvent("FE_EXTRAREGEN_PURCHASED",ecparams,false);
 				break;
 			case flurryEvent.FE_REACHED_PAYWALL1:
-				GARMETIXManager.system.LogEvent("FE_REACHED_PAYWALL1",ecparams,false);
+				FlurryManager.system.LogEvent("FE_REACHED_PAYWALL1",ecparams,false);
 				break;
 			case flurryEvent.FE_REACHED_PAYWALL2:
-				GARMETIXManager.system.LogEvent("FE_REACHED_PAYWALL2",ecparams,false);
+				FlurryManager.system.LogEvent("FE_REACHED_PAYWALL2",ecparams,false);
 				break;
 			case flurryEvent.FE_REACHED_PAYWALL3:
-				GARMETIXManager.system.LogEvent("FE_REACHED_PAYWALL3",ecparams,false);
+				FlurryManager.system.LogEvent("FE_REACHED_PAYWALL3",ecparams,false);
 				break;
 			case flurryEvent.FE_PASSED_PAYWALL1_TIMER_EXPIRED:
-				GARMETIXManager.system.LogEvent("FE_PASSED_PAYWALL1_TIMER_EXPIRED",ecparams,false);
+				FlurryManager.system.LogEvent("FE_PASSED_PAYWALL1_TIMER_EXPIRED",ecparams,false);
 				break;
 			case flurryEvent.FE_PASSED_PAYWALL2_TIMER_EXPIRED:
-				GARMETIXManager.system.LogEvent("FE_PASSED_PAYWALL2_TIMER_EXPIRED",ecparams,false);
+				FlurryManager.system.LogEvent("FE_PASSED_PAYWALL2_TIMER_EXPIRED",ecparams,false);
 				break;
 			case flurryEvent.FE_PASSED_PAYWALL3_TIMER_EXPIRED:
-				GARMETIXManager.system.LogEvent("FE_PASSED_PAYWALL3_TIMER_EXPIRED",ecparams,false);
+				FlurryManager.system.LogEvent("FE_PASSED_PAYWALL3_TIMER_EXPIRED",ecparams,false);
 				break;
 			case flurryEvent.FE_PASSED_PAYWALL1_FACEBOOK:
-				GARMETIXManager.system.LogEvent("FE_PASSED_PAYWALL1_FACEBOOK",ecparams,false);
+				FlurryManager.system.LogEvent("FE_PASSED_PAYWALL1_FACEBOOK",ecparams,false);
 				break;
 			case flurryEvent.FE_PASSED_PAYWALL2_FACEBOOK:
-				GARMETIXManager.system.LogEvent("FE_PASSED_PAYWALL2_FACEBOOK",ecparams,false);
+				FlurryManager.system.LogEvent("FE_PASSED_PAYWALL2_FACEBOOK",ecparams,false);
 				break;
 			case flurryEvent.FE_PASSED_PAYWALL3_FACEBOOK:
-				GARMETIXManager.system.LogEvent("FE_PASSED_PAYWALL3_FACEBOOK",ecparams,false);
+				FlurryManager.system.LogEvent("FE_PASSED_PAYWALL3_FACEBOOK",ecparams,false);
 				break;
 			case flurryEvent.FE_FACEBOOK_CONNECTION_REWARD:
-				GARMETIXManager.system.LogEvent("FE_FACEBOOK_CONNECTION_REWARD",ecparams,false);
+				FlurryManager.system.LogEvent("FE_FACEBOOK_CONNECTION_REWARD",ecparams,false);
 				break;
 			case flurryEvent.FE_FACEBOOK_CONNECTION:
-				GARMETIXManager.system.LogEvent("FE_FACEBOOK_CONNECTION",ecparams,false);
+				FlurryManager.system.LogEvent("FE_FACEBOOK_CONNECTION",ecparams,false);
 				break;
 			case flurryEvent.FE_FACEBOOK_REMINDER:
-				GARMETIXManager.system.LogEvent("FE_FACEBOOK_REMINDER",ecparams,false);
+				FlurryManager.system.LogEvent("FE_FACEBOOK_REMINDER",ecparams,false);
 				break;
 			case flurryEvent.FE_STORE_MENU_CLICKED:
-				GARMETIXManager.system.LogEvent("FE_STORE_MENU_CLICKED",ecparams,false);
+				FlurryManager.system.LogEvent("FE_STORE_MENU_CLICKED",ecparams,false);
 				break;
 			case flurryEvent.FE_STORE_POWERUPS_CLICKED:
-				GARMETIXManager.system.LogEvent("FE_STORE_POWERUPS_CLICKED",ecparams,false);
+				FlurryManager.system.LogEvent("FE_STORE_POWERUPS_CLICKED",ecparams,false);
 				break;
 			}
 		}

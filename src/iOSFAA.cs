@@ -1,10 +1,10 @@
 using UnityEngine;
-using GARMETIX;
+using Flurry;
 
 /// <summary>
-/// iOS version of the GARMETIXSystem
+/// iOS version of the FlurrySystem
 /// </summary>
-public class iOSFAA : GARMETIXSystem
+public class iOSFAA : FlurrySystem
 {
     public iOSFAA() : base()
 	{

@@ -190,11 +190,11 @@ namespace Start
 			cbManager.android_google.appId = "placeholder-app-id";
 			cbManager.android_google.appSignature = "placeholder-app-signature";
 
-			GARMETIXManager garmetixManager = Add<GARMETIXManager>("GARMETIXManager");
-			garmetixManager.android = new GARMETIXManager.Config();
-			garmetixManager.android.key = "placeholder-analytics-key";
-			garmetixManager.android.ads = GARMETIX.Ads.Live;
-			garmetixManager.android.analytics = true;
+			FlurryManager flurryManager = Add<FlurryManager>("FlurryManager");
+			flurryManager.android = new FlurryManager.Config();
+			flurryManager.android.key = "placeholder-analytics-key";
+			flurryManager.android.ads = Flurry.Ads.Live;
+			flurryManager.android.analytics = true;
 
 			IAPManager iapManager = Add<IAPManager>("IAPManager");
 			iapManager.android = new IAPManager.Settings();

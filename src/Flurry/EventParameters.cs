@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
-namespace GARMETIX
+namespace Flurry
 {
 	/// <summary>
 	/// Keys and values are strings; an int overload converts values using the current culture.
@@ -11,7 +11,7 @@ namespace GARMETIX
 	{
 		public override		string	ToString()
 		{
-			string	text = "[GARMETIX.EventParameters";
+			string	text = "[Flurry.EventParameters";
 			foreach(KeyValuePair<string, string> keyvalue in this)
 			{
 				text += string.Format(" \"{0}\"->\"{1}\" ", keyvalue.Key, keyvalue.Value);

@@ -2,22 +2,22 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// MonoBehavour derived class that serves as the base class for GARMETIX System
-/// every GARMETIX method should be virtual for overriding.
+/// MonoBehavour derived class that serves as the base class for Flurry System
+/// every Flurry method should be virtual for overriding.
 /// this class provides template functionality to manage the state of ongoing operations
 /// for each pair of Begin calls to End calls.
 /// </summary>
-public abstract class GARMETIXSystem : MonoBehaviour
+public abstract class FlurrySystem : MonoBehaviour
 {
 	private System.Action<bool, string> _fetchAction;
 	private System.Action<bool, string> _checkAction;
 	private System.Action<bool, string> _showAction;
 	private System.Action<bool, int, string> _videoAction;
 	
-	protected GARMETIX.Ads		_ads;
+	protected Flurry.Ads		_ads;
 	protected bool			_analytics = true;
 	
-	protected GARMETIXSystem()
+	protected FlurrySystem()
 	{
 		
 	}
@@ -30,21 +30,21 @@ public abstract class GARMETIXSystem : MonoBehaviour
 	
 	/*==== CONTROL METHODS=====================================================================*/
 
-	public virtual void Init(string key, GARMETIX.Ads ads, bool analytics){}
+	public virtual void Init(string key, Flurry.Ads ads, bool analytics){}
 	
 	public virtual void SetUserInfo(string id, int? age, string gender){}
 	
-	public virtual void LogEvent(string eventName, GARMETIX.EventParameters parameters, bool isTimed){}
+	public virtual void LogEvent(string eventName, Flurry.EventParameters parameters, bool isTimed){}
 	
 	public virtual void LogEvent(string eventName, Dictionary<string, string> parameters, bool isTimed){}
 	
 	public virtual void EndTimedEvent(string eventName){}
 	
-	public virtual bool FetchAd(string space, GARMETIX.AdType type, System.Action<bool, string> onCompletionAction){ return false; }
+	public virtual bool FetchAd(string space, Flurry.AdType type, System.Action<bool, string> onCompletionAction){ return false; }
 	
-	public virtual bool CheckAdAvailable(string space, GARMETIX.AdType type, System.Action<bool, string> onCompletionAction){ return false; }
+	public virtual bool CheckAdAvailable(string space, Flurry.AdType type, System.Action<bool, string> onCompletionAction){ return false; }
 	
-	public virtual bool ShowBannerAd(string space, GARMETIX.AdType type){ return false; }
+	public virtual bool ShowBannerAd(string space, Flurry.AdType type){ return false; }
 	
 	public virtual bool ShowFullscreenAd(string space, System.Action<bool, string> onCompletionAction, bool isReward = false){ return false; }
 	
@@ -54,7 +54,7 @@ public abstract class GARMETIXSystem : MonoBehaviour
 	
 	/*==== IMPLEMENTATION =====================================================================*/
 	
-	protected void INIT(string key, GARMETIX.Ads ads, bool analytics)
+	protected void INIT(string key, Flurry.Ads ads, bool analytics)
 	{
 		_ads		= ads;
 		_analytics	= analytics;
@@ -65,7 +65,7 @@ public abstract class GARMETIXSystem : MonoBehaviour
 		
 	}
 	
-	protected void LOG_EVENT(string eventName, GARMETIX.EventParameters parameters, bool isTimed)
+	protected void LOG_EVENT(string eventName, Flurry.EventParameters parameters, bool isTimed)
 	{
 		
 	}
@@ -80,7 +80,7 @@ public abstract class GARMETIXSystem : MonoBehaviour
 		
 	}
 	
-	protected void FETCH_AD_BEGIN(string space, GARMETIX.AdType type, System.Action<bool, string> action)
+	protected void FETCH_AD_BEGIN(string space, Flurry.AdType type, System.Action<bool, string> action)
 	{
 		_fetchAction = action;
 	}
@@ -90,7 +90,7 @@ public abstract class GARMETIXSystem : MonoBehaviour
 		if(_fetchAction != null) _fetchAction(success, s);
 	}
 	
-	protected void CHECK_AD_AVAILABLE_BEGIN(string space, GARMETIX.AdType type, System.Action<bool, string> action)
+	protected void CHECK_AD_AVAILABLE_BEGIN(string space, Flurry.AdType type, System.Action<bool, string> action)
 	{
 		_checkAction = action;
 	}
@@ -100,7 +100,7 @@ public abstract class GARMETIXSystem : MonoBehaviour
 		if(_checkAction != null) _checkAction(success, s);
 	}
 	
-	protected void SHOW_BANNER_AD(string space, GARMETIX.AdType type)
+	protected void SHOW_BANNER_AD(string space, Flurry.AdType type)
 	{
 		
 	}

@@ -6,9 +6,9 @@ using System.Collections.Generic;
 /// Retrieves unclaimed rewards for this device from the rewards server
 /// and awards them one at a time.
 /// </summary>
-public class GARMETIXRewards : MonoBehaviour
+public class FlurryRewards : MonoBehaviour
 {
-	public enum GARMETIXRewardsMessage
+	public enum FlurryRewardsMessage
 	{
 		None,
 		startRewardRetrieveByMacAddress,
@@ -23,18 +23,18 @@ public class GARMETIXRewards : MonoBehaviour
 	public static rewardsRequestHandler _requestHandler;
 	public static int numRewards;
 	
-	private static GARMETIXRewards m_component = null;
+	private static FlurryRewards m_component = null;
 	
 	public static List<object> rewardsToBeProcessed = new List<object>();
 	
 	public static event System.Action onRewardGiven = () => {};
 	
-	public GARMETIXRewards()
+	public FlurryRewards()
 	{
 		
 	}
 	
-	public static GARMETIXRewards comp
+	public static FlurryRewards comp
 	{
 		get
 		{
@@ -47,17 +47,17 @@ public class GARMETIXRewards : MonoBehaviour
 		m_component = this;
 	}
 	
-	void GARMETIXListener(GARMETIXRewardsMessage mess)
+	void FlurryListener(FlurryRewardsMessage mess)
 	{
 		switch(mess)
 		{
-		case GARMETIXRewardsMessage.startRewardRetrieveByMacAddress:
+		case FlurryRewardsMessage.startRewardRetrieveByMacAddress:
 			PostGetRewards();
 			break;
-		case GARMETIXRewardsMessage.getRewardsForNextMacAddress:
+		case FlurryRewardsMessage.getRewardsForNextMacAddress:
 			PostGetRewardsByNextMacAddress();
 			break;
-		case GARMETIXRewardsMessage.processRewards:
+		case FlurryRewardsMessage.processRewards:
 			processRewards();
 			break;
 		}
@@ -131,7 +131,7 @@ public class GARMETIXRewards : MonoBehaviour
 			numRewards = System.Convert.ToInt32(reward["rewardquantity"]);
 			onRewardGiven();
 			numRewards = 0;
-			BroadcastMessage("GARMETIXListener", GARMETIXRewardsMessage.processRewards);
+			BroadcastMessage("FlurryListener", FlurryRewardsMessage.processRewards);
 		}
 	}
 	
@@ -152,12 +152,12 @@ public class GARMETIXRewards : MonoBehaviour
 		}
 		if(rewards.Count > 0)
 		{
-			BroadcastMessage("GARMETIXListener", GARMETIXRewardsMessage.processRewards);
+			BroadcastMessage("FlurryListener", FlurryRewardsMessage.processRewards);
 		}
 	}
 	
 	public void checkForUnclaimedRewards()
 	{
-		BroadcastMessage("GARMETIXListener", GARMETIXRewardsMessage.startRewardRetrieveByMacAddress);
+		BroadcastMessage("FlurryListener", FlurryRewardsMessage.startRewardRetrieveByMacAddress);
 	}
 }

@@ -1,18 +1,18 @@
 using System;
 using System.Collections.Generic;
-using GARMETIX;
+using Flurry;
 using UnityEngine;
 
 /// <summary>
 /// Restarts the analytics session when focus comes back, but only after focus was lost with events
 /// logged since the last submit.
 /// </summary>
-public class AndroidGARMETIX : GARMETIXSystem {
+public class AndroidFlurry : FlurrySystem {
 
 	private int numQueuedEvends = 0;
 	
 	private string		_key;
-	private GARMETIX.Ads		__ads;
+	private Flurry.Ads		__ads;
 	private bool _sessionActive;
 	
 	protected override	void	Awake()
@@ -28,11 +28,11 @@ public class AndroidGARMETIX : GARMETIXSystem {
 	}
 	
 	public
-	override	    void	Init(string key, GARMETIX.Ads ads, bool analytics)
+	override	    void	Init(string key, Flurry.Ads ads, bool analytics)
     {
 			base.INIT(key, ads, analytics);
 			// Ads are enabled in the session unless the config says Ads.None.
-			FlurryAndroid.onStartSession(key, ads != GARMETIX.Ads.None, false);
+			FlurryAndroid.onStartSession(key, ads != Flurry.Ads.None, false);
 			
 	        _key = key;
 			__ads = ads;
@@ -56,7 +56,7 @@ public class AndroidGARMETIX : GARMETIXSystem {
 	}
 	
 	public
-	override	void	LogEvent(string eventName, GARMETIX.EventParameters parameters, bool isTimed)
+	override	void	LogEvent(string eventName, Flurry.EventParameters parameters, bool isTimed)
 	{
 		if(_analytics == false)
 			return;
@@ -119,7 +119,7 @@ public class AndroidGARMETIX : GARMETIXSystem {
 	public void RestartSession()
 	{
 		if(!_sessionActive){
-			FlurryAndroid.onStartSession(_key, __ads != GARMETIX.Ads.None, false);
+			FlurryAndroid.onStartSession(_key, __ads != Flurry.Ads.None, false);
 			_sessionActive = true;
 		}
 	}
@@ -134,7 +134,7 @@ public class AndroidGARMETIX : GARMETIXSystem {
 	}
 
 	public
-	override	bool	FetchAd(string space, GARMETIX.AdType type, Action<bool, string> onCompletionAction)
+	override	bool	FetchAd(string space, Flurry.AdType type, Action<bool, string> onCompletionAction)
 	{
 		if(_ads == Ads.None)
 			return false;
@@ -162,7 +162,7 @@ public class AndroidGARMETIX : GARMETIXSystem {
 	}
 
 	public
-	override	bool	CheckAdAvailable(string space, GARMETIX.AdType type, Action<bool, string> onCompletionAction)
+	override	bool	CheckAdAvailable(string space, Flurry.AdType type, Action<bool, string> onCompletionAction)
 	{
 		if(_ads == Ads.None)
 			return false;
@@ -188,7 +188,7 @@ public class AndroidGARMETIX : GARMETIXSystem {
 	}
 
 	public
-	override	bool	ShowBannerAd(string space, GARMETIX.AdType type)
+	override	bool	ShowBannerAd(string space, Flurry.AdType type)
 	{
 		if(_ads == Ads.None)
 			return false;
@@ -213,7 +213,7 @@ public class AndroidGARMETIX : GARMETIXSystem {
 		// object and its children.
 		System.Action<string> 	onSuccess	= (s) => { if(s != space) return; base.SHOW_FULLSCREEN_AD_END(true, s); 
 			if(isReward == true)
-					BroadcastMessage("GARMETIXListener", GARMETIXRewards.GARMETIXRewardsMessage.startRewardRetrieveByMacAddress);
+					BroadcastMessage("FlurryListener", FlurryRewards.FlurryRewardsMessage.startRewardRetrieveByMacAddress);
 			cleanUp(); 
 		};
 	
@@ -226,7 +226,7 @@ public class AndroidGARMETIX : GARMETIXSystem {
 		FlurryAndroidManager.onRenderFailedEvent	+= onFail;
 		FlurryAndroidManager.onAdClosedEvent	+= onSuccess;
 		
-		FlurryAndroid.displayAd(space, Convert(GARMETIX.AdType.Fullscreen), 1000);
+		FlurryAndroid.displayAd(space, Convert(Flurry.AdType.Fullscreen), 1000);
 		return true;
 	}
 
@@ -259,7 +259,7 @@ public class AndroidGARMETIX : GARMETIXSystem {
 		FlurryAndroidManager.onRenderFailedEvent	+= onFail;
 		FlurryAndroidManager.onAdClosedEvent	+= onSuccess;
 
-		FlurryAndroid.displayAd(space, Convert(GARMETIX.AdType.Fullscreen), 1000);
+		FlurryAndroid.displayAd(space, Convert(Flurry.AdType.Fullscreen), 1000);
 		return true;
 	}
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace GARMETIX
+namespace Flurry
 {
 /// <summary>
 /// Covers fullscreen placement and banner placement at the top or the bottom.

@@ -1,23 +1,23 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using GARMETIX;
+using Flurry;
 
 
 /// <summary>
 /// Installed when the config is disabled: logging is a no-op, every ad call returns false, and
 /// callbacks never run.
 /// </summary>
-public class DummyGARMETIX : GARMETIXSystem
+public class DummyFlurry : FlurrySystem
 {
-	public override	void	Init(string key, GARMETIX.Ads ads, bool analytics)	{}
+	public override	void	Init(string key, Flurry.Ads ads, bool analytics)	{}
 
 	public override	void	SetUserInfo(string id, int? age, string gender)	{}
 
 	/// <summary>
 	/// Both LogEvent overloads and EndTimedEvent drop their data silently.
 	/// </summary>
-	public override	void	LogEvent(string eventName, GARMETIX.EventParameters parameters, bool isTimed)	{}
+	public override	void	LogEvent(string eventName, Flurry.EventParameters parameters, bool isTimed)	{}
 	public override	void	LogEvent(string eventName, Dictionary<string,string> parameters, bool isTimed)	{}
 
 	public override	void	EndTimedEvent(string eventName)	{}
@@ -26,11 +26,11 @@ public class DummyGARMETIX : GARMETIXSystem
 	/// FetchAd and CheckAdAvailable return false without invoking onCompletionAction, so callers
 	/// must not wait for it.
 	/// </summary>
-	public override	bool	FetchAd(string space, GARMETIX.AdType type, Action<bool, string> onCompletionAction)	{ return false; }
+	public override	bool	FetchAd(string space, Flurry.AdType type, Action<bool, string> onCompletionAction)	{ return false; }
 
-	public override	bool	CheckAdAvailable(string space, GARMETIX.AdType type, Action<bool, string> onCompletionAction)	{ return false; }
+	public override	bool	CheckAdAvailable(string space, Flurry.AdType type, Action<bool, string> onCompletionAction)	{ return false; }
 
-	public override	bool	ShowBannerAd(string space, GARMETIX.AdType type)	{ return false; }
+	public override	bool	ShowBannerAd(string space, Flurry.AdType type)	{ return false; }
 
 	/// <summary>
 	/// Returning false means no ad was attempted, so no reward is granted.
