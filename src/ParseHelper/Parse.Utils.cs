@@ -65,15 +65,11 @@ namespace ParseHelper
 				if (success) {
 					// If several rows share a facebookId, the first one returned is used.
 					if (playersFound.Count() > 0) {
-						Player playerFound = playersFound.First();
-						
-						onDone(true, playerFound);
+						onDone(true, playersFound.First());
 					} else {
 						AddNewPlayerToDatabase(facebookId, delegate(bool added, Player playerAdded) {
 							if (added) {
-								Player playerFound = playerAdded;
-								
-								onDone(true, playerFound);
+								onDone(true, playerAdded);
 							} else {
 								onDone(false, null);
 							}
@@ -137,9 +133,7 @@ namespace ParseHelper
 			if (task.IsCanceled || task.IsFaulted) {
 				onDone(false, null);
 			} else {
-				var players = task.Result;
-
-				onDone(true, players);
+				onDone(true, task.Result);
 			}
 		}
 		
