@@ -74,8 +74,7 @@ namespace FacebookHelper
 					// permissions are left out.
 					if (dic.TryGetValue("data", out val)) {
 						var permissions = val as List<object>;
-						int count = permissions.Count;
-						List<string> permissionList = new List<string>(count);
+						List<string> permissionList = new List<string>(permissions.Count);
 						int c;
 						
 						for (c = 0; c < permissions.Count; ++c) {
@@ -87,9 +86,7 @@ namespace FacebookHelper
 								
 								if (status.CompareTo("granted") == 0) {
 									if (dic.TryGetValue("permission", out val)) {
-										string permission = val as string;
-										
-										permissionList.Add(permission);
+										permissionList.Add(val as string);
 									}
 								}
 							}
@@ -119,16 +116,14 @@ namespace FacebookHelper
 					
 					if (dic.TryGetValue("data", out val)) {
 						var friends = val as List<object>;
-						int count = friends.Count;
-						List<FacebookFriend> friendsList = new List<FacebookFriend>(count);
+						List<FacebookFriend> friendsList = new List<FacebookFriend>(friends.Count);
 						int c;
 						
 						for (c = 0; c < friends.Count; ++c) {
 							val = friends[c];
 							dic = val as Dictionary<string, object>;
 
-							FacebookFriend friend = new FacebookFriend(dic);
-		                    friendsList.Add(friend);
+							friendsList.Add(new FacebookFriend(dic));
 						}
 
 						onDone(true, friendsList);
