@@ -885,9 +885,9 @@ public class PlayerProgress{
 	public static string makeatimestring(int totalTime)
 	{
 		int days =0;
-		int hours = (int)(totalTime / 3600);
-        int minutes = (int)((totalTime % 3600) / 60);
-        int seconds = (int)((totalTime % 3600) % 60);
+		int hours = totalTime / 3600;
+        int minutes = (totalTime % 3600) / 60;
+        int seconds = (totalTime % 3600) % 60;
 
 		// For example, 90061 seconds gives 25 hours, which becomes 1 day, "01:01:01".
 		if (hours>=24)
@@ -930,8 +930,8 @@ public class PlayerProgress{
 	public static string makeasmalltimestring(int totalTime)
 	{
 		// Whole hours are dropped, so 3725 seconds shows as "02:05".
-		int minutes = (int)((totalTime % 3600) / 60);
-        int seconds = (int)((totalTime % 3600) % 60);
+		int minutes = (totalTime % 3600) / 60;
+        int seconds = (totalTime % 3600) % 60;
 
 		string minuteStr = "";
 		if (minutes<10)
@@ -945,8 +945,7 @@ public class PlayerProgress{
 		else
 			secondsStr= seconds.ToString();
 		
-		string daystring = minuteStr+":"+secondsStr;
-		return daystring;
+		return minuteStr+":"+secondsStr;
 			
 	}
 	
@@ -998,7 +997,7 @@ public class PlayerProgress{
 		AdvertsWatchedCount=num;
 		NeedtoSave |= PlayerProgress.SAVESETTINGS;	
 	}
-	public static void SetNumNumFacebookPosts(int num)
+	public static void SetNumFacebookPosts(int num)
 	{
 		NumFacebookPosts=num;
 		NeedtoSave |= PlayerProgress.SAVESETTINGS;	
