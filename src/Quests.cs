@@ -558,7 +558,7 @@ public class Quests : MonoBehaviour
                                 || (QuizQuestCreate.comp.cutsceneSprite[userSpriteNum].picture.textureIndex >= 31 && QuizQuestCreate.comp.cutsceneSprite[userSpriteNum].picture.textureIndex <= 32))
 							{
 								float left = 1f-timeTaken;
-								float add = (float)Mathf.Sin(cutSceneStatus.time * 20.0f);
+								float add = Mathf.Sin(cutSceneStatus.time * 20.0f);
 								add*=40.0f*left;
 								if (add<0.0f)
 								{
@@ -582,7 +582,7 @@ public class Quests : MonoBehaviour
 						// The arc peaks at 250 units halfway through the move. It is turned off
 						// for sprites that do not move, and for the texture ranges checked below.
 						float extra2 = t;
-						extra2 = (float)Mathf.Sin(extra2*3.14f);
+						extra2 = Mathf.Sin(extra2*3.14f);
 						extra2*=250.0f;
 						if (extraX == 0 && extraY == 0)
 						{
@@ -1244,9 +1244,7 @@ public class Quests : MonoBehaviour
 			s2 = secs.ToString();
 		}
 		
-		string s3 = s1 + ":" + s2;
-
-		return s3;
+		return s1 + ":" + s2;
 	}
 
 	public void DealWithQuestsAfterWordFound()
@@ -1573,9 +1571,9 @@ public class Quests : MonoBehaviour
 				if (qtype == questType.FINDATROPHYSET)
 				{
 					int sz = 0;
-					for (int trophge = 0 ; trophge < 15 ; trophge++)
+					for (int trophyNum = 0 ; trophyNum < 15 ; trophyNum++)
 					{
-						if (PlayerProgress.GetDoesPlayerOwnTrophy(trophge)==1)
+						if (PlayerProgress.GetDoesPlayerOwnTrophy(trophyNum)==1)
 						{
 							sz++;
 						}
@@ -1708,14 +1706,13 @@ public class Quests : MonoBehaviour
 				continue;
 			}
 
-			int finalType = questdata[qSetNum*3+i].M1;
+			int finalStatus = questdata[qSetNum*3+i].M1;
 			// qVal is how much is left to do. For example, a target of 10 with 4 done gives 6.
-			int qVal = finalType - playerStatus;
+			int qVal = finalStatus - playerStatus;
 
 			string category = questdata[qSetNum*3+i].subtype;
 
-			bool res = TextDataCreator.comp.checkValidQuest(qType,qVal, category);
-			if (!res)
+			if (!TextDataCreator.comp.checkValidQuest(qType,qVal, category))
 			{
 				questdata[qSetNum*3+i].type = questType.COMPLETEXLEVELS;
 				questdata[qSetNum*3+i].subtype = "NULL";
