@@ -67,14 +67,14 @@ public class ButtonProcesses : MonoBehaviour
 			return;
 		}
 
-		// newGameStatus 1 asks other code to set up the selected level; 2 (set by the start
-		// screen) means no game is under way.
-		Example.newGameStatus = 1;		// set off setting up a new game
+		// newGameStatus PLAYING_GAME asks other code to set up the selected level; MAP_SELECTION
+		// (set by the start screen) means no game is under way.
+		Example.newGameStatus = Example.PLAYING_GAME;		// set off setting up a new game
     }
 
 	public void StartMenuPlayButtonProcess ()	  // pressed the map / play button on first 'start' screen
 	{
-		Example.newGameStatus = 2;
+		Example.newGameStatus = Example.MAP_SELECTION;
 
 		Sfx.instance.Play("select");
 
@@ -162,9 +162,9 @@ public class ButtonProcesses : MonoBehaviour
 
 			case PopupQQ.popupid.PAYWALL:
 
-			// With gameStatus 1 these store and lives popups return to the bottom of the stack
+			// With gameStatus PLAYING_GAME these store and lives popups return to the bottom of the stack
 			// instead of closing.
-			if (Example.gameStatus == 1)
+			if (Example.gameStatus == Example.PLAYING_GAME)
 			    {
 				    PopupQQ.comp.popupMenuArrayIndex = 0;
 					// Here popupID is set from the stack rather than the stack from a fixed id, so
@@ -1007,18 +1007,18 @@ public class ButtonProcesses : MonoBehaviour
 
 			// 19 is the value findFirstNonCompleteQuestGroup returns when it finds no group; then
 			// nothing is marked.
-			int foundComplete = Quests.comp.findFirstNonCompleteQuestGroup();
-			if (foundComplete != 19)
+			int qSetNum = Quests.comp.findFirstNonCompleteQuestGroup();
+			if (qSetNum != 19)
 			{
 				// Quests are stored three per group, so the flat index is group * 3 + slot; e.g.
 				// group 2, slot 1 gives 7.
-				int isTrophyWon = PlayerProgress.GetHasPlayerBeatenQuests (foundComplete * 3 + PopupQQ.questtoskip);
+				int questStatus = PlayerProgress.GetHasPlayerBeatenQuests (qSetNum * 3 + PopupQQ.questtoskip);
 
 				// 65535 is compared against directly; any other value marks the chosen quest as
 				// beaten without the usual popup.
-				if (isTrophyWon != 65535)
+				if (questStatus != 65535)
 				{
-					Quests.comp.SetQuestBeatenNoNewPopup (foundComplete * 3 + PopupQQ.questtoskip);
+					Quests.comp.SetQuestBeatenNoNewPopup (qSetNum * 3 + PopupQQ.questtoskip);
 					
 					Music.instance.playFanfare("fanfare4", 5.0f, 2);			// played 4TH time - 1, 2, 3 for three final button press reward screens
 					
@@ -1360,7 +1360,7 @@ public class ButtonProcesses : MonoBehaviour
 	{
 		// === first, check we can use this powerup - not zero, not two locked ===
 		
-		if (Example.newGameStatus == 2)				// bring up powerup info
+		if (Example.newGameStatus == Example.MAP_SELECTION)				// bring up powerup info
 		{
 			buttonSelected = powerupnum;
 				PopupQQ.comp.QueueAPopup (PopupQQ.popupid.POWERUP_INFO);	// different to other case, don't set next linearly - instead like NOTIFICATION popups,
@@ -1429,7 +1429,7 @@ public class ButtonProcesses : MonoBehaviour
 						
 						powerupUsedSave (2);					// used the 2nd pup type
 
-						int questionStatus = Example.comp.getCorrectAnswer();
+						int correctAnswer = Example.comp.getCorrectAnswer();
 						
 						// Power-up 1 leaves one right and one wrong answer, so only as many wrong
 						// answers are locked as needed to reach two locked: one here, one or two
@@ -1441,7 +1441,7 @@ public class ButtonProcesses : MonoBehaviour
 								// answer remains; this scan finds it by skipping locked slots and
 								// the correct one, so the loop ends before index 4 only while that
 								// invariant holds.
-								while (QuizQuestCreate.comp.Answer[i].isLocked == true || questionStatus == i)
+								while (QuizQuestCreate.comp.Answer[i].isLocked == true || correctAnswer == i)
 									i++;
 								
 								setAnswerLocked (i, true);
@@ -1458,7 +1458,7 @@ public class ButtonProcesses : MonoBehaviour
 								// Random.Range with int arguments excludes the upper bound, so
 								// this draws 0 to 3.
 								randWrongIndex = UnityEngine.Random.Range(0, 4);
-								while ((questionStatus == randWrongIndex) || (i == randWrongIndex))
+								while ((correctAnswer == randWrongIndex) || (i == randWrongIndex))
 									randWrongIndex = UnityEngine.Random.Range(0, 4);
 
 								setAnswerLocked (randWrongIndex, true);
@@ -1467,7 +1467,7 @@ public class ButtonProcesses : MonoBehaviour
 						   {
 								randWrongIndex = UnityEngine.Random.Range(0, 4);			// 0..3
 								
-								while (randWrongIndex == questionStatus)
+								while (randWrongIndex == correctAnswer)
 									randWrongIndex = UnityEngine.Random.Range(0, 4);		// not the right answer, try again
 									
 								int randWrong1 = randWrongIndex;			// save the first wrong random answer, just in case we 'randomly' pick ot again
@@ -1477,7 +1477,7 @@ public class ButtonProcesses : MonoBehaviour
 								// and pick the next wrong at random
 								randWrongIndex = UnityEngine.Random.Range(0, 4);			// pick another random, but not the right or other wrong one
 								
-								while (randWrongIndex == questionStatus || randWrongIndex == randWrong1)				// not the right answer or the previous wrong one
+								while (randWrongIndex == correctAnswer || randWrongIndex == randWrong1)				// not the right answer or the previous wrong one
 									randWrongIndex = UnityEngine.Random.Range(0, 4);
 									
 								setAnswerLocked (randWrongIndex, true);
