@@ -69,12 +69,12 @@ public class ButtonProcesses : MonoBehaviour
 
 		// newGameStatus 1 asks other code to set up the selected level; 2 (set by the start
 		// screen) means no game is under way.
-		Example.newGameStatus = 1;		// set off setting up a new game
+		Example.newGameStatus = Example.PLAYING_GAME;		// set off setting up a new game
     }
 
 	public void StartMenuPlayButtonProcess ()	  // pressed the map / play button on first 'start' screen
 	{
-		Example.newGameStatus = 2;
+		Example.newGameStatus = Example.MAP_SELECTION;
 
 		Sfx.instance.Play("select");
 
@@ -164,7 +164,7 @@ public class ButtonProcesses : MonoBehaviour
 
 			// With gameStatus 1 these store and lives popups return to the bottom of the stack
 			// instead of closing.
-			if (Example.gameStatus == 1)
+			if (Example.gameStatus == Example.PLAYING_GAME)
 			    {
 				    PopupQQ.comp.popupMenuArrayIndex = 0;
 					// Here popupID is set from the stack rather than the stack from a fixed id, so
@@ -1360,7 +1360,7 @@ public class ButtonProcesses : MonoBehaviour
 	{
 		// === first, check we can use this powerup - not zero, not two locked ===
 		
-		if (Example.newGameStatus == 2)				// bring up powerup info
+		if (Example.newGameStatus == Example.MAP_SELECTION)				// bring up powerup info
 		{
 			buttonSelected = powerupnum;
 				PopupQQ.comp.QueueAPopup (PopupQQ.popupid.POWERUP_INFO);	// different to other case, don't set next linearly - instead like NOTIFICATION popups,

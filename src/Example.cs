@@ -1078,7 +1078,7 @@ public float musicVolume;
 			if (numPassesAvailable > max)
 				numPassesAvailable = max;
 			numPassesUsed = 0;
-				QuizQuestCreate.comp.powerup[2].button.lockedRecursive = false;
+				QuizQuestCreate.comp.powerup[(int)QuizQuestCreate.POWERUPID.SECONDCHANCE].button.lockedRecursive = false;
 		ButtonProcesses.comp.setPowerUpBowtieMarkers();
             PopupQQ.comp.processPopup();
 			}

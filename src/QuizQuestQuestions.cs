@@ -210,12 +210,12 @@ public class QuizQuestQuestions : MonoBehaviour {
 	}
 	public void UpDateTimeToNextLifeText(){
 		// Status 0 leaves the label as it is. Only status 2 shows the countdown.
-		if (Example.gameStatus == 0) { return;}
+		if (Example.gameStatus == Example.START_MENU) { return;}
 		
 		if (PlayerProgress.getMaxRegenTokens () <= PlayerProgress.GetNumLives ()) {
 						QuizQuestCreate.comp.livesTimeToNextToken.hidden = true;
 				} else {
-					if (Example.gameStatus == 2){
+					if (Example.gameStatus == Example.MAP_SELECTION){
 						QuizQuestCreate.comp.livesTimeToNextToken.hidden = false;
 					}
 					else{
