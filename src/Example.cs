@@ -507,9 +507,7 @@ public float musicVolume;
 
 			if (PlayerProgress.GetNoAdverts()==0 && AndroidUtils.isAmazonBuild == false)
 			{
-				Flurry.AdType AdverType;
-				AdverType = Flurry.AdType.BannerBottom;
-				FlurryManager.system.FetchAd(bottomBannerAdSpace, AdverType, onFlurryFetchCompleted);
+				FlurryManager.system.FetchAd(bottomBannerAdSpace, Flurry.AdType.BannerBottom, onFlurryFetchCompleted);
 				StartCoroutine(FlurryBottomBannerInit());
 			}
     }
@@ -520,13 +518,11 @@ public float musicVolume;
 	/// </summary>
 	public void onFlurryFetchCompleted(bool success ,string s)
 	{
-		Flurry.AdType AdverType;
-		AdverType = Flurry.AdType.BannerBottom;
 		FlurryBottomBannerStatus =  CBStatus.CB_CACHE_FAIL;
 		if (success)
 		{
 			FlurryBottomBannerStatus =  CBStatus.CB_CACHE_READY;
-			FlurryManager.system.ShowBannerAd(bottomBannerAdSpace, AdverType);
+			FlurryManager.system.ShowBannerAd(bottomBannerAdSpace, Flurry.AdType.BannerBottom);
 		}
 	}
 	
@@ -559,9 +555,7 @@ public float musicVolume;
 
 			if (PlayerProgress.GetNoAdverts()==0 )
 			{
-				Flurry.AdType AdverType;
-				AdverType = Flurry.AdType.BannerBottom;
-				FlurryManager.system.FetchAd(bottomBannerAdSpace, AdverType, onFlurryFetchCompleted);
+				FlurryManager.system.FetchAd(bottomBannerAdSpace, Flurry.AdType.BannerBottom, onFlurryFetchCompleted);
 			}
 			}
 			if (FlurryBottomBannerStatus == CBStatus.CB_CACHE_READY)
@@ -1031,8 +1025,7 @@ public float musicVolume;
 				// at levels 0, 5, 10 and so on. The config value must not be 0, or the modulo
 				// throws.
 				int round = Supersonic.ConfigHandler.GetInt ("parseLevelCheck");
-				int x = buttonMapSelected % round;
-				if (x == 0)
+				if (buttonMapSelected % round == 0)
 				{
 				updateMyFacebookLevel();	
 				}
@@ -1522,8 +1515,7 @@ public float musicVolume;
              }
 		if (processedTimeQuestEvent == false)
                      {
-                    float time = currentQuizStatus.timeTaken;
-                    Quests.comp.QuestTimeProgressed(time);
+                    Quests.comp.QuestTimeProgressed(currentQuizStatus.timeTaken);
                     processedTimeQuestEvent = true;
                         if (justBeatenAQuest == true || justProgressedAQuest == true)
                      	break;
@@ -1919,8 +1911,7 @@ public float musicVolume;
 			for (i=0;i<100;i++)
 				{
 // setup buttons first so we can get paywall/chapter end after
-			tempY = QuizQuestLeveldata.comp.buttonMapSpriteCoordData[i].x;
-			float buttonXdisp = tempY;
+			float buttonXdisp = QuizQuestLeveldata.comp.buttonMapSpriteCoordData[i].x;
 			tempY = QuizQuestLeveldata.comp.buttonMapSpriteCoordData[i].y + mapScrollY;
 				if (tempY <= 800.0f && tempY >= -800.0f)
 					{
@@ -2059,8 +2050,7 @@ public float musicVolume;
 						tempPos.y = Frienddata[k].y;
 					else
 						tempPos.y = QuizQuestLeveldata.comp.buttonMapSpriteCoordData[level].y + mapScrollY;
-						SuSprite temp = QuizQuestCreate.comp.facebookPlayerImages[photosdone];
-						temp.transform.localPosition = tempPos;
+						QuizQuestCreate.comp.facebookPlayerImages[photosdone].transform.localPosition = tempPos;
 						
 						
 
@@ -2235,8 +2225,7 @@ public void updateMyFacebookLevel()
 		{
 		if (Supersonic.ConfigHandler.isReady == false) return;
 
-		int flag = Supersonic.ConfigHandler.GetInt ("CheckUnpauseForParseUpdate");
-		if (flag == 1)
+		if (Supersonic.ConfigHandler.GetInt ("CheckUnpauseForParseUpdate") == 1)
 		{
 			if (showingChartboost == true) return;
 			// we have come from play - update the Parse value
@@ -2428,8 +2417,7 @@ public void ReloadConfig()
 	if (currLastPlayDate > oldLastPlayDate)
 		{
 		// reset advert counters on new day
-		int num = Supersonic.ConfigHandler.GetInt ("MaxWatchableAdvertsForFreeTokenPerDay");
-		PlayerProgress.SetNumFreeTokensLeftForWatchingAdverts(num);
+		PlayerProgress.SetNumFreeTokensLeftForWatchingAdverts(Supersonic.ConfigHandler.GetInt ("MaxWatchableAdvertsForFreeTokenPerDay"));
 		}
 	}
 
@@ -2465,8 +2453,7 @@ public void ReloadConfig()
 		PlayerProgress.SetTodaysDayNum(day);
 		PlayerProgress.SetLastPlayDate(currLastPlayDate);
 		// reset advert counters on new day
-		int num = Supersonic.ConfigHandler.GetInt ("MaxWatchableAdvertsForFreeTokenPerDay");
-		PlayerProgress.SetNumFreeTokensLeftForWatchingAdverts(num);
+		PlayerProgress.SetNumFreeTokensLeftForWatchingAdverts(Supersonic.ConfigHandler.GetInt ("MaxWatchableAdvertsForFreeTokenPerDay"));
 
 		// we have possibly won some lives
 		if (oldLastPlayDate != 0)
@@ -2723,8 +2710,7 @@ void OnInit()
 				if (FB.IsLoggedIn == false)
 				{
 					facebookStatus = 255;
-					var permissions = "user_friends";
-					FacebookHelper.Utils.Login(permissions, OnLogInFacebook);
+					FacebookHelper.Utils.Login("user_friends", OnLogInFacebook);
 				}
 						break;
 				}
@@ -3108,8 +3094,7 @@ void DealWithRateThisApp()
 				{
 				// don't check every level though!
                    RateThisApp.instance.RateNow();
-				int num = Supersonic.ConfigHandler.GetInt ("timeBetweenRateThisAppPopUps");
-				PlayerProgress.ratethisapptimer = (int)(Time.time + num);
+				PlayerProgress.ratethisapptimer = (int)(Time.time + Supersonic.ConfigHandler.GetInt ("timeBetweenRateThisAppPopUps"));
 				}
 
 			}
