@@ -304,9 +304,9 @@ public float musicVolume;
 		// 20 slots hold the numQuestions asked questions plus up to 3 spares used by passes.
 		currentQuizStatus.numberList = new int[20];
 		
-		animSpriteNumList = new int[5];
-		animY = new float[5];
-		spriteTimer = new float[5];
+		animSpriteNumList = new int[QuizQuestCreate.NUM_MAP_ANIM_SPRITES];
+		animY = new float[QuizQuestCreate.NUM_MAP_ANIM_SPRITES];
+		spriteTimer = new float[QuizQuestCreate.NUM_MAP_ANIM_SPRITES];
 		realAspectRatio = referenceCamera.aspect;
 // this is to sort out bad ratio screens - 3:2 ratio, number given here is x/y ratio - so 3/2 = 666667
 		float scalef = (0.666667f / referenceCamera.aspect);
@@ -379,7 +379,7 @@ public float musicVolume;
 
 		// Clears the per-session count of how often each of the 3 powerups was used. These counts
 		// feed the powerup quest events when a level ends.
-		for (int powerCounter = 0; powerCounter < 3; powerCounter++)
+		for (int powerCounter = 0; powerCounter < QuizQuestCreate.NUMPOWERUPS; powerCounter++)
 			{
 				QuizQuestCreate.powerupUsedListCount[powerCounter] = 0;
 			}
@@ -765,7 +765,7 @@ public float musicVolume;
            
            Achievements.comp.getAchievementPerCent();
            int i;
-           for (i=0;i<10;i++)
+           for (i=0;i<PlayerProgress.MAXACHIEVEMENTS;i++)
            {
            	SocialGamingManager.system.ReportAchievement(achIDList[i],Achievements.achievementPerCent[i]);
            }
@@ -808,7 +808,7 @@ public float musicVolume;
 	void turnOffActivePowerups()
 		{
 		int i;
-		for (i=0;i<3;i++)
+		for (i=0;i<QuizQuestCreate.NUMPOWERUPS;i++)
 			{
 			QuizQuestCreate.comp.powerup[i].active = false;
 			}
@@ -889,7 +889,7 @@ public float musicVolume;
 
            Achievements.comp.getAchievementPerCent();
            int i;
-           for (i=0;i<10;i++)
+           for (i=0;i<PlayerProgress.MAXACHIEVEMENTS;i++)
            {
            	    // GooglePlayGames
 				GoogleSocialGamingLookUpData.instance.SetAchievementCurrentValue (achIDList[i],Achievements.achievementPerCent[i]);
@@ -1119,7 +1119,7 @@ public float musicVolume;
 			// Resets the 15 pooled map buttons to full colour and opacity each frame.
 			// updateMapYCoords then dims the locked ones and the current one gets the pulse
 			// colour.
-			for (i=0;i<15;i++)
+			for (i=0;i<QuizQuestCreate.NUM_MAP_BUTTONS;i++)
 				{
 				QuizQuestCreate.comp.mapButtons[i].button.upColour = Color.white;
 				
@@ -1195,7 +1195,7 @@ public float musicVolume;
 					turnOffActivePowerups();
 		
 			bool processedDeal = false;
-				for ( i = 0; i < 3; i++)
+				for ( i = 0; i < QuizQuestCreate.NUMPOWERUPS; i++)
 				{
 					if (QuizQuestCreate.powerupSelectedZeroCount[i] == 1)
 					{
@@ -1833,14 +1833,14 @@ public float musicVolume;
 		
 		// Background sprites within ±1100 of the view go into fixed pools: 28 solid, 20 blend and
 		// 5 animated. Anything past a pool's size is skipped for that frame.
-		for (i=0;i<199;i++)
+		for (i=0;i<QuizQuestCreate.NUM_MAP_BACKGROUND_SPRITES;i++)
 			{
 			tempY = QuizQuestLeveldata.comp.backgroundMapSpriteCoordData[i].y + mapScrollY;
 			if (tempY <= 1100.0f && tempY >= -1100.0f)
 				{
 				if (QuizQuestLeveldata.comp.backgroundMapSpriteCoordData[i].renderer == 0)
 					{
-					if (mapBackgroundSolidSpritesCounter >= 28)
+					if (mapBackgroundSolidSpritesCounter >= QuizQuestCreate.NUM_MAP_SOLID_SPRITES)
 						continue;
 			QuizQuestCreate.comp.mapBackgroundSolidSprites[mapBackgroundSolidSpritesCounter].picture.localPositionX = QuizQuestLeveldata.comp.backgroundMapSpriteCoordData[i].x;
 			QuizQuestCreate.comp.mapBackgroundSolidSprites[mapBackgroundSolidSpritesCounter].picture.localPositionY = tempY;
@@ -1865,7 +1865,7 @@ public float musicVolume;
 					}
 				if (QuizQuestLeveldata.comp.backgroundMapSpriteCoordData[i].renderer == 1)
 					{
-					if (mapBackgroundBlendSpritesCounter >= 20)
+					if (mapBackgroundBlendSpritesCounter >= QuizQuestCreate.NUM_MAP_BLEND_SPRITES)
 						continue;
 			QuizQuestCreate.comp.mapBackgroundBlendSprites[mapBackgroundBlendSpritesCounter].picture.localPositionX = QuizQuestLeveldata.comp.backgroundMapSpriteCoordData[i].x;
 			QuizQuestCreate.comp.mapBackgroundBlendSprites[mapBackgroundBlendSpritesCounter].picture.localPositionY = tempY;
@@ -1885,7 +1885,7 @@ public float musicVolume;
 					}
 				if (QuizQuestLeveldata.comp.backgroundMapSpriteCoordData[i].renderer == 2)
 					{
-					if (animspriteCounter >= 5)
+					if (animspriteCounter >= QuizQuestCreate.NUM_MAP_ANIM_SPRITES)
 						continue;
 					animSpriteNumList[animspriteCounter] = i;
 					animY[animspriteCounter] = tempY;
@@ -1920,7 +1920,7 @@ public float musicVolume;
                             minButton = i;
                         }
                         maxButton = i;
-					if (mapButtonCounter >= 15)
+					if (mapButtonCounter >= QuizQuestCreate.NUM_MAP_BUTTONS)
 						continue;
 {
 			QuizQuestCreate.comp.mapButtons[mapButtonCounter].button.hiddenRecursive = false;
@@ -1993,7 +1993,7 @@ public float musicVolume;
 				if (tempY != 0 || ydot != 0.0f)
 					{
 						//to draw
-						if (mapdotstaken >= 40)
+						if (mapdotstaken >= QuizQuestCreate.NUM_MAP_PROGRESSION_DOTS)
 							continue;
 					tempY = QuizQuestLeveldata.comp.dotMapSpriteCoordData[ifirst*4+j].y + mapScrollY;
 					QuizQuestCreate.comp.mapDotSprites[mapdotstaken].picture.localPositionX = QuizQuestLeveldata.comp.dotMapSpriteCoordData[ifirst*4+j].x;
@@ -2032,7 +2032,7 @@ public float musicVolume;
 					bool transiton = false;
 					if (QuizQuestCreate.comp.mapTransition != QuizQuestCreate.MAP_TRANSITION.TRANSITION_NONE)
 						transiton = true;
-					if (photosdone < 20 && transiton == false)
+					if (photosdone < QuizQuestCreate.NUM_FRIENDS_SPRITES && transiton == false)
 						{
 							int level = Frienddata[k].level;
 						// don't draw yourself on there!
@@ -2093,28 +2093,28 @@ public float musicVolume;
 						QuizQuestCreate.comp.facebookPlayerImageFrame[k].hidden = true;
 			}
 		
-		for (i=mapdotstaken;i<40;i++)
+		for (i=mapdotstaken;i<QuizQuestCreate.NUM_MAP_PROGRESSION_DOTS;i++)
 			{
 			QuizQuestCreate.comp.mapDotSprites[i].picture.hidden = true;
 			}
 
-		for (i=mapButtonCounter;i<15;i++)
+		for (i=mapButtonCounter;i<QuizQuestCreate.NUM_MAP_BUTTONS;i++)
 			{
 			QuizQuestCreate.comp.mapButtons[i].button.hiddenRecursive = true;
 			}
 
-		for (i=mapBackgroundSolidSpritesCounter;i<28;i++)
+		for (i=mapBackgroundSolidSpritesCounter;i<QuizQuestCreate.NUM_MAP_SOLID_SPRITES;i++)
 			{
 			QuizQuestCreate.comp.mapBackgroundSolidSprites[i].picture.hiddenRecursive = true;
 			}
-		for (i=mapBackgroundBlendSpritesCounter;i<20;i++)
+		for (i=mapBackgroundBlendSpritesCounter;i<QuizQuestCreate.NUM_MAP_BLEND_SPRITES;i++)
 			{
 			QuizQuestCreate.comp.mapBackgroundBlendSprites[i].picture.hiddenRecursive = true;
 			}
 		// Animated sprites first try to keep the slot they used last frame (same spriteNum) so
 		// their spin timers carry on. Sprites without a match take a free slot, and slots left
 		// unused are hidden.
-		for (i=0;i<5;i++)
+		for (i=0;i<QuizQuestCreate.NUM_MAP_ANIM_SPRITES;i++)
 			{
 			QuizQuestCreate.comp.mapBackgroundAnimSprites[i].active = false;
 			QuizQuestCreate.comp.mapBackgroundAnimSprites[i].picture.hiddenRecursive = false;
@@ -2123,7 +2123,7 @@ public float musicVolume;
 					{
 						num = animSpriteNumList[i];
 						int j;
-						for (j=0;j<5;j++)
+						for (j=0;j<QuizQuestCreate.NUM_MAP_ANIM_SPRITES;j++)
 							{
 							if (QuizQuestCreate.comp.mapBackgroundAnimSprites[j].spriteNum == num)
 								{
@@ -2152,7 +2152,7 @@ public float musicVolume;
 			if (num > -1)
 			{
 			int j;
-			for (j=0;j<5;j++)
+			for (j=0;j<QuizQuestCreate.NUM_MAP_ANIM_SPRITES;j++)
 				{
 				if (QuizQuestCreate.comp.mapBackgroundAnimSprites[j].active == false)
 					{
@@ -2169,7 +2169,7 @@ public float musicVolume;
 				}
 			}
 		}
-		for (i=0;i<5;i++)
+		for (i=0;i<QuizQuestCreate.NUM_MAP_ANIM_SPRITES;i++)
 			{
 			if (QuizQuestCreate.comp.mapBackgroundAnimSprites[i].active == false)
 				{
@@ -2270,7 +2270,7 @@ public void updateMyFacebookLevel()
 			}
 			int buttonMapSelected = QuizQuestQuestions.comp.getLevelIndex();
 			int retNum = buttonMapSelected-num;
-			if (retNum < 0 || retNum >= 15)
+			if (retNum < 0 || retNum >= QuizQuestCreate.NUM_MAP_BUTTONS)
 				return -1;
 			return retNum;
 
