@@ -921,7 +921,7 @@ public float musicVolume;
 
 	// Level index taken before the screen switch. It is used for scroll position and the server
 	// update check.
-	int buttonMapSelected = QuizQuestQuestions.comp.getLevelIndex();
+	int levelIndex = QuizQuestQuestions.comp.getLevelIndex();
 
 	PopupQQ.comp.processPopup();
 	Tutorials.comp.processTutorial();
@@ -969,7 +969,7 @@ public float musicVolume;
 
 				QuizQuestCreate.comp.solidBackground.textureIndex = 1;
 
-		mapScrollY = -QuizQuestLeveldata.comp.buttonMapSpriteCoordData[buttonMapSelected].y;
+		mapScrollY = -QuizQuestLeveldata.comp.buttonMapSpriteCoordData[levelIndex].y;
                 testYBounds();			
 		mapScrollYSpeed = 0.0f;
 		showingChartboost = false;
@@ -1025,7 +1025,7 @@ public float musicVolume;
 				// at levels 0, 5, 10 and so on. The config value must not be 0, or the modulo
 				// throws.
 				int round = Supersonic.ConfigHandler.GetInt ("parseLevelCheck");
-				if (buttonMapSelected % round == 0)
+				if (levelIndex % round == 0)
 				{
 				updateMyFacebookLevel();	
 				}
@@ -1143,10 +1143,10 @@ public float musicVolume;
 
 					// Levels ending in 9 (10, 20, … counting from 1) also have the chapter-end
 					// button, which pulses too.
-					if (((buttonMapSelected % 10) == 9) && isButtonOnScreen())
+					if (((levelIndex % 10) == 9) && isButtonOnScreen())
 						QuizQuestCreate.comp.buttonChapterEnd.upColour = fluCol;
 					
-					if (isThisAPaywallButton(buttonMapSelected))
+					if (isThisAPaywallButton(levelIndex))
 						QuizQuestCreate.comp.buttonPaywall.upColour = fluCol;
 					}
 			}
@@ -1633,7 +1633,7 @@ public float musicVolume;
 	QuizQuestCreate.comp.pauseButton.hiddenRecursive = false;
                 QuizQuestCreate.comp.setMapSelectObjectsHidden(false);
 				QuizQuestCreate.comp.solidBackground.textureIndex = 1;
-				mapScrollY = -QuizQuestLeveldata.comp.buttonMapSpriteCoordData[buttonMapSelected].y;
+				mapScrollY = -QuizQuestLeveldata.comp.buttonMapSpriteCoordData[levelIndex].y;
 				testYBounds();
 				mapScrollYSpeed = 0.0f;
 		}
@@ -1692,7 +1692,7 @@ public float musicVolume;
 		Color textcol2;
 		Color textcol3;
 		Color textcol4;
-		int fadeSpeedCounter = 5;
+		int fadeSpeed = 5;
 		switch (passStatus)
 			{
 			case 0:
@@ -1721,7 +1721,7 @@ public float musicVolume;
 			if (passStatus >= 1 && passStatus <= 4)
 				{
 				
-				textcol.a -= Time.deltaTime * fadeSpeedCounter;
+				textcol.a -= Time.deltaTime * fadeSpeed;
 				if (textcol.a < 0.0f)
 					{
 						textcol.a = 0.0f;
@@ -1731,7 +1731,7 @@ public float musicVolume;
 			if (passStatus >= 7 && passStatus <= 10)
 			{
 				
-				textcol.a += Time.deltaTime * fadeSpeedCounter;
+				textcol.a += Time.deltaTime * fadeSpeed;
 				if (textcol.a > 1.0f)
 				{
 					textcol.a = 1.0f;
@@ -1760,7 +1760,7 @@ public float musicVolume;
 			textcol4 = QuizQuestCreate.comp.Question.line3.colour;
 			if (passStatus == 6)
 			{
-				textcol.a += Time.deltaTime * fadeSpeedCounter;
+				textcol.a += Time.deltaTime * fadeSpeed;
 				if (textcol.a > 1.0f)
 					{
 						textcol.a = 1.0f;
@@ -1769,7 +1769,7 @@ public float musicVolume;
 				}
 				if (passStatus == 5)
 					{
-					textcol.a -= Time.deltaTime * fadeSpeedCounter;
+					textcol.a -= Time.deltaTime * fadeSpeed;
 					if (textcol.a < 0.0f)
 						{
 						textcol.a = 0.0f;
@@ -1894,7 +1894,7 @@ public float musicVolume;
 		
 				}
 			}
-		int buttonMapSelected = QuizQuestQuestions.comp.getLevelIndex();
+		int levelIndex = QuizQuestQuestions.comp.getLevelIndex();
 
 	// draw displaycontrol etc.
 	int mapdotstaken = 0;
@@ -1947,7 +1947,7 @@ public float musicVolume;
 			
 			// Unlocked buttons draw the 4 trail dots that lead to them from the previous button,
 			// which are stored at (i−1)*4. Button 0 has no previous button and so draws no dots.
-			if (i <= buttonMapSelected)
+			if (i <= levelIndex)
 				{
 			QuizQuestCreate.comp.mapButtons[mapButtonCounter].button.lockedRecursive = false;
 		ifirst = i-1;
@@ -2268,8 +2268,8 @@ public void updateMyFacebookLevel()
 				break;
 				}
 			}
-			int buttonMapSelected = QuizQuestQuestions.comp.getLevelIndex();
-			int retNum = buttonMapSelected-num;
+			int levelIndex = QuizQuestQuestions.comp.getLevelIndex();
+			int retNum = levelIndex-num;
 			if (retNum < 0 || retNum >= QuizQuestCreate.NUM_MAP_BUTTONS)
 				return -1;
 			return retNum;
@@ -2301,8 +2301,8 @@ public void updateMyFacebookLevel()
 
  	public bool isButtonOnScreen()
 		{
-		int buttonMapSelected = QuizQuestQuestions.comp.getLevelIndex();
-		float tempY = QuizQuestLeveldata.comp.buttonMapSpriteCoordData[buttonMapSelected].y + mapScrollY;
+		int levelIndex = QuizQuestQuestions.comp.getLevelIndex();
+		float tempY = QuizQuestLeveldata.comp.buttonMapSpriteCoordData[levelIndex].y + mapScrollY;
 		if (tempY >= -800.0f && tempY <= 800.0f)
 			{
 			return true;
@@ -2319,8 +2319,8 @@ public void updateMyFacebookLevel()
 	public bool isThisAMapTransitionLittleDot(int button, int dot)
 		{
 		// disallow the last march dot
-		int buttonMapSelected = QuizQuestQuestions.comp.getLevelIndex()-1;
-		if (button < buttonMapSelected)
+		int previousLevelIndex = QuizQuestQuestions.comp.getLevelIndex()-1;
+		if (button < previousLevelIndex)
 			return false;
 
 		if (QuizQuestCreate.comp.mapTransition == QuizQuestCreate.MAP_TRANSITION.TRANSITION_NONE)
@@ -2478,12 +2478,12 @@ void OnInit()
 		ecparams.Add ("playerID", userID);
 		ecparams.Add ("AorB", PlayerProgress.GetAorB().ToString());
 		ecparams.Add ("ABTestNumber", PlayerProgress.ABTestNumber.ToString());
-		int buttonMapSelected = QuizQuestQuestions.comp.getLevelIndex()+1;
+		int levelNumber = QuizQuestQuestions.comp.getLevelIndex()+1;
 		int current_lives = PlayerProgress.GetLives();
 		switch (fEvent)
 			{
 			case flurryEvent.FE_LEVEL_BEATEN:
-				ecparams.Add ("Level Beaten", buttonMapSelected.ToString());
+				ecparams.Add ("Level Beaten", levelNumber.ToString());
 				FlurryManager.system.LogEvent("FE_LEVEL_BEATEN",ecparams,false);
 				break;
 			case flurryEvent.FE_DAILY_REWARD1:
@@ -2584,7 +2584,7 @@ void OnInit()
 				FlurryManager.system.LogEvent("FE_REPEAT_PURCHASED",ecparams,false);
 				break;
 			case flurryEvent.FE_PAYWALL_PURCHASED:
-				ecparams.Add ("Level at", buttonMapSelected.ToString());
+				ecparams.Add ("Level at", levelNumber.ToString());
 				FlurryManager.system.LogEvent("FE_PAYWALL_PURCHASED",ecparams,false);
 				break;
 			case flurryEvent.FE_REMOVEADS_PURCHASED:
