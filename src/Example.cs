@@ -304,9 +304,9 @@ public float musicVolume;
 		// 20 slots hold the numQuestions asked questions plus up to 3 spares used by passes.
 		currentQuizStatus.numberList = new int[20];
 		
-		animSpriteNumList = new int[5];
-		animY = new float[5];
-		spriteTimer = new float[5];
+		animSpriteNumList = new int[QuizQuestCreate.NUM_MAP_ANIM_SPRITES];
+		animY = new float[QuizQuestCreate.NUM_MAP_ANIM_SPRITES];
+		spriteTimer = new float[QuizQuestCreate.NUM_MAP_ANIM_SPRITES];
 		realAspectRatio = referenceCamera.aspect;
 // this is to sort out bad ratio screens - 3:2 ratio, number given here is x/y ratio - so 3/2 = 666667
 		float scalef = (0.666667f / referenceCamera.aspect);
@@ -379,7 +379,7 @@ public float musicVolume;
 
 		// Clears the per-session count of how often each of the 3 powerups was used. These counts
 		// feed the powerup quest events when a level ends.
-		for (int powerCounter = 0; powerCounter < 3; powerCounter++)
+		for (int powerCounter = 0; powerCounter < QuizQuestCreate.NUMPOWERUPS; powerCounter++)
 			{
 				QuizQuestCreate.powerupUsedListCount[powerCounter] = 0;
 			}
@@ -507,9 +507,7 @@ public float musicVolume;
 
 			if (PlayerProgress.GetNoAdverts()==0 && AndroidUtils.isAmazonBuild == false)
 			{
-				Flurry.AdType AdverType;
-				AdverType = Flurry.AdType.BannerBottom;
-				FlurryManager.system.FetchAd(bottomBannerAdSpace, AdverType, onFlurryFetchCompleted);
+				FlurryManager.system.FetchAd(bottomBannerAdSpace, Flurry.AdType.BannerBottom, onFlurryFetchCompleted);
 				StartCoroutine(FlurryBottomBannerInit());
 			}
     }
@@ -520,13 +518,11 @@ public float musicVolume;
 	/// </summary>
 	public void onFlurryFetchCompleted(bool success ,string s)
 	{
-		Flurry.AdType AdverType;
-		AdverType = Flurry.AdType.BannerBottom;
 		FlurryBottomBannerStatus =  CBStatus.CB_CACHE_FAIL;
 		if (success)
 		{
 			FlurryBottomBannerStatus =  CBStatus.CB_CACHE_READY;
-			FlurryManager.system.ShowBannerAd(bottomBannerAdSpace, AdverType);
+			FlurryManager.system.ShowBannerAd(bottomBannerAdSpace, Flurry.AdType.BannerBottom);
 		}
 	}
 	
@@ -559,9 +555,7 @@ public float musicVolume;
 
 			if (PlayerProgress.GetNoAdverts()==0 )
 			{
-				Flurry.AdType AdverType;
-				AdverType = Flurry.AdType.BannerBottom;
-				FlurryManager.system.FetchAd(bottomBannerAdSpace, AdverType, onFlurryFetchCompleted);
+				FlurryManager.system.FetchAd(bottomBannerAdSpace, Flurry.AdType.BannerBottom, onFlurryFetchCompleted);
 			}
 			}
 			if (FlurryBottomBannerStatus == CBStatus.CB_CACHE_READY)
@@ -771,7 +765,7 @@ public float musicVolume;
            
            Achievements.comp.getAchievementPerCent();
            int i;
-           for (i=0;i<10;i++)
+           for (i=0;i<PlayerProgress.MAXACHIEVEMENTS;i++)
            {
            	SocialGamingManager.system.ReportAchievement(achIDList[i],Achievements.achievementPerCent[i]);
            }
@@ -814,7 +808,7 @@ public float musicVolume;
 	void turnOffActivePowerups()
 		{
 		int i;
-		for (i=0;i<3;i++)
+		for (i=0;i<QuizQuestCreate.NUMPOWERUPS;i++)
 			{
 			QuizQuestCreate.comp.powerup[i].active = false;
 			}
@@ -895,7 +889,7 @@ public float musicVolume;
 
            Achievements.comp.getAchievementPerCent();
            int i;
-           for (i=0;i<10;i++)
+           for (i=0;i<PlayerProgress.MAXACHIEVEMENTS;i++)
            {
            	    // GooglePlayGames
 				GoogleSocialGamingLookUpData.instance.SetAchievementCurrentValue (achIDList[i],Achievements.achievementPerCent[i]);
@@ -927,7 +921,7 @@ public float musicVolume;
 
 	// Level index taken before the screen switch. It is used for scroll position and the server
 	// update check.
-	int buttonMapSelected = QuizQuestQuestions.comp.getLevelIndex();
+	int levelIndex = QuizQuestQuestions.comp.getLevelIndex();
 
 	PopupQQ.comp.processPopup();
 	Tutorials.comp.processTutorial();
@@ -975,7 +969,7 @@ public float musicVolume;
 
 				QuizQuestCreate.comp.solidBackground.textureIndex = 1;
 
-		mapScrollY = -QuizQuestLeveldata.comp.buttonMapSpriteCoordData[buttonMapSelected].y;
+		mapScrollY = -QuizQuestLeveldata.comp.buttonMapSpriteCoordData[levelIndex].y;
                 testYBounds();			
 		mapScrollYSpeed = 0.0f;
 		showingChartboost = false;
@@ -1031,8 +1025,7 @@ public float musicVolume;
 				// at levels 0, 5, 10 and so on. The config value must not be 0, or the modulo
 				// throws.
 				int round = Supersonic.ConfigHandler.GetInt ("parseLevelCheck");
-				int x = buttonMapSelected % round;
-				if (x == 0)
+				if (levelIndex % round == 0)
 				{
 				updateMyFacebookLevel();	
 				}
@@ -1078,7 +1071,7 @@ public float musicVolume;
 			if (numPassesAvailable > max)
 				numPassesAvailable = max;
 			numPassesUsed = 0;
-				QuizQuestCreate.comp.powerup[2].button.lockedRecursive = false;
+				QuizQuestCreate.comp.powerup[(int)QuizQuestCreate.POWERUPID.SECONDCHANCE].button.lockedRecursive = false;
 		ButtonProcesses.comp.setPowerUpBowtieMarkers();
             PopupQQ.comp.processPopup();
 			}
@@ -1126,7 +1119,7 @@ public float musicVolume;
 			// Resets the 15 pooled map buttons to full colour and opacity each frame.
 			// updateMapYCoords then dims the locked ones and the current one gets the pulse
 			// colour.
-			for (i=0;i<15;i++)
+			for (i=0;i<QuizQuestCreate.NUM_MAP_BUTTONS;i++)
 				{
 				QuizQuestCreate.comp.mapButtons[i].button.upColour = Color.white;
 				
@@ -1150,10 +1143,10 @@ public float musicVolume;
 
 					// Levels ending in 9 (10, 20, … counting from 1) also have the chapter-end
 					// button, which pulses too.
-					if (((buttonMapSelected % 10) == 9) && isButtonOnScreen())
+					if (((levelIndex % 10) == 9) && isButtonOnScreen())
 						QuizQuestCreate.comp.buttonChapterEnd.upColour = fluCol;
 					
-					if (isThisAPaywallButton(buttonMapSelected))
+					if (isThisAPaywallButton(levelIndex))
 						QuizQuestCreate.comp.buttonPaywall.upColour = fluCol;
 					}
 			}
@@ -1202,7 +1195,7 @@ public float musicVolume;
 					turnOffActivePowerups();
 		
 			bool processedDeal = false;
-				for ( i = 0; i < 3; i++)
+				for ( i = 0; i < QuizQuestCreate.NUMPOWERUPS; i++)
 				{
 					if (QuizQuestCreate.powerupSelectedZeroCount[i] == 1)
 					{
@@ -1522,8 +1515,7 @@ public float musicVolume;
              }
 		if (processedTimeQuestEvent == false)
                      {
-                    float time = currentQuizStatus.timeTaken;
-                    Quests.comp.QuestTimeProgressed(time);
+                    Quests.comp.QuestTimeProgressed(currentQuizStatus.timeTaken);
                     processedTimeQuestEvent = true;
                         if (justBeatenAQuest == true || justProgressedAQuest == true)
                      	break;
@@ -1641,7 +1633,7 @@ public float musicVolume;
 	QuizQuestCreate.comp.pauseButton.hiddenRecursive = false;
                 QuizQuestCreate.comp.setMapSelectObjectsHidden(false);
 				QuizQuestCreate.comp.solidBackground.textureIndex = 1;
-				mapScrollY = -QuizQuestLeveldata.comp.buttonMapSpriteCoordData[buttonMapSelected].y;
+				mapScrollY = -QuizQuestLeveldata.comp.buttonMapSpriteCoordData[levelIndex].y;
 				testYBounds();
 				mapScrollYSpeed = 0.0f;
 		}
@@ -1700,7 +1692,7 @@ public float musicVolume;
 		Color textcol2;
 		Color textcol3;
 		Color textcol4;
-		int fadeSpeedCounter = 5;
+		int fadeSpeed = 5;
 		switch (passStatus)
 			{
 			case 0:
@@ -1729,7 +1721,7 @@ public float musicVolume;
 			if (passStatus >= 1 && passStatus <= 4)
 				{
 				
-				textcol.a -= Time.deltaTime * fadeSpeedCounter;
+				textcol.a -= Time.deltaTime * fadeSpeed;
 				if (textcol.a < 0.0f)
 					{
 						textcol.a = 0.0f;
@@ -1739,7 +1731,7 @@ public float musicVolume;
 			if (passStatus >= 7 && passStatus <= 10)
 			{
 				
-				textcol.a += Time.deltaTime * fadeSpeedCounter;
+				textcol.a += Time.deltaTime * fadeSpeed;
 				if (textcol.a > 1.0f)
 				{
 					textcol.a = 1.0f;
@@ -1768,7 +1760,7 @@ public float musicVolume;
 			textcol4 = QuizQuestCreate.comp.Question.line3.colour;
 			if (passStatus == 6)
 			{
-				textcol.a += Time.deltaTime * fadeSpeedCounter;
+				textcol.a += Time.deltaTime * fadeSpeed;
 				if (textcol.a > 1.0f)
 					{
 						textcol.a = 1.0f;
@@ -1777,7 +1769,7 @@ public float musicVolume;
 				}
 				if (passStatus == 5)
 					{
-					textcol.a -= Time.deltaTime * fadeSpeedCounter;
+					textcol.a -= Time.deltaTime * fadeSpeed;
 					if (textcol.a < 0.0f)
 						{
 						textcol.a = 0.0f;
@@ -1841,14 +1833,14 @@ public float musicVolume;
 		
 		// Background sprites within ±1100 of the view go into fixed pools: 28 solid, 20 blend and
 		// 5 animated. Anything past a pool's size is skipped for that frame.
-		for (i=0;i<199;i++)
+		for (i=0;i<QuizQuestCreate.NUM_MAP_BACKGROUND_SPRITES;i++)
 			{
 			tempY = QuizQuestLeveldata.comp.backgroundMapSpriteCoordData[i].y + mapScrollY;
 			if (tempY <= 1100.0f && tempY >= -1100.0f)
 				{
 				if (QuizQuestLeveldata.comp.backgroundMapSpriteCoordData[i].renderer == 0)
 					{
-					if (mapBackgroundSolidSpritesCounter >= 28)
+					if (mapBackgroundSolidSpritesCounter >= QuizQuestCreate.NUM_MAP_SOLID_SPRITES)
 						continue;
 			QuizQuestCreate.comp.mapBackgroundSolidSprites[mapBackgroundSolidSpritesCounter].picture.localPositionX = QuizQuestLeveldata.comp.backgroundMapSpriteCoordData[i].x;
 			QuizQuestCreate.comp.mapBackgroundSolidSprites[mapBackgroundSolidSpritesCounter].picture.localPositionY = tempY;
@@ -1873,7 +1865,7 @@ public float musicVolume;
 					}
 				if (QuizQuestLeveldata.comp.backgroundMapSpriteCoordData[i].renderer == 1)
 					{
-					if (mapBackgroundBlendSpritesCounter >= 20)
+					if (mapBackgroundBlendSpritesCounter >= QuizQuestCreate.NUM_MAP_BLEND_SPRITES)
 						continue;
 			QuizQuestCreate.comp.mapBackgroundBlendSprites[mapBackgroundBlendSpritesCounter].picture.localPositionX = QuizQuestLeveldata.comp.backgroundMapSpriteCoordData[i].x;
 			QuizQuestCreate.comp.mapBackgroundBlendSprites[mapBackgroundBlendSpritesCounter].picture.localPositionY = tempY;
@@ -1893,7 +1885,7 @@ public float musicVolume;
 					}
 				if (QuizQuestLeveldata.comp.backgroundMapSpriteCoordData[i].renderer == 2)
 					{
-					if (animspriteCounter >= 5)
+					if (animspriteCounter >= QuizQuestCreate.NUM_MAP_ANIM_SPRITES)
 						continue;
 					animSpriteNumList[animspriteCounter] = i;
 					animY[animspriteCounter] = tempY;
@@ -1902,7 +1894,7 @@ public float musicVolume;
 		
 				}
 			}
-		int buttonMapSelected = QuizQuestQuestions.comp.getLevelIndex();
+		int levelIndex = QuizQuestQuestions.comp.getLevelIndex();
 
 	// draw displaycontrol etc.
 	int mapdotstaken = 0;
@@ -1919,8 +1911,7 @@ public float musicVolume;
 			for (i=0;i<100;i++)
 				{
 // setup buttons first so we can get paywall/chapter end after
-			tempY = QuizQuestLeveldata.comp.buttonMapSpriteCoordData[i].x;
-			float buttonXdisp = tempY;
+			float buttonXdisp = QuizQuestLeveldata.comp.buttonMapSpriteCoordData[i].x;
 			tempY = QuizQuestLeveldata.comp.buttonMapSpriteCoordData[i].y + mapScrollY;
 				if (tempY <= 800.0f && tempY >= -800.0f)
 					{
@@ -1929,7 +1920,7 @@ public float musicVolume;
                             minButton = i;
                         }
                         maxButton = i;
-					if (mapButtonCounter >= 15)
+					if (mapButtonCounter >= QuizQuestCreate.NUM_MAP_BUTTONS)
 						continue;
 {
 			QuizQuestCreate.comp.mapButtons[mapButtonCounter].button.hiddenRecursive = false;
@@ -1956,7 +1947,7 @@ public float musicVolume;
 			
 			// Unlocked buttons draw the 4 trail dots that lead to them from the previous button,
 			// which are stored at (i−1)*4. Button 0 has no previous button and so draws no dots.
-			if (i <= buttonMapSelected)
+			if (i <= levelIndex)
 				{
 			QuizQuestCreate.comp.mapButtons[mapButtonCounter].button.lockedRecursive = false;
 		ifirst = i-1;
@@ -2002,7 +1993,7 @@ public float musicVolume;
 				if (tempY != 0 || ydot != 0.0f)
 					{
 						//to draw
-						if (mapdotstaken >= 40)
+						if (mapdotstaken >= QuizQuestCreate.NUM_MAP_PROGRESSION_DOTS)
 							continue;
 					tempY = QuizQuestLeveldata.comp.dotMapSpriteCoordData[ifirst*4+j].y + mapScrollY;
 					QuizQuestCreate.comp.mapDotSprites[mapdotstaken].picture.localPositionX = QuizQuestLeveldata.comp.dotMapSpriteCoordData[ifirst*4+j].x;
@@ -2041,7 +2032,7 @@ public float musicVolume;
 					bool transiton = false;
 					if (QuizQuestCreate.comp.mapTransition != QuizQuestCreate.MAP_TRANSITION.TRANSITION_NONE)
 						transiton = true;
-					if (photosdone < 20 && transiton == false)
+					if (photosdone < QuizQuestCreate.NUM_FRIENDS_SPRITES && transiton == false)
 						{
 							int level = Frienddata[k].level;
 						// don't draw yourself on there!
@@ -2059,8 +2050,7 @@ public float musicVolume;
 						tempPos.y = Frienddata[k].y;
 					else
 						tempPos.y = QuizQuestLeveldata.comp.buttonMapSpriteCoordData[level].y + mapScrollY;
-						SuSprite temp = QuizQuestCreate.comp.facebookPlayerImages[photosdone];
-						temp.transform.localPosition = tempPos;
+						QuizQuestCreate.comp.facebookPlayerImages[photosdone].transform.localPosition = tempPos;
 						
 						
 
@@ -2103,28 +2093,28 @@ public float musicVolume;
 						QuizQuestCreate.comp.facebookPlayerImageFrame[k].hidden = true;
 			}
 		
-		for (i=mapdotstaken;i<40;i++)
+		for (i=mapdotstaken;i<QuizQuestCreate.NUM_MAP_PROGRESSION_DOTS;i++)
 			{
 			QuizQuestCreate.comp.mapDotSprites[i].picture.hidden = true;
 			}
 
-		for (i=mapButtonCounter;i<15;i++)
+		for (i=mapButtonCounter;i<QuizQuestCreate.NUM_MAP_BUTTONS;i++)
 			{
 			QuizQuestCreate.comp.mapButtons[i].button.hiddenRecursive = true;
 			}
 
-		for (i=mapBackgroundSolidSpritesCounter;i<28;i++)
+		for (i=mapBackgroundSolidSpritesCounter;i<QuizQuestCreate.NUM_MAP_SOLID_SPRITES;i++)
 			{
 			QuizQuestCreate.comp.mapBackgroundSolidSprites[i].picture.hiddenRecursive = true;
 			}
-		for (i=mapBackgroundBlendSpritesCounter;i<20;i++)
+		for (i=mapBackgroundBlendSpritesCounter;i<QuizQuestCreate.NUM_MAP_BLEND_SPRITES;i++)
 			{
 			QuizQuestCreate.comp.mapBackgroundBlendSprites[i].picture.hiddenRecursive = true;
 			}
 		// Animated sprites first try to keep the slot they used last frame (same spriteNum) so
 		// their spin timers carry on. Sprites without a match take a free slot, and slots left
 		// unused are hidden.
-		for (i=0;i<5;i++)
+		for (i=0;i<QuizQuestCreate.NUM_MAP_ANIM_SPRITES;i++)
 			{
 			QuizQuestCreate.comp.mapBackgroundAnimSprites[i].active = false;
 			QuizQuestCreate.comp.mapBackgroundAnimSprites[i].picture.hiddenRecursive = false;
@@ -2133,7 +2123,7 @@ public float musicVolume;
 					{
 						num = animSpriteNumList[i];
 						int j;
-						for (j=0;j<5;j++)
+						for (j=0;j<QuizQuestCreate.NUM_MAP_ANIM_SPRITES;j++)
 							{
 							if (QuizQuestCreate.comp.mapBackgroundAnimSprites[j].spriteNum == num)
 								{
@@ -2162,7 +2152,7 @@ public float musicVolume;
 			if (num > -1)
 			{
 			int j;
-			for (j=0;j<5;j++)
+			for (j=0;j<QuizQuestCreate.NUM_MAP_ANIM_SPRITES;j++)
 				{
 				if (QuizQuestCreate.comp.mapBackgroundAnimSprites[j].active == false)
 					{
@@ -2179,7 +2169,7 @@ public float musicVolume;
 				}
 			}
 		}
-		for (i=0;i<5;i++)
+		for (i=0;i<QuizQuestCreate.NUM_MAP_ANIM_SPRITES;i++)
 			{
 			if (QuizQuestCreate.comp.mapBackgroundAnimSprites[i].active == false)
 				{
@@ -2235,8 +2225,7 @@ public void updateMyFacebookLevel()
 		{
 		if (Supersonic.ConfigHandler.isReady == false) return;
 
-		int flag = Supersonic.ConfigHandler.GetInt ("CheckUnpauseForParseUpdate");
-		if (flag == 1)
+		if (Supersonic.ConfigHandler.GetInt ("CheckUnpauseForParseUpdate") == 1)
 		{
 			if (showingChartboost == true) return;
 			// we have come from play - update the Parse value
@@ -2279,9 +2268,9 @@ public void updateMyFacebookLevel()
 				break;
 				}
 			}
-			int buttonMapSelected = QuizQuestQuestions.comp.getLevelIndex();
-			int retNum = buttonMapSelected-num;
-			if (retNum < 0 || retNum >= 15)
+			int levelIndex = QuizQuestQuestions.comp.getLevelIndex();
+			int retNum = levelIndex-num;
+			if (retNum < 0 || retNum >= QuizQuestCreate.NUM_MAP_BUTTONS)
 				return -1;
 			return retNum;
 
@@ -2312,8 +2301,8 @@ public void updateMyFacebookLevel()
 
  	public bool isButtonOnScreen()
 		{
-		int buttonMapSelected = QuizQuestQuestions.comp.getLevelIndex();
-		float tempY = QuizQuestLeveldata.comp.buttonMapSpriteCoordData[buttonMapSelected].y + mapScrollY;
+		int levelIndex = QuizQuestQuestions.comp.getLevelIndex();
+		float tempY = QuizQuestLeveldata.comp.buttonMapSpriteCoordData[levelIndex].y + mapScrollY;
 		if (tempY >= -800.0f && tempY <= 800.0f)
 			{
 			return true;
@@ -2330,8 +2319,8 @@ public void updateMyFacebookLevel()
 	public bool isThisAMapTransitionLittleDot(int button, int dot)
 		{
 		// disallow the last march dot
-		int buttonMapSelected = QuizQuestQuestions.comp.getLevelIndex()-1;
-		if (button < buttonMapSelected)
+		int previousLevelIndex = QuizQuestQuestions.comp.getLevelIndex()-1;
+		if (button < previousLevelIndex)
 			return false;
 
 		if (QuizQuestCreate.comp.mapTransition == QuizQuestCreate.MAP_TRANSITION.TRANSITION_NONE)
@@ -2428,8 +2417,7 @@ public void ReloadConfig()
 	if (currLastPlayDate > oldLastPlayDate)
 		{
 		// reset advert counters on new day
-		int num = Supersonic.ConfigHandler.GetInt ("MaxWatchableAdvertsForFreeTokenPerDay");
-		PlayerProgress.SetNumFreeTokensLeftForWatchingAdverts(num);
+		PlayerProgress.SetNumFreeTokensLeftForWatchingAdverts(Supersonic.ConfigHandler.GetInt ("MaxWatchableAdvertsForFreeTokenPerDay"));
 		}
 	}
 
@@ -2465,8 +2453,7 @@ public void ReloadConfig()
 		PlayerProgress.SetTodaysDayNum(day);
 		PlayerProgress.SetLastPlayDate(currLastPlayDate);
 		// reset advert counters on new day
-		int num = Supersonic.ConfigHandler.GetInt ("MaxWatchableAdvertsForFreeTokenPerDay");
-		PlayerProgress.SetNumFreeTokensLeftForWatchingAdverts(num);
+		PlayerProgress.SetNumFreeTokensLeftForWatchingAdverts(Supersonic.ConfigHandler.GetInt ("MaxWatchableAdvertsForFreeTokenPerDay"));
 
 		// we have possibly won some lives
 		if (oldLastPlayDate != 0)
@@ -2491,12 +2478,12 @@ void OnInit()
 		ecparams.Add ("playerID", userID);
 		ecparams.Add ("AorB", PlayerProgress.GetAorB().ToString());
 		ecparams.Add ("ABTestNumber", PlayerProgress.ABTestNumber.ToString());
-		int buttonMapSelected = QuizQuestQuestions.comp.getLevelIndex()+1;
+		int levelNumber = QuizQuestQuestions.comp.getLevelIndex()+1;
 		int current_lives = PlayerProgress.GetLives();
 		switch (fEvent)
 			{
 			case flurryEvent.FE_LEVEL_BEATEN:
-				ecparams.Add ("Level Beaten", buttonMapSelected.ToString());
+				ecparams.Add ("Level Beaten", levelNumber.ToString());
 				FlurryManager.system.LogEvent("FE_LEVEL_BEATEN",ecparams,false);
 				break;
 			case flurryEvent.FE_DAILY_REWARD1:
@@ -2597,7 +2584,7 @@ void OnInit()
 				FlurryManager.system.LogEvent("FE_REPEAT_PURCHASED",ecparams,false);
 				break;
 			case flurryEvent.FE_PAYWALL_PURCHASED:
-				ecparams.Add ("Level at", buttonMapSelected.ToString());
+				ecparams.Add ("Level at", levelNumber.ToString());
 				FlurryManager.system.LogEvent("FE_PAYWALL_PURCHASED",ecparams,false);
 				break;
 			case flurryEvent.FE_REMOVEADS_PURCHASED:
@@ -2723,8 +2710,7 @@ void OnInit()
 				if (FB.IsLoggedIn == false)
 				{
 					facebookStatus = 255;
-					var permissions = "user_friends";
-					FacebookHelper.Utils.Login(permissions, OnLogInFacebook);
+					FacebookHelper.Utils.Login("user_friends", OnLogInFacebook);
 				}
 						break;
 				}
@@ -3108,8 +3094,7 @@ void DealWithRateThisApp()
 				{
 				// don't check every level though!
                    RateThisApp.instance.RateNow();
-				int num = Supersonic.ConfigHandler.GetInt ("timeBetweenRateThisAppPopUps");
-				PlayerProgress.ratethisapptimer = (int)(Time.time + num);
+				PlayerProgress.ratethisapptimer = (int)(Time.time + Supersonic.ConfigHandler.GetInt ("timeBetweenRateThisAppPopUps"));
 				}
 
 			}
