@@ -1014,10 +1014,10 @@ public class PopupQQ2 : MonoBehaviour {
 
 		// This is the number of questions still unanswered, shown as how many more correct answers
 		// are needed. Exactly one uses the singular text.
-		int QA = Example.comp.currentQuizStatus.numQuestions - Example.comp.currentQuizStatus.numCorrect;
-		PopupQQ.startLabel2.text = PopupQQ.startLabel2.text + " " + QA + " ";
+		int questionsLeft = Example.comp.currentQuizStatus.numQuestions - Example.comp.currentQuizStatus.numCorrect;
+		PopupQQ.startLabel2.text = PopupQQ.startLabel2.text + " " + questionsLeft + " ";
 
-		if (QA > 1)
+		if (questionsLeft > 1)
 		{
 			PopupQQ.startLabel2.text = PopupQQ.startLabel2.text + Supersonic.TextHandler.GetString("morecorrectMess");
 		}
@@ -1842,14 +1842,14 @@ public class PopupQQ2 : MonoBehaviour {
 
 	public void QueueAQuestProgress()
 	{
-		bool flag = false;
+		bool queued = false;
 
 		int i = 0;
 
 		// This scans for the first empty slot, where empty means the entry equals string.Empty.
 		// The loop always ends: it stops either at a free slot or after ten probes, when the shift
 		// branch runs.
-		while (!flag)
+		while (!queued)
 		{
 			// This compares with string.Empty rather than checking for null. A null entry is never
 			// treated as free, so the queue slots must start as empty strings.
@@ -1857,12 +1857,12 @@ public class PopupQQ2 : MonoBehaviour {
 			{
 				PopupQQ.questprogressQueue[i] = Quests.comp.GetQuestProgressInfoString();
 
-				flag = true;	
+				queued = true;	
 			}
 					
 			i++;
 
-			if (i == 10 && !flag) 
+			if (i == 10 && !queued) 
 			{
 				// The queue has ten slots. When every slot is full, slots 2 to 9 each take the
 				// entry after them and the newest entry goes into slot 9. Slot 0 is never moved,
@@ -1874,7 +1874,7 @@ public class PopupQQ2 : MonoBehaviour {
 
 				PopupQQ.questprogressQueue[10-1] = Quests.comp.GetQuestProgressInfoString();
 
-				flag = true;
+				queued = true;
 			}	
 		}
 	}
