@@ -1446,9 +1446,7 @@ public class PopupQQ2 : MonoBehaviour {
 			// "statuslevel3Mess", so the text table needs a key for each rank reached.
 			string rank_stat = "statuslevel" + ((PlayerProgress.GetNumberOfQuestsBeaten()/3)+1) + "Mess";
 			
-			string new_rank_stat = Supersonic.TextHandler.GetString(rank_stat);
-
-			PopupQQ.statsDataLabel[7].text = new_rank_stat;
+			PopupQQ.statsDataLabel[7].text = Supersonic.TextHandler.GetString(rank_stat);
 
 			PopupQQ.statsDataLabel[7].hidden = false;
 
@@ -1562,9 +1560,7 @@ public class PopupQQ2 : MonoBehaviour {
 		PopupQQ.statsLabel[7].hidden = false;
 		string temp_stat = "statuslevel" + ((PlayerProgress.GetNumberOfQuestsBeaten()/3)+1) + "Mess";
 		
-		string new_temp_stat = Supersonic.TextHandler.GetString(temp_stat);
-		
-		PopupQQ.statsDataLabel[7].text = new_temp_stat;
+		PopupQQ.statsDataLabel[7].text = Supersonic.TextHandler.GetString(temp_stat);
 		
 		PopupQQ.statsDataLabel[7].hidden = false;
 		
@@ -1911,9 +1907,7 @@ public class PopupQQ2 : MonoBehaviour {
 
 		string temp_stat = "statuslevel" + ((PlayerProgress.GetNumberOfQuestsBeaten()/3)+stat_offset) + "Mess";
 		
-		string new_temp_stat = Supersonic.TextHandler.GetString(temp_stat);
-		
-		PopupQQ.statsDataLabel[7].text = new_temp_stat;
+		PopupQQ.statsDataLabel[7].text = Supersonic.TextHandler.GetString(temp_stat);
 		
 		PopupQQ.statsDataLabel[7].hidden = false;
 		
@@ -2589,9 +2583,7 @@ public class PopupQQ2 : MonoBehaviour {
 		PopupQQ.comp.statsPanel.hidden = false;
 		
 		PopupQQ.statsDataLabel[0].text = "" + (PlayerProgress.GetChapter() + 1);
-		int lev_num = QuizQuestQuestions.comp.getLevelIndex() + 1;
-		
-		PopupQQ.statsDataLabel[1].text = "" + (lev_num);
+		PopupQQ.statsDataLabel[1].text = "" + (QuizQuestQuestions.comp.getLevelIndex() + 1);
 		PopupQQ.statsDataLabel[2].text = PlayerProgress.GetNumberOfTrophiesOwned() + "/15";
 		PopupQQ.statsDataLabel[3].text = PlayerProgress.GetNumberOfQuestsBeaten() + "/30";
 		PopupQQ.statsDataLabel[4].text = PlayerProgress.getNumberOfAchievements()  + "/10";
@@ -2606,9 +2598,7 @@ public class PopupQQ2 : MonoBehaviour {
 
 		string temp_stat = "statuslevel" + ((PlayerProgress.GetNumberOfQuestsBeaten()/3)+1) + "Mess";
 
-			string new_temp_stat = Supersonic.TextHandler.GetString(temp_stat);
-
-			PopupQQ.statsDataLabel[7].text = new_temp_stat;
+			PopupQQ.statsDataLabel[7].text = Supersonic.TextHandler.GetString(temp_stat);
 
 		PopupQQ.comp.statsMenuItemContainer.hiddenRecursive = false;
 		
@@ -2667,9 +2657,7 @@ public class PopupQQ2 : MonoBehaviour {
 
 		QuizQuestCreate.powerupPic[which_power_up].button.localPosition = new Vector2(0,215);
 		
-		string tempNumString =  "x" + PlayerProgress.GetNumPowerups(which_power_up);
-		
-			QuizQuestCreate.powerupPic[which_power_up].info.text = tempNumString;
+			QuizQuestCreate.powerupPic[which_power_up].info.text = "x" + PlayerProgress.GetNumPowerups(which_power_up);
 
 		PopupQQ.comp.popuptext2.hiddenRecursive = false;
 
@@ -2727,9 +2715,7 @@ public class PopupQQ2 : MonoBehaviour {
 
 		QuizQuestCreate.powerupPic[which_power_up].button.localPosition = new Vector2(0,215);
 		
-		string tempNumString =  "+" + PlayerProgress.GetNumPowerups(which_power_up);
-		
-		QuizQuestCreate.powerupPic[which_power_up].info.text = tempNumString;
+		QuizQuestCreate.powerupPic[which_power_up].info.text = "+" + PlayerProgress.GetNumPowerups(which_power_up);
 		
 		PopupQQ.comp.popuptext2.hiddenRecursive = false;
 		
@@ -2737,9 +2723,7 @@ public class PopupQQ2 : MonoBehaviour {
 		
 		PopupQQ.comp.popuptext2.localPosition = new Vector2(0,160);
 		
-		string tempString = Supersonic.TextHandler.GetString(QuizQuestCreate.powerupInfo[which_power_up]);
-		
-		PopupQQ.comp.popuptext2.text = tempString;
+		PopupQQ.comp.popuptext2.text = Supersonic.TextHandler.GetString(QuizQuestCreate.powerupInfo[which_power_up]);
 		
 		PopupQQ.popupButton[0].localPositionY = -290;
 		
@@ -2771,9 +2755,7 @@ public class PopupQQ2 : MonoBehaviour {
 
 		QuizQuestCreate.powerupPic[which_power_up].button.localPosition = new Vector2(0,215);
 		
-		string tempNumString =  "x" + PlayerProgress.GetNumPowerups(which_power_up);
-		
-		QuizQuestCreate.powerupPic[which_power_up].info.text = tempNumString;
+		QuizQuestCreate.powerupPic[which_power_up].info.text = "x" + PlayerProgress.GetNumPowerups(which_power_up);
 		
 		PopupQQ.comp.popuptext2.hiddenRecursive = false;
 		
@@ -2781,9 +2763,7 @@ public class PopupQQ2 : MonoBehaviour {
 		
 		PopupQQ.comp.popuptext2.localPosition = new Vector2(0,160);
 		
-		string tempString = Supersonic.TextHandler.GetString(QuizQuestCreate.powerupInfo[which_power_up]);
-		
-		PopupQQ.comp.popuptext2.text = tempString;
+		PopupQQ.comp.popuptext2.text = Supersonic.TextHandler.GetString(QuizQuestCreate.powerupInfo[which_power_up]);
 		
 		PopupQQ.popupButton[0].localPositionY = -290;
 		
@@ -3554,9 +3534,7 @@ public class PopupQQ2 : MonoBehaviour {
 			QuizQuestCreate.powerupPic[i].button.hiddenRecursive = false;
 			QuizQuestCreate.powerupPic[i].button.localPosition = new Vector2(-260,pos);
 
-			string tempNumString =  "x" + PlayerProgress.GetNumPowerups(i);
-		
-			QuizQuestCreate.powerupPic[i].info.text = tempNumString;
+			QuizQuestCreate.powerupPic[i].info.text = "x" + PlayerProgress.GetNumPowerups(i);
 
 			pos += 122;
 		}
@@ -3755,9 +3733,7 @@ public class PopupQQ2 : MonoBehaviour {
 			}
 
 			QuizQuestCreate.comp.powerupPicPP.hiddenRecursive = false;
-			string tempNumString =  "x" + PlayerProgress.GetNumPowerups(0);
-			
-			QuizQuestCreate.comp.powerupPicPPText.text = tempNumString;
+			QuizQuestCreate.comp.powerupPicPPText.text = "x" + PlayerProgress.GetNumPowerups(0);
 
 			QuizQuestCreate.comp.powerupPicPP2.hiddenRecursive = false;
 			QuizQuestCreate.comp.powerupPicPPText2.text = Supersonic.TextHandler.GetString("specialofferMess");
