@@ -26,7 +26,7 @@ public class PopupQQ2 : MonoBehaviour {
 			QuizQuestCreate.comp.Answer[i].button.disabledRecursive = true;
 		}
 
-		for (int i=0; i < 3; i++)
+		for (int i=0; i < QuizQuestCreate.NUMPOWERUPS; i++)
 		{
 			QuizQuestCreate.comp.powerup[i].button.disabledRecursive = true;
 		}
@@ -45,7 +45,7 @@ public class PopupQQ2 : MonoBehaviour {
 			QuizQuestCreate.comp.Answer[i].button.disabledRecursive = false;
 		}
 		
-		for (int i=0; i < 3; i++)
+		for (int i=0; i < QuizQuestCreate.NUMPOWERUPS; i++)
 		{
 			QuizQuestCreate.comp.powerup[i].button.disabledRecursive = false;
 		}
@@ -1661,7 +1661,7 @@ public class PopupQQ2 : MonoBehaviour {
 		
 		PopupQQ.startLabel2.text = string.Empty;
 
-		for (int i=0; i < 3; i++)
+		for (int i=0; i < QuizQuestCreate.NUMPOWERUPS; i++)
 		{
 			QuizQuestCreate.powerupPic[i].button.hiddenRecursive = true;
 		}
@@ -2100,7 +2100,7 @@ public class PopupQQ2 : MonoBehaviour {
 
 		Achievements.comp.getAchievementPerCent();
 
-		for (int i=0; i < 10; i++)
+		for (int i=0; i < PlayerProgress.MAXACHIEVEMENTS; i++)
 		{
 			string title = Achievements.comp.achievements[idx].title;
 			
@@ -2136,7 +2136,7 @@ public class PopupQQ2 : MonoBehaviour {
 
 		idx = 0;
 		
-		for (int i=0; i < 10; i++)
+		for (int i=0; i < PlayerProgress.MAXACHIEVEMENTS; i++)
 		{
 			int complete = 0;
 
@@ -2150,7 +2150,7 @@ public class PopupQQ2 : MonoBehaviour {
 			
 			// Achievement slot 4 counts as won when its stored value is -1. Every other slot
 			// counts as won when its value is 1.
-			if (i != 4)
+			if (i != Achievements.POWERUPMASTER)
 			{
 				if (complete == 1)
 				{
@@ -2813,7 +2813,7 @@ public class PopupQQ2 : MonoBehaviour {
 		
 			PopupQQ.popupButton[i].hiddenRecursive = false;
 			
-			if (pageIndex+i-1 < 3)
+			if (pageIndex+i-1 < QuizQuestCreate.NUMPOWERUPS)
 			{
 				QuizQuestCreate.comp.powerup[i-1].button.hiddenRecursive = false;
 				PopupQQ.popupLabel[i].text = Supersonic.TextHandler.GetString(QuizQuestCreate.powerupNames[i-1 + pageIndex]);
@@ -3515,7 +3515,7 @@ public class PopupQQ2 : MonoBehaviour {
 
 		// Locked power-ups leave a gap: the y position still advances by 122 so the remaining
 		// icons keep their rows.
-		for (int i=0; i < 3; i++)
+		for (int i=0; i < QuizQuestCreate.NUMPOWERUPS; i++)
 		{
 
 			if (!special)
