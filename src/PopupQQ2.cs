@@ -1627,7 +1627,7 @@ public class PopupQQ2 : MonoBehaviour {
 
 		PopupQQ.comp.popupTitle.localPositionY = 360;
 
-		PopupQQ.popupButton[0].localPositionY = 150;
+		PopupQQ.popupButton[0].localPositionY = POP_UP_BUTTON_Y;
 
 		PopupQQ.popupButton[1].localPositionY = 10;
 
@@ -2273,7 +2273,7 @@ public class PopupQQ2 : MonoBehaviour {
 		sc.x = 0.55f;
 		sc.y = 0.55f;
 		
-		PopupQQ.popupButton[0].localPositionY = 150;
+		PopupQQ.popupButton[0].localPositionY = POP_UP_BUTTON_Y;
 
 		PopupQQ.popupButton[0].hiddenRecursive = false;
 
@@ -2617,7 +2617,7 @@ public class PopupQQ2 : MonoBehaviour {
 		}
 		else
 		{
-			PopupQQ.popupButton[1].localPositionY = 150;
+			PopupQQ.popupButton[1].localPositionY = POP_UP_BUTTON_Y;
 		}
 
 		PopupQQ.popupButton[1].hiddenRecursive = false;
@@ -3775,7 +3775,7 @@ public class PopupQQ2 : MonoBehaviour {
 		PopupQQ.comp.popupID = PopupQQ.popupMenuArray[PopupQQ.comp.popupMenuArrayIndex];
 		PopupQQ.comp.popupStatus = PopupQQ.popupstatus.WAITING_FOR_INPUT;
 
-		PopupQQ.popupButton[0].localPositionY = 150;
+		PopupQQ.popupButton[0].localPositionY = POP_UP_BUTTON_Y;
 		
 		PopupQQ.popupButton[0].hiddenRecursive = false;
 
@@ -3869,7 +3869,7 @@ public class PopupQQ2 : MonoBehaviour {
 		PopupQQ.comp.popupID = PopupQQ.popupMenuArray[PopupQQ.comp.popupMenuArrayIndex];
 		PopupQQ.comp.popupStatus = PopupQQ.popupstatus.WAITING_FOR_INPUT;
 
-		PopupQQ.popupButton[0].localPositionY = 150;
+		PopupQQ.popupButton[0].localPositionY = POP_UP_BUTTON_Y;
 		
 		PopupQQ.popupButton[0].hiddenRecursive = false;
 		
