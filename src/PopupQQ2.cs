@@ -26,7 +26,7 @@ public class PopupQQ2 : MonoBehaviour {
 			QuizQuestCreate.comp.Answer[i].button.disabledRecursive = true;
 		}
 
-		for (int i=0; i < 3; i++)
+		for (int i=0; i < QuizQuestCreate.NUMPOWERUPS; i++)
 		{
 			QuizQuestCreate.comp.powerup[i].button.disabledRecursive = true;
 		}
@@ -45,7 +45,7 @@ public class PopupQQ2 : MonoBehaviour {
 			QuizQuestCreate.comp.Answer[i].button.disabledRecursive = false;
 		}
 		
-		for (int i=0; i < 3; i++)
+		for (int i=0; i < QuizQuestCreate.NUMPOWERUPS; i++)
 		{
 			QuizQuestCreate.comp.powerup[i].button.disabledRecursive = false;
 		}
@@ -1014,10 +1014,10 @@ public class PopupQQ2 : MonoBehaviour {
 
 		// This is the number of questions still unanswered, shown as how many more correct answers
 		// are needed. Exactly one uses the singular text.
-		int QA = Example.comp.currentQuizStatus.numQuestions - Example.comp.currentQuizStatus.numCorrect;
-		PopupQQ.startLabel2.text = PopupQQ.startLabel2.text + " " + QA + " ";
+		int questionsLeft = Example.comp.currentQuizStatus.numQuestions - Example.comp.currentQuizStatus.numCorrect;
+		PopupQQ.startLabel2.text = PopupQQ.startLabel2.text + " " + questionsLeft + " ";
 
-		if (QA > 1)
+		if (questionsLeft > 1)
 		{
 			PopupQQ.startLabel2.text = PopupQQ.startLabel2.text + Supersonic.TextHandler.GetString("morecorrectMess");
 		}
@@ -1446,9 +1446,7 @@ public class PopupQQ2 : MonoBehaviour {
 			// "statuslevel3Mess", so the text table needs a key for each rank reached.
 			string rank_stat = "statuslevel" + ((PlayerProgress.GetNumberOfQuestsBeaten()/3)+1) + "Mess";
 			
-			string new_rank_stat = Supersonic.TextHandler.GetString(rank_stat);
-
-			PopupQQ.statsDataLabel[7].text = new_rank_stat;
+			PopupQQ.statsDataLabel[7].text = Supersonic.TextHandler.GetString(rank_stat);
 
 			PopupQQ.statsDataLabel[7].hidden = false;
 
@@ -1562,9 +1560,7 @@ public class PopupQQ2 : MonoBehaviour {
 		PopupQQ.statsLabel[7].hidden = false;
 		string temp_stat = "statuslevel" + ((PlayerProgress.GetNumberOfQuestsBeaten()/3)+1) + "Mess";
 		
-		string new_temp_stat = Supersonic.TextHandler.GetString(temp_stat);
-		
-		PopupQQ.statsDataLabel[7].text = new_temp_stat;
+		PopupQQ.statsDataLabel[7].text = Supersonic.TextHandler.GetString(temp_stat);
 		
 		PopupQQ.statsDataLabel[7].hidden = false;
 		
@@ -1631,7 +1627,7 @@ public class PopupQQ2 : MonoBehaviour {
 
 		PopupQQ.comp.popupTitle.localPositionY = 360;
 
-		PopupQQ.popupButton[0].localPositionY = 150;
+		PopupQQ.popupButton[0].localPositionY = POP_UP_BUTTON_Y;
 
 		PopupQQ.popupButton[1].localPositionY = 10;
 
@@ -1665,7 +1661,7 @@ public class PopupQQ2 : MonoBehaviour {
 		
 		PopupQQ.startLabel2.text = string.Empty;
 
-		for (int i=0; i < 3; i++)
+		for (int i=0; i < QuizQuestCreate.NUMPOWERUPS; i++)
 		{
 			QuizQuestCreate.powerupPic[i].button.hiddenRecursive = true;
 		}
@@ -1842,14 +1838,14 @@ public class PopupQQ2 : MonoBehaviour {
 
 	public void QueueAQuestProgress()
 	{
-		bool flag = false;
+		bool queued = false;
 
 		int i = 0;
 
 		// This scans for the first empty slot, where empty means the entry equals string.Empty.
 		// The loop always ends: it stops either at a free slot or after ten probes, when the shift
 		// branch runs.
-		while (!flag)
+		while (!queued)
 		{
 			// This compares with string.Empty rather than checking for null. A null entry is never
 			// treated as free, so the queue slots must start as empty strings.
@@ -1857,12 +1853,12 @@ public class PopupQQ2 : MonoBehaviour {
 			{
 				PopupQQ.questprogressQueue[i] = Quests.comp.GetQuestProgressInfoString();
 
-				flag = true;	
+				queued = true;	
 			}
 					
 			i++;
 
-			if (i == 10 && !flag) 
+			if (i == 10 && !queued) 
 			{
 				// The queue has ten slots. When every slot is full, slots 2 to 9 each take the
 				// entry after them and the newest entry goes into slot 9. Slot 0 is never moved,
@@ -1874,7 +1870,7 @@ public class PopupQQ2 : MonoBehaviour {
 
 				PopupQQ.questprogressQueue[10-1] = Quests.comp.GetQuestProgressInfoString();
 
-				flag = true;
+				queued = true;
 			}	
 		}
 	}
@@ -1911,9 +1907,7 @@ public class PopupQQ2 : MonoBehaviour {
 
 		string temp_stat = "statuslevel" + ((PlayerProgress.GetNumberOfQuestsBeaten()/3)+stat_offset) + "Mess";
 		
-		string new_temp_stat = Supersonic.TextHandler.GetString(temp_stat);
-		
-		PopupQQ.statsDataLabel[7].text = new_temp_stat;
+		PopupQQ.statsDataLabel[7].text = Supersonic.TextHandler.GetString(temp_stat);
 		
 		PopupQQ.statsDataLabel[7].hidden = false;
 		
@@ -2106,7 +2100,7 @@ public class PopupQQ2 : MonoBehaviour {
 
 		Achievements.comp.getAchievementPerCent();
 
-		for (int i=0; i < 10; i++)
+		for (int i=0; i < PlayerProgress.MAXACHIEVEMENTS; i++)
 		{
 			string title = Achievements.comp.achievements[idx].title;
 			
@@ -2142,7 +2136,7 @@ public class PopupQQ2 : MonoBehaviour {
 
 		idx = 0;
 		
-		for (int i=0; i < 10; i++)
+		for (int i=0; i < PlayerProgress.MAXACHIEVEMENTS; i++)
 		{
 			int complete = 0;
 
@@ -2156,7 +2150,7 @@ public class PopupQQ2 : MonoBehaviour {
 			
 			// Achievement slot 4 counts as won when its stored value is -1. Every other slot
 			// counts as won when its value is 1.
-			if (i != 4)
+			if (i != Achievements.POWERUPMASTER)
 			{
 				if (complete == 1)
 				{
@@ -2279,7 +2273,7 @@ public class PopupQQ2 : MonoBehaviour {
 		sc.x = 0.55f;
 		sc.y = 0.55f;
 		
-		PopupQQ.popupButton[0].localPositionY = 150;
+		PopupQQ.popupButton[0].localPositionY = POP_UP_BUTTON_Y;
 
 		PopupQQ.popupButton[0].hiddenRecursive = false;
 
@@ -2589,9 +2583,7 @@ public class PopupQQ2 : MonoBehaviour {
 		PopupQQ.comp.statsPanel.hidden = false;
 		
 		PopupQQ.statsDataLabel[0].text = "" + (PlayerProgress.GetChapter() + 1);
-		int lev_num = QuizQuestQuestions.comp.getLevelIndex() + 1;
-		
-		PopupQQ.statsDataLabel[1].text = "" + (lev_num);
+		PopupQQ.statsDataLabel[1].text = "" + (QuizQuestQuestions.comp.getLevelIndex() + 1);
 		PopupQQ.statsDataLabel[2].text = PlayerProgress.GetNumberOfTrophiesOwned() + "/15";
 		PopupQQ.statsDataLabel[3].text = PlayerProgress.GetNumberOfQuestsBeaten() + "/30";
 		PopupQQ.statsDataLabel[4].text = PlayerProgress.getNumberOfAchievements()  + "/10";
@@ -2606,9 +2598,7 @@ public class PopupQQ2 : MonoBehaviour {
 
 		string temp_stat = "statuslevel" + ((PlayerProgress.GetNumberOfQuestsBeaten()/3)+1) + "Mess";
 
-			string new_temp_stat = Supersonic.TextHandler.GetString(temp_stat);
-
-			PopupQQ.statsDataLabel[7].text = new_temp_stat;
+			PopupQQ.statsDataLabel[7].text = Supersonic.TextHandler.GetString(temp_stat);
 
 		PopupQQ.comp.statsMenuItemContainer.hiddenRecursive = false;
 		
@@ -2627,7 +2617,7 @@ public class PopupQQ2 : MonoBehaviour {
 		}
 		else
 		{
-			PopupQQ.popupButton[1].localPositionY = 150;
+			PopupQQ.popupButton[1].localPositionY = POP_UP_BUTTON_Y;
 		}
 
 		PopupQQ.popupButton[1].hiddenRecursive = false;
@@ -2667,9 +2657,7 @@ public class PopupQQ2 : MonoBehaviour {
 
 		QuizQuestCreate.powerupPic[which_power_up].button.localPosition = new Vector2(0,215);
 		
-		string tempNumString =  "x" + PlayerProgress.GetNumPowerups(which_power_up);
-		
-			QuizQuestCreate.powerupPic[which_power_up].info.text = tempNumString;
+			QuizQuestCreate.powerupPic[which_power_up].info.text = "x" + PlayerProgress.GetNumPowerups(which_power_up);
 
 		PopupQQ.comp.popuptext2.hiddenRecursive = false;
 
@@ -2727,9 +2715,7 @@ public class PopupQQ2 : MonoBehaviour {
 
 		QuizQuestCreate.powerupPic[which_power_up].button.localPosition = new Vector2(0,215);
 		
-		string tempNumString =  "+" + PlayerProgress.GetNumPowerups(which_power_up);
-		
-		QuizQuestCreate.powerupPic[which_power_up].info.text = tempNumString;
+		QuizQuestCreate.powerupPic[which_power_up].info.text = "+" + PlayerProgress.GetNumPowerups(which_power_up);
 		
 		PopupQQ.comp.popuptext2.hiddenRecursive = false;
 		
@@ -2737,9 +2723,7 @@ public class PopupQQ2 : MonoBehaviour {
 		
 		PopupQQ.comp.popuptext2.localPosition = new Vector2(0,160);
 		
-		string tempString = Supersonic.TextHandler.GetString(QuizQuestCreate.powerupInfo[which_power_up]);
-		
-		PopupQQ.comp.popuptext2.text = tempString;
+		PopupQQ.comp.popuptext2.text = Supersonic.TextHandler.GetString(QuizQuestCreate.powerupInfo[which_power_up]);
 		
 		PopupQQ.popupButton[0].localPositionY = -290;
 		
@@ -2771,9 +2755,7 @@ public class PopupQQ2 : MonoBehaviour {
 
 		QuizQuestCreate.powerupPic[which_power_up].button.localPosition = new Vector2(0,215);
 		
-		string tempNumString =  "x" + PlayerProgress.GetNumPowerups(which_power_up);
-		
-		QuizQuestCreate.powerupPic[which_power_up].info.text = tempNumString;
+		QuizQuestCreate.powerupPic[which_power_up].info.text = "x" + PlayerProgress.GetNumPowerups(which_power_up);
 		
 		PopupQQ.comp.popuptext2.hiddenRecursive = false;
 		
@@ -2781,9 +2763,7 @@ public class PopupQQ2 : MonoBehaviour {
 		
 		PopupQQ.comp.popuptext2.localPosition = new Vector2(0,160);
 		
-		string tempString = Supersonic.TextHandler.GetString(QuizQuestCreate.powerupInfo[which_power_up]);
-		
-		PopupQQ.comp.popuptext2.text = tempString;
+		PopupQQ.comp.popuptext2.text = Supersonic.TextHandler.GetString(QuizQuestCreate.powerupInfo[which_power_up]);
 		
 		PopupQQ.popupButton[0].localPositionY = -290;
 		
@@ -2833,7 +2813,7 @@ public class PopupQQ2 : MonoBehaviour {
 		
 			PopupQQ.popupButton[i].hiddenRecursive = false;
 			
-			if (pageIndex+i-1 < 3)
+			if (pageIndex+i-1 < QuizQuestCreate.NUMPOWERUPS)
 			{
 				QuizQuestCreate.comp.powerup[i-1].button.hiddenRecursive = false;
 				PopupQQ.popupLabel[i].text = Supersonic.TextHandler.GetString(QuizQuestCreate.powerupNames[i-1 + pageIndex]);
@@ -3535,7 +3515,7 @@ public class PopupQQ2 : MonoBehaviour {
 
 		// Locked power-ups leave a gap: the y position still advances by 122 so the remaining
 		// icons keep their rows.
-		for (int i=0; i < 3; i++)
+		for (int i=0; i < QuizQuestCreate.NUMPOWERUPS; i++)
 		{
 
 			if (!special)
@@ -3554,9 +3534,7 @@ public class PopupQQ2 : MonoBehaviour {
 			QuizQuestCreate.powerupPic[i].button.hiddenRecursive = false;
 			QuizQuestCreate.powerupPic[i].button.localPosition = new Vector2(-260,pos);
 
-			string tempNumString =  "x" + PlayerProgress.GetNumPowerups(i);
-		
-			QuizQuestCreate.powerupPic[i].info.text = tempNumString;
+			QuizQuestCreate.powerupPic[i].info.text = "x" + PlayerProgress.GetNumPowerups(i);
 
 			pos += 122;
 		}
@@ -3755,9 +3733,7 @@ public class PopupQQ2 : MonoBehaviour {
 			}
 
 			QuizQuestCreate.comp.powerupPicPP.hiddenRecursive = false;
-			string tempNumString =  "x" + PlayerProgress.GetNumPowerups(0);
-			
-			QuizQuestCreate.comp.powerupPicPPText.text = tempNumString;
+			QuizQuestCreate.comp.powerupPicPPText.text = "x" + PlayerProgress.GetNumPowerups(0);
 
 			QuizQuestCreate.comp.powerupPicPP2.hiddenRecursive = false;
 			QuizQuestCreate.comp.powerupPicPPText2.text = Supersonic.TextHandler.GetString("specialofferMess");
@@ -3799,7 +3775,7 @@ public class PopupQQ2 : MonoBehaviour {
 		PopupQQ.comp.popupID = PopupQQ.popupMenuArray[PopupQQ.comp.popupMenuArrayIndex];
 		PopupQQ.comp.popupStatus = PopupQQ.popupstatus.WAITING_FOR_INPUT;
 
-		PopupQQ.popupButton[0].localPositionY = 150;
+		PopupQQ.popupButton[0].localPositionY = POP_UP_BUTTON_Y;
 		
 		PopupQQ.popupButton[0].hiddenRecursive = false;
 
@@ -3893,7 +3869,7 @@ public class PopupQQ2 : MonoBehaviour {
 		PopupQQ.comp.popupID = PopupQQ.popupMenuArray[PopupQQ.comp.popupMenuArrayIndex];
 		PopupQQ.comp.popupStatus = PopupQQ.popupstatus.WAITING_FOR_INPUT;
 
-		PopupQQ.popupButton[0].localPositionY = 150;
+		PopupQQ.popupButton[0].localPositionY = POP_UP_BUTTON_Y;
 		
 		PopupQQ.popupButton[0].hiddenRecursive = false;
 		
