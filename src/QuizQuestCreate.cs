@@ -322,7 +322,7 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 		
 		 
 		UnityEngine.Vector2 vector2;
-		float num = 0.5f;
+		float textScale = 0.5f;
 		
 		UnityEngine.Color colour;
 		colour.r = 0.46666667f;
@@ -382,25 +382,25 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 		 
 		float orthographicsize = Example.comp.referenceCamera.orthographicSize;
 		 
-		float ff = orthographicsize * Example.comp.referenceCamera.aspect;
+		float halfscreenwidth = orthographicsize * Example.comp.referenceCamera.aspect;
 		 
-		float vv = ff * 2;
+		float screenwidth = halfscreenwidth * 2;
 		 
-		float hh = orthographicsize * 2;
-		mapSelectionTouch = NuiTouchArea.Create("gridtouch", Example.comp.mainBlendRenderer, new UnityEngine.Vector2(0f, 0f), new UnityEngine.Vector2(vv, hh));
+		float screenheight = orthographicsize * 2;
+		mapSelectionTouch = NuiTouchArea.Create("gridtouch", Example.comp.mainBlendRenderer, new UnityEngine.Vector2(0f, 0f), new UnityEngine.Vector2(screenwidth, screenheight));
 
  		mapSelectionTouch.parent = root;
 		
 		mapSelectionTouch.onTouchBegan += delegate(NuiTouchArea area, CustomTouch touch)
 		{
-			 float orthographicsizexx = Example.comp.referenceCamera.orthographicSize;
-			 float ffxx = orthographicsizexx * Example.comp.referenceCamera.aspect;
-			 UnityEngine.Vector2 vvxx = new UnityEngine.Vector2(ffxx, orthographicsizexx);
+			 float halfheight = Example.comp.referenceCamera.orthographicSize;
+			 float halfwidth = halfheight * Example.comp.referenceCamera.aspect;
+			 UnityEngine.Vector2 halfextents = new UnityEngine.Vector2(halfwidth, halfheight);
 			 // touch.position is scaled by the camera's half extents (orthographic size times
 			 // aspect, and orthographic size), turning it into world units for this orthographic
 			 // view. For tall screens the Y value is divided by the scale factor so drag distances
 			 // stay consistent.
-			 UnityEngine.Vector2 position = UnityEngine.Vector2.Scale(touch.position, vvxx);
+			 UnityEngine.Vector2 position = UnityEngine.Vector2.Scale(touch.position, halfextents);
 			if (Example.comp.orthosizescalefactor > 1){
 				position.y /= Example.comp.orthosizescalefactor;
 			}
@@ -411,10 +411,10 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 		
 		mapSelectionTouch.onTouchMoved += delegate(NuiTouchArea area, CustomTouch touch)
 		{
-			 float orthographicsizexx = Example.comp.referenceCamera.orthographicSize;
-			 float ffxx = orthographicsizexx * Example.comp.referenceCamera.aspect;
-			 UnityEngine.Vector2 vvxx = new UnityEngine.Vector2(ffxx, orthographicsizexx);
-			 UnityEngine.Vector2 position = UnityEngine.Vector2.Scale(touch.position, vvxx);
+			 float halfheight = Example.comp.referenceCamera.orthographicSize;
+			 float halfwidth = halfheight * Example.comp.referenceCamera.aspect;
+			 UnityEngine.Vector2 halfextents = new UnityEngine.Vector2(halfwidth, halfheight);
+			 UnityEngine.Vector2 position = UnityEngine.Vector2.Scale(touch.position, halfextents);
 			if (Example.comp.orthosizescalefactor > 1){
 				position.y /= Example.comp.orthosizescalefactor;
 			}
@@ -453,7 +453,7 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 		// with showing the map, so drags are ignored while the map is hidden.
 		mapSelectionTouch.locked = true;
 		
-		string[] autoVar2 = new string[] {
+		string[] mapsolidpics = new string[] {
 			"MapColour_01",
 			"MapColour_02",
 			"MapColour_03",
@@ -492,7 +492,7 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 			"MapIcon_ItalyPillar"
 		};
 		
-		string[] autoVar3 = new string[] {
+		string[] mapblendpics = new string[] {
 			"MapIcon_BeechTree",
 			"MapIcon_OakTree",
 			"MapIcon_OastHouse",
@@ -523,19 +523,19 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 		{
 			// Pooled map pieces start at the origin with the full image list. Map code chooses the
 			// image and position for each one when scrolling.
-			mapBackgroundSolidSprites[i2].picture = NuiMultiPicture.Create("picture", Example.comp.mapSolidRenderer, new UnityEngine.Vector2(0f, 0f), autoVar2, 100f);
+			mapBackgroundSolidSprites[i2].picture = NuiMultiPicture.Create("picture", Example.comp.mapSolidRenderer, new UnityEngine.Vector2(0f, 0f), mapsolidpics, 100f);
 			mapBackgroundSolidSprites[i2].picture.parent = puzzleMapContainer;
 		}
 		
 		for (int i2 = 0; i2 < QuizQuestCreate.NUM_MAP_BLEND_SPRITES; i2++)
 		{
-			mapBackgroundBlendSprites[i2].picture = NuiMultiPicture.Create("picture", Example.comp.mapBlendRenderer, new UnityEngine.Vector2(0f, 0f), autoVar3, 98f);
+			mapBackgroundBlendSprites[i2].picture = NuiMultiPicture.Create("picture", Example.comp.mapBlendRenderer, new UnityEngine.Vector2(0f, 0f), mapblendpics, 98f);
 			mapBackgroundBlendSprites[i2].picture.parent = puzzleMapContainer;
 		}
 		
 		for (int i2 = 0; i2 < QuizQuestCreate.NUM_MAP_ANIM_SPRITES; i2++)
 		{
-			mapBackgroundAnimSprites[i2].picture = NuiMultiPicture.Create("picture", Example.comp.mapBlendRenderer, new UnityEngine.Vector2(0f, 0f), autoVar3, 97f);
+			mapBackgroundAnimSprites[i2].picture = NuiMultiPicture.Create("picture", Example.comp.mapBlendRenderer, new UnityEngine.Vector2(0f, 0f), mapblendpics, 97f);
 			mapBackgroundAnimSprites[i2].spriteNum = 0;
 			mapBackgroundAnimSprites[i2].active = false;
 			mapBackgroundAnimSprites[i2].picture.parent = puzzleMapContainer;
@@ -575,7 +575,7 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 			};
 			mapButtons[i4].button.parent = puzzleMapContainer;
 			
-			mapButtons[i4].text = NuiText.Create("line1", Example.comp.mapFontRenderer, new UnityEngine.Vector2(0f, 22f), "1", num, textColour, 88f);
+			mapButtons[i4].text = NuiText.Create("line1", Example.comp.mapFontRenderer, new UnityEngine.Vector2(0f, 22f), "1", textScale, textColour, 88f);
 			mapButtons[i4].text.parent = mapButtons[i4].button;
 			
 			mapButtons[i4].button.downColour = UnityEngine.Color.gray;
@@ -591,7 +591,7 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 		fadeToBlackMapHide.localRotation = 180f;
 		fadeToBlackMapHide.colour = UnityEngine.Color.black;
 		
-		string[] autocharact = new string[] {
+		string[] characterpics = new string[] {
             "Character_Quizington_Full.png",
             "Character_Butler_Full.png",
             "Character_Lady_Full.png",
@@ -625,7 +625,7 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 			"Character_Ground_DirtTrack.png"
 		};
 		
-		string[] autoVar2x = new string[] {
+		string[] shipscenepics = new string[] {
 			"Character_Backdrop_ShipsRail.png",
 			"Character_Backdrop_ShipsRail.png",
 			"Character_Backdrop_ShipsRail.png",
@@ -671,11 +671,11 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 			{
 				// Cut-scene sprites start hidden and are parented to the root, not a container, so
 				// they stay independent of the map and quiz.
-				cutsceneSprite[i2].picture = NuiMultiPicture.Create("picture", Example.comp.character2BlendRenderer, new UnityEngine.Vector2(0f, 0f), autoVar2x, 6f);
+				cutsceneSprite[i2].picture = NuiMultiPicture.Create("picture", Example.comp.character2BlendRenderer, new UnityEngine.Vector2(0f, 0f), shipscenepics, 6f);
 			}
 			else
 			{
-				cutsceneSprite[i2].picture = NuiMultiPicture.Create("picture", Example.comp.characterBlendRenderer, new UnityEngine.Vector2(0f, 0f), autocharact, 5f);
+				cutsceneSprite[i2].picture = NuiMultiPicture.Create("picture", Example.comp.characterBlendRenderer, new UnityEngine.Vector2(0f, 0f), characterpics, 5f);
 			}
 			
 			cutsceneSprite[i2].picture.parent = root;
@@ -821,9 +821,9 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 		Question.picture = NuiPicture.Create("picture", Example.comp.mainBlend02Renderer, new UnityEngine.Vector2(0f, 250f), "Button_Question.png", 91f);
 		Question.picture.parent = quizContainer;
 		
-		Question.line1 = NuiText.Create("line1", Example.comp.fontRenderer, new UnityEngine.Vector2(0f, 60f), "This is line 1", num, UnityEngine.Color.white, 90f);		
-		Question.line2 = NuiText.Create("line2", Example.comp.fontRenderer, new UnityEngine.Vector2(0f, 25f), "This is line 2", num, UnityEngine.Color.white, 90f);		
-		Question.line3 = NuiText.Create("line3", Example.comp.fontRenderer, new UnityEngine.Vector2(0f, -10f), "This is line 3", num, UnityEngine.Color.white, 90f);		
+		Question.line1 = NuiText.Create("line1", Example.comp.fontRenderer, new UnityEngine.Vector2(0f, 60f), "This is line 1", textScale, UnityEngine.Color.white, 90f);		
+		Question.line2 = NuiText.Create("line2", Example.comp.fontRenderer, new UnityEngine.Vector2(0f, 25f), "This is line 2", textScale, UnityEngine.Color.white, 90f);		
+		Question.line3 = NuiText.Create("line3", Example.comp.fontRenderer, new UnityEngine.Vector2(0f, -10f), "This is line 3", textScale, UnityEngine.Color.white, 90f);		
 		Question.line1.parent = Question.picture;
 		Question.line2.parent = Question.picture;
 		Question.line3.parent = Question.picture;
@@ -886,12 +886,12 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 			
 		}
 		
-		string[] taxcrosspicname = new string[] {
+		string[] tickcrosspicname = new string[] {
 			"Answer_Tick.png",
 			"Answer_X.png",
 		};
 		
-		correctIncorrect = NuiMultiPicture.Create("correctincorrect", Example.comp.mainBlend02Renderer, new UnityEngine.Vector2(290f, 0f), taxcrosspicname, 90f);
+		correctIncorrect = NuiMultiPicture.Create("correctincorrect", Example.comp.mainBlend02Renderer, new UnityEngine.Vector2(290f, 0f), tickcrosspicname, 90f);
 		correctIncorrect.parent = quizContainer;
 
 		
@@ -966,12 +966,12 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 			ButtonProcesses.comp.processStartButton();
 		};
 		
-		num = 0.75f;
-		PopupQQ.startLabel = NuiText.Create("startlabel", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, 40f), string.Empty, num, UnityEngine.Color.white, 3f);
+		textScale = 0.75f;
+		PopupQQ.startLabel = NuiText.Create("startlabel", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, 40f), string.Empty, textScale, UnityEngine.Color.white, 3f);
 		PopupQQ.startLabel.parent = PopupQQ.startButton;
 		
-		num = 0.425f;
-		PopupQQ.startLabel2 = NuiText.Create("startlabel2", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, 0f), string.Empty, num, textColour, 3f);
+		textScale = 0.425f;
+		PopupQQ.startLabel2 = NuiText.Create("startlabel2", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, 0f), string.Empty, textScale, textColour, 3f);
 		PopupQQ.startLabel2.parent = PopupQQ.startButton;
 		
 		string[] questionbuttonpics = new string[] {
@@ -980,7 +980,7 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 			"QuestionButton_R.png",
 		};
 		
-		string[] taxcrosspics = new string[] {
+		string[] tickcrosspics = new string[] {
 			"Answer_Tick.png",
 			"Answer_X.png",
 		};
@@ -988,7 +988,7 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 		for (int i6 = 0; i6 < 12; i6++)
 		{
 			PopupQQ.questionButton[i6] = NuiMultiPicture.Create("questionButton" + i6, Example.comp.popupBlendRenderer, new UnityEngine.Vector2(0f, 0f), questionbuttonpics, 4f);
-			PopupQQ.questionTickCross[i6] = NuiMultiPicture.Create("questiontickcross" + i6, Example.comp.popupBlendRenderer, new UnityEngine.Vector2(0f, 0f), taxcrosspics, 4f);
+			PopupQQ.questionTickCross[i6] = NuiMultiPicture.Create("questiontickcross" + i6, Example.comp.popupBlendRenderer, new UnityEngine.Vector2(0f, 0f), tickcrosspics, 4f);
 			PopupQQ.questionButton[i6].parent = PopupQQ.comp.popupContainer;
 			PopupQQ.questionTickCross[i6].parent = PopupQQ.questionButton[i6];
 			
@@ -1005,8 +1005,8 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 		PopupQQ.comp.timerIconLabel2Bkgd.localRotation = 10f;
 		
 		
-		num = 0.45f;
-		PopupQQ.comp.timerIconLabel2 = NuiText.Create("timericonlabel2", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, -40f), Supersonic.TextHandler.GetString("quickfireMess"), num, textColour, 3f);
+		textScale = 0.45f;
+		PopupQQ.comp.timerIconLabel2 = NuiText.Create("timericonlabel2", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, -40f), Supersonic.TextHandler.GetString("quickfireMess"), textScale, textColour, 3f);
 		PopupQQ.comp.timerIconLabel2.localRotation = 10f;
 		
 		
@@ -1089,8 +1089,8 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 		
 		for (int i9 = 0; i9 < 5; i9++)
 		{
-			num = 0.75f;
-			PopupQQ.popupLabel[i9] = NuiFlowingText.Create("popuplabel", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, 40f), 500f, string.Empty, num, textColour, 3f);
+			textScale = 0.75f;
+			PopupQQ.popupLabel[i9] = NuiFlowingText.Create("popuplabel", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, 40f), 500f, string.Empty, textScale, textColour, 3f);
 			PopupQQ.popupLabel[i9].parent = PopupQQ.popupButton[i9];
 		}
 		
@@ -1098,22 +1098,22 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 		// earlier five-button loop must have created them first.
 		for (int i10 = 0; i10 < 7; i10++)
 		{
-			num = 0.45f;
-			PopupQQ.popupLabel2[i10] = NuiFlowingText.Create("popuplabel2", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, 0f), 500f, string.Empty, num, textColour, 3f);
+			textScale = 0.45f;
+			PopupQQ.popupLabel2[i10] = NuiFlowingText.Create("popuplabel2", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, 0f), 500f, string.Empty, textScale, textColour, 3f);
 			PopupQQ.popupLabel2[i10].parent = PopupQQ.popupButton[i10];
 		}
 		
-		num = 0.75f;
-		PopupQQ.popupLabel[5] = NuiFlowingText.Create("popuplabel", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, 40f), 200f, Supersonic.TextHandler.GetString("moreMess"), num, textColour, 3f);
+		textScale = 0.75f;
+		PopupQQ.popupLabel[5] = NuiFlowingText.Create("popuplabel", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, 40f), 200f, Supersonic.TextHandler.GetString("moreMess"), textScale, textColour, 3f);
 		PopupQQ.popupLabel[5].parent = PopupQQ.popupButton[5];
 		
-		num = 0.45f;
-		PopupQQ.popupLabel[6] = NuiFlowingText.Create("popuplabel", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, 40f), 100f, Supersonic.TextHandler.GetString("mainmenuMess"), num, textColour, 3f);
+		textScale = 0.45f;
+		PopupQQ.popupLabel[6] = NuiFlowingText.Create("popuplabel", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, 40f), 100f, Supersonic.TextHandler.GetString("mainmenuMess"), textScale, textColour, 3f);
 		PopupQQ.popupLabel[6].parent = PopupQQ.popupButton[6];
 		PopupQQ.popupLabel[6].lineSpacingScale = 0.85f;
 		
-		num = 0.45f;
-		PopupQQ.popupLabel[7] = NuiFlowingText.Create("popuplabel", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, 40f), 150f, Supersonic.TextHandler.GetString("mainmenuMess"), num, textColour, 3f);
+		textScale = 0.45f;
+		PopupQQ.popupLabel[7] = NuiFlowingText.Create("popuplabel", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, 40f), 150f, Supersonic.TextHandler.GetString("mainmenuMess"), textScale, textColour, 3f);
 		PopupQQ.popupLabel[7].parent = PopupQQ.popupButton[7];
 		PopupQQ.popupLabel[7].lineSpacingScale = 0.85f;
 		// The text given at creation is replaced straight away, so only this key is ever shown on
@@ -1126,20 +1126,20 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 		
 		header = 215;
 		int achieve = 0;
-		string[] achievement2batches = new string[] {
+		string[] achievementboxpics = new string[] {
 			"AchievementBox.png",
 			"AchievementBox_Gn.png",
 		};
 		
 			for (int i11 = 0; i11 < 10; ++i11)
 			{
-				PopupQQ.comp.achievements[i11].trophyPic = NuiMultiPicture.Create("achievementspic", Example.comp.popupBlendRenderer, new UnityEngine.Vector2(0f, (float)header),  achievement2batches, i);
+				PopupQQ.comp.achievements[i11].trophyPic = NuiMultiPicture.Create("achievementspic", Example.comp.popupBlendRenderer, new UnityEngine.Vector2(0f, (float)header),  achievementboxpics, i);
 				
-				num = 0.475f;
-				PopupQQ.comp.achievements[i11].textTitle = NuiText.Create("achievementtitle", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, 42f), string.Empty, num, textColour, (float)i);
+				textScale = 0.475f;
+				PopupQQ.comp.achievements[i11].textTitle = NuiText.Create("achievementtitle", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, 42f), string.Empty, textScale, textColour, (float)i);
 				
-				num = 0.4f;
-				PopupQQ.comp.achievements[i11].textTask = NuiText.Create("achievementtask", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, -3f), string.Empty, num, textColour, (float)i);
+				textScale = 0.4f;
+				PopupQQ.comp.achievements[i11].textTask = NuiText.Create("achievementtask", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, -3f), string.Empty, textScale, textColour, (float)i);
 				
 				PopupQQ.comp.achievements[i11].textTitle.horizontalAnchor = Nui.HorizontalAnchor.Centre;
 				PopupQQ.comp.achievements[i11].textTask.horizontalAnchor = Nui.HorizontalAnchor.Centre;
@@ -1230,19 +1230,19 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 		PopupQQ.comp.questMenuItemContainer = NuiContainer.Create("questmenuitemContainer", new UnityEngine.Vector2(0f, 0f));
 		PopupQQ.comp.questMenuItemContainer.parent = PopupQQ.comp.popupContainer;
 		
-		string[] autoVar4 = new string[] {
+		string[] questboxpics = new string[] {
 			"Quest.png",
 			"Quest.png",
 			"Quest_Gn.png"
 		};
 		
-		PopupQQ.comp.quest1background = NuiButton.Create("quest1background", Example.comp.popupBlendRenderer, new UnityEngine.Vector2(0f, 14f), autoVar4, i);
+		PopupQQ.comp.quest1background = NuiButton.Create("quest1background", Example.comp.popupBlendRenderer, new UnityEngine.Vector2(0f, 14f), questboxpics, i);
 		PopupQQ.comp.quest1background.parent = PopupQQ.comp.questMenuItemContainer;
 		PopupQQ.comp.quest1background.upTouchOffset = new Nui.TouchOffset(-10f);
-		PopupQQ.comp.quest2background = NuiButton.Create("quest2background", Example.comp.popupBlendRenderer, new UnityEngine.Vector2(0f, -92f), autoVar4, i);
+		PopupQQ.comp.quest2background = NuiButton.Create("quest2background", Example.comp.popupBlendRenderer, new UnityEngine.Vector2(0f, -92f), questboxpics, i);
 		PopupQQ.comp.quest2background.parent = PopupQQ.comp.questMenuItemContainer;
 		PopupQQ.comp.quest2background.upTouchOffset = new Nui.TouchOffset(-10f);
-		PopupQQ.comp.quest3background = NuiButton.Create("quest3background", Example.comp.popupBlendRenderer, new UnityEngine.Vector2(0f, -198f), autoVar4, i);
+		PopupQQ.comp.quest3background = NuiButton.Create("quest3background", Example.comp.popupBlendRenderer, new UnityEngine.Vector2(0f, -198f), questboxpics, i);
 		PopupQQ.comp.quest3background.parent = PopupQQ.comp.questMenuItemContainer;
 		PopupQQ.comp.quest3background.upTouchOffset = new Nui.TouchOffset(-10f);
 
@@ -1262,25 +1262,25 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 
 		i = 4;
 		
-		num = 0.425f;
-		PopupQQ.comp.quest1Label = NuiFlowingText.Create("quest1Label", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, 40f), 620f, string.Empty, num, textColour, (float)i);
+		textScale = 0.425f;
+		PopupQQ.comp.quest1Label = NuiFlowingText.Create("quest1Label", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, 40f), 620f, string.Empty, textScale, textColour, (float)i);
 		PopupQQ.comp.quest1Label.parent = PopupQQ.comp.quest1background;
 		
-		PopupQQ.comp.quest2Label = NuiFlowingText.Create("quest2Label", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, 40f), 620f, string.Empty, num, textColour, (float)i);
+		PopupQQ.comp.quest2Label = NuiFlowingText.Create("quest2Label", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, 40f), 620f, string.Empty, textScale, textColour, (float)i);
 		PopupQQ.comp.quest2Label.parent = PopupQQ.comp.quest2background;
 		
-		PopupQQ.comp.quest3Label = NuiFlowingText.Create("quest3Label", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, 40f), 620f, string.Empty, num, textColour, (float)i);
+		PopupQQ.comp.quest3Label = NuiFlowingText.Create("quest3Label", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, 40f), 620f, string.Empty, textScale, textColour, (float)i);
 		PopupQQ.comp.quest3Label.parent = PopupQQ.comp.quest3background;
 		
-		num = 0.4f;
+		textScale = 0.4f;
 		
-		PopupQQ.comp.quest1Label2 = NuiFlowingText.Create("quest1Label2", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, -8f), 600f, string.Empty, num, textColour, (float)i);
+		PopupQQ.comp.quest1Label2 = NuiFlowingText.Create("quest1Label2", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, -8f), 600f, string.Empty, textScale, textColour, (float)i);
 		PopupQQ.comp.quest1Label2.parent = PopupQQ.comp.quest1background;
 		
-		PopupQQ.comp.quest2Label2 = NuiFlowingText.Create("quest2Label2", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, -8f), 600f, string.Empty, num, textColour, (float)i);
+		PopupQQ.comp.quest2Label2 = NuiFlowingText.Create("quest2Label2", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, -8f), 600f, string.Empty, textScale, textColour, (float)i);
 		PopupQQ.comp.quest2Label2.parent = PopupQQ.comp.quest2background;
 		
-		PopupQQ.comp.quest3Label2 = NuiFlowingText.Create("quest3Label2", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, -8f), 600f, string.Empty, num, textColour, (float)i);
+		PopupQQ.comp.quest3Label2 = NuiFlowingText.Create("quest3Label2", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, -8f), 600f, string.Empty, textScale, textColour, (float)i);
 		PopupQQ.comp.quest3Label2.parent = PopupQQ.comp.quest3background;
 		
 		
@@ -1290,23 +1290,23 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 		
 		// Stats Menu
 		
-		num = 0.45f;
+		textScale = 0.45f;
 		PopupQQ.comp.statsMenuItemContainer = NuiContainer.Create("statsmenuitemContainer", new UnityEngine.Vector2(0f, 0f));
 		PopupQQ.comp.statsMenuItemContainer.parent = PopupQQ.comp.popupContainer;
 		
 		// All stats rows are moved down by 120. Rows are 45 apart starting at 190 - 120 = 70.
 		int statcount = -120;
 		
-		PopupQQ.statsLabel[0] = NuiText.Create("stats0", Example.comp.popupFontRenderer, new UnityEngine.Vector2(-260f, (float)(190 + statcount)), string.Empty, num, textColour, (float)i);
-		PopupQQ.statsLabel[1] = NuiText.Create("stats1", Example.comp.popupFontRenderer, new UnityEngine.Vector2(-260f, (float)(145 + statcount)), string.Empty, num, textColour, (float)i);
-		PopupQQ.statsLabel[2] = NuiText.Create("stats2", Example.comp.popupFontRenderer, new UnityEngine.Vector2(-260f, (float)(100 + statcount)), string.Empty, num, textColour, (float)i);
-		PopupQQ.statsLabel[3] = NuiText.Create("stats3", Example.comp.popupFontRenderer, new UnityEngine.Vector2(-260f, (float)(55 + statcount)), string.Empty, num, textColour, (float)i);
-		PopupQQ.statsLabel[4] = NuiText.Create("stats4", Example.comp.popupFontRenderer, new UnityEngine.Vector2(-260f, (float)(10 + statcount)), string.Empty, num, textColour, (float)i);
-		PopupQQ.statsLabel[5] = NuiText.Create("stats5", Example.comp.popupFontRenderer, new UnityEngine.Vector2(-260f, (float)(-35 + statcount)), string.Empty, num, textColour, (float)i);
-		PopupQQ.statsLabel[6] = NuiText.Create("stats6", Example.comp.popupFontRenderer, new UnityEngine.Vector2(-260f, (float)(-80 + statcount)), string.Empty, num, textColour, (float)i);
+		PopupQQ.statsLabel[0] = NuiText.Create("stats0", Example.comp.popupFontRenderer, new UnityEngine.Vector2(-260f, (float)(190 + statcount)), string.Empty, textScale, textColour, (float)i);
+		PopupQQ.statsLabel[1] = NuiText.Create("stats1", Example.comp.popupFontRenderer, new UnityEngine.Vector2(-260f, (float)(145 + statcount)), string.Empty, textScale, textColour, (float)i);
+		PopupQQ.statsLabel[2] = NuiText.Create("stats2", Example.comp.popupFontRenderer, new UnityEngine.Vector2(-260f, (float)(100 + statcount)), string.Empty, textScale, textColour, (float)i);
+		PopupQQ.statsLabel[3] = NuiText.Create("stats3", Example.comp.popupFontRenderer, new UnityEngine.Vector2(-260f, (float)(55 + statcount)), string.Empty, textScale, textColour, (float)i);
+		PopupQQ.statsLabel[4] = NuiText.Create("stats4", Example.comp.popupFontRenderer, new UnityEngine.Vector2(-260f, (float)(10 + statcount)), string.Empty, textScale, textColour, (float)i);
+		PopupQQ.statsLabel[5] = NuiText.Create("stats5", Example.comp.popupFontRenderer, new UnityEngine.Vector2(-260f, (float)(-35 + statcount)), string.Empty, textScale, textColour, (float)i);
+		PopupQQ.statsLabel[6] = NuiText.Create("stats6", Example.comp.popupFontRenderer, new UnityEngine.Vector2(-260f, (float)(-80 + statcount)), string.Empty, textScale, textColour, (float)i);
 		// Row 8 takes the slot below row 6 (-125 - 120 = -245). Index 7 is used for the centred
 		// heading further down.
-		PopupQQ.statsLabel[8] = NuiText.Create("stats8", Example.comp.popupFontRenderer, new UnityEngine.Vector2(-260f, (float)(-125 + statcount)), string.Empty, num, textColour, (float)i);
+		PopupQQ.statsLabel[8] = NuiText.Create("stats8", Example.comp.popupFontRenderer, new UnityEngine.Vector2(-260f, (float)(-125 + statcount)), string.Empty, textScale, textColour, (float)i);
 		PopupQQ.statsLabel[8].horizontalAnchor = Nui.HorizontalAnchor.Left;
 		PopupQQ.statsLabel[8].parent = PopupQQ.comp.statsMenuItemContainer;
 		
@@ -1314,7 +1314,7 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 		{
 			// The data value for row k sits at the same height on the right, 190 - 120 - 45k. For
 			// example, row 3 is at -65.
-			PopupQQ.statsDataLabel[i2] = NuiText.Create("data" + i2, Example.comp.popupFontRenderer, new UnityEngine.Vector2(260f, (float)(190 + statcount - 45 * i2)), string.Empty, num, textColour, (float)i);
+			PopupQQ.statsDataLabel[i2] = NuiText.Create("data" + i2, Example.comp.popupFontRenderer, new UnityEngine.Vector2(260f, (float)(190 + statcount - 45 * i2)), string.Empty, textScale, textColour, (float)i);
 			PopupQQ.statsLabel[i2].horizontalAnchor = Nui.HorizontalAnchor.Left;
 			PopupQQ.statsLabel[i2].parent = PopupQQ.comp.statsMenuItemContainer;
 			PopupQQ.statsDataLabel[i2].horizontalAnchor = Nui.HorizontalAnchor.Right;
@@ -1323,16 +1323,16 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 		
 		// Data for row 8 is created apart from the loop, which stops at 6, matching the label at
 		// -245.
-		PopupQQ.statsDataLabel[8] = NuiText.Create("data8", Example.comp.popupFontRenderer, new UnityEngine.Vector2(260f, (float)(-125 + statcount)), string.Empty, num, textColour, (float)i);
+		PopupQQ.statsDataLabel[8] = NuiText.Create("data8", Example.comp.popupFontRenderer, new UnityEngine.Vector2(260f, (float)(-125 + statcount)), string.Empty, textScale, textColour, (float)i);
 		PopupQQ.statsDataLabel[8].horizontalAnchor = Nui.HorizontalAnchor.Right;
 		PopupQQ.statsDataLabel[8].parent = PopupQQ.comp.statsMenuItemContainer;
 		
-		num = 0.5f;
-		PopupQQ.statsLabel[7] = NuiText.Create("stats7", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, 225f), Supersonic.TextHandler.GetString("statuslevelMess"), num, UnityEngine.Color.yellow, (float)i);
+		textScale = 0.5f;
+		PopupQQ.statsLabel[7] = NuiText.Create("stats7", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, 225f), Supersonic.TextHandler.GetString("statuslevelMess"), textScale, UnityEngine.Color.yellow, (float)i);
 		PopupQQ.statsLabel[7].parent = PopupQQ.comp.statsMenuItemContainer;
 		
-		num = 0.55f;
-		PopupQQ.statsDataLabel[7] = NuiText.Create("data7", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, 180f), string.Empty, num, UnityEngine.Color.white, (float)i);
+		textScale = 0.55f;
+		PopupQQ.statsDataLabel[7] = NuiText.Create("data7", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, 180f), string.Empty, textScale, UnityEngine.Color.white, (float)i);
 		PopupQQ.statsDataLabel[7].parent = PopupQQ.comp.statsMenuItemContainer;
 		
 		PopupQQ.comp.statsPanel = NuiPicture.Create("statsPanel", Example.comp.popupBlendRenderer, new UnityEngine.Vector2(0f, 170f), "LevelBox.png", 5f);
@@ -1344,11 +1344,11 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 		
 		i = 5;
 		
-		num = 0.375f;
-		PopupQQ.comp.questprogresstext0 = NuiFlowingText.Create("questprogresstext0", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, 40f), 600f, Supersonic.TextHandler.GetString("questprogressMess"), num, textColour, (float)i);
+		textScale = 0.375f;
+		PopupQQ.comp.questprogresstext0 = NuiFlowingText.Create("questprogresstext0", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, 40f), 600f, Supersonic.TextHandler.GetString("questprogressMess"), textScale, textColour, (float)i);
 		PopupQQ.comp.questprogresstext0.parent = PopupQQ.comp.questprogressContainer;
 		
-		PopupQQ.comp.questprogresstext1 = NuiFlowingText.Create("questprogresstext1", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, 0f), 600f, string.Empty, num, textColour, (float)i);
+		PopupQQ.comp.questprogresstext1 = NuiFlowingText.Create("questprogresstext1", Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, 0f), 600f, string.Empty, textScale, textColour, (float)i);
 		PopupQQ.comp.questprogresstext1.parent = PopupQQ.comp.questprogressContainer;
 		
 		PopupQQ.comp.questprogressbackground = NuiPicture.Create("questprogressbackground", Example.comp.popupBlendRenderer, new UnityEngine.Vector2(0f, 0f), "Button_Menu.png", 5f);
@@ -1419,9 +1419,9 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 			SocialGamingManager.system.ShowAchievements();
 		};
 		
-		num = 0.4f;
+		textScale = 0.4f;
 		
-		string[] autoVar5 = new string[] {
+		string[] pricestickerpics = new string[] {
 			"PriceSticker.png",
 			"ItemOwned.png"
 		};
@@ -1432,17 +1432,17 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 			// Five store rows, 122 apart from y 200. Price labels are on the right at x 252 and
 			// sale labels on the left at x -240. Each uses image 0 as a sticker and image 1 as
 			// owned.
-			PopupQQ.priceLabelPicture[i3] = NuiMultiPicture.Create("priceLabelPicture" + i3, Example.comp.popupBlendRenderer, new UnityEngine.Vector2(252f, (float)(200 - 122 * i3)), autoVar5, 3f);
+			PopupQQ.priceLabelPicture[i3] = NuiMultiPicture.Create("priceLabelPicture" + i3, Example.comp.popupBlendRenderer, new UnityEngine.Vector2(252f, (float)(200 - 122 * i3)), pricestickerpics, 3f);
 			PopupQQ.priceLabelPicture[i3].parent = PopupQQ.comp.popupContainer;
 			
-			PopupQQ.priceLabelText[i3] = NuiFlowingText.Create("priceLabelText" + i3, Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, 40f), 50f, string.Empty, num, textColour, 3f);
+			PopupQQ.priceLabelText[i3] = NuiFlowingText.Create("priceLabelText" + i3, Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, 40f), 50f, string.Empty, textScale, textColour, 3f);
 			PopupQQ.priceLabelText[i3].parent = PopupQQ.priceLabelPicture[i3];
 			PopupQQ.priceLabelText[i3].lineSpacingScale = 0.9f;
 			
-			PopupQQ.saleLabelPicture[i3] = NuiMultiPicture.Create("saleLabelPicture" + i3, Example.comp.popupBlendRenderer, new UnityEngine.Vector2(-240f, (float)(200 - 122 * i3)), autoVar5, 3f);
+			PopupQQ.saleLabelPicture[i3] = NuiMultiPicture.Create("saleLabelPicture" + i3, Example.comp.popupBlendRenderer, new UnityEngine.Vector2(-240f, (float)(200 - 122 * i3)), pricestickerpics, 3f);
 			PopupQQ.saleLabelPicture[i3].parent = PopupQQ.comp.popupContainer;
 			
-			PopupQQ.saleLabelText[i3] = NuiFlowingText.Create("saleLabelText" + i3, Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, 20f), 50f, string.Empty, num, textColour, 3f);
+			PopupQQ.saleLabelText[i3] = NuiFlowingText.Create("saleLabelText" + i3, Example.comp.popupFontRenderer, new UnityEngine.Vector2(0f, 20f), 50f, string.Empty, textScale, textColour, 3f);
 			PopupQQ.saleLabelText[i3].parent = PopupQQ.saleLabelPicture[i3];
 			PopupQQ.saleLabelText[i3].lineSpacingScale = 0.9f;
 		}
@@ -1503,34 +1503,34 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 		
 		// Do Facebook picture pool...
 
-		UnityEngine.Transform tt = SpriteExample.instance.MainAtlasSpriteToClone.transform.parent;
-		TextureAtlas ll = Example.comp.mapBlendRenderer.textureAtlas;
-		UnityEngine.Vector2 aa = UnityEngine.Vector2.zero;
-		UnityEngine.Vector2 bb = UnityEngine.Vector2.one;
-		TextureAtlas.SubTexture subtexturr = ll.GetSubTexture("MapIcon_OakTree"); // representative sprite size
-		UnityEngine.Vector2 vtsri = new UnityEngine.Vector2(subtexturr.frame.width, subtexturr.frame.height);
+		UnityEngine.Transform spriteParent = SpriteExample.instance.MainAtlasSpriteToClone.transform.parent;
+		TextureAtlas mapAtlas = Example.comp.mapBlendRenderer.textureAtlas;
+		UnityEngine.Vector2 minUV = UnityEngine.Vector2.zero;
+		UnityEngine.Vector2 maxUV = UnityEngine.Vector2.one;
+		TextureAtlas.SubTexture subTexture = mapAtlas.GetSubTexture("MapIcon_OakTree"); // representative sprite size
+		UnityEngine.Vector2 spriteSize = new UnityEngine.Vector2(subTexture.frame.width, subTexture.frame.height);
 		// The atlas frame size read above is replaced by a fixed 50 × 50, so the oak-tree sprite
 		// only supplies a value that is then overwritten.
-		vtsri.x = 50f;
-		vtsri.y = 50f;
+		spriteSize.x = 50f;
+		spriteSize.y = 50f;
 		
 		// The pooled friend pictures are created 4.5 picture widths to the left of their parent,
 		// which is -225 with the fixed 50 × 50 size.
-		float hitMoveDistance = -vtsri.x * 4.5f;
+		float hitMoveDistance = -spriteSize.x * 4.5f;
 		
 		for (int i14 = 0; i14 < QuizQuestCreate.NUM_FRIENDS_SPRITES; i14++)
 		{
 			// A fixed pool of NUM_FRIENDS_SPRITES clones is made once and kept inactive, so
 			// showing friends later needs no new instantiation. Each clone's UVs cover the whole
 			// texture (0,0 to 1,1).
-			SuSprite ll3 = (SuSprite)UnityEngine.Object.Instantiate(SpriteExample.instance.MainAtlasSpriteToClone);
-			ll3.transform.parent = tt;
-			ll3.transform.localPosition = new UnityEngine.Vector3(hitMoveDistance, 0f, 5f);
-			ll3.size = vtsri;
-			ll3.minUV = aa;
-			ll3.maxUV = bb;
+			SuSprite friendSprite = (SuSprite)UnityEngine.Object.Instantiate(SpriteExample.instance.MainAtlasSpriteToClone);
+			friendSprite.transform.parent = spriteParent;
+			friendSprite.transform.localPosition = new UnityEngine.Vector3(hitMoveDistance, 0f, 5f);
+			friendSprite.size = spriteSize;
+			friendSprite.minUV = minUV;
+			friendSprite.maxUV = maxUV;
 			
-			facebookPlayerImages[i14] = ll3;
+			facebookPlayerImages[i14] = friendSprite;
 			facebookPlayerImages[i14].gameObject.SetActive(false);
 			facebookPlayerImageFrame[i14] = NuiPicture.Create("fbframe", Example.comp.mapBlendRenderer, new UnityEngine.Vector2(0f, 0f), "Button_PictureFrame_An", 5f);
 			facebookPlayerImageFrame[i14].parent = root;
@@ -1538,7 +1538,7 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 			
 		}
 		
-		string[] autoVar6 = new string[] {
+		string[] powerupbuttonpics = new string[] {
 			"Button_PU_Brain.png",
 			"Button_PU_Brain_Pr.png",
 			"Button_PU_Brain_Pr.png",
@@ -1554,61 +1554,61 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 		// 2 at 50, 107 apart. All sit at y 450.
 		px = 50f; py = 450f;
 		
-		for (int i15 = 0; i15 < 3; ++i15)
+		for (int powerupNum = 0; powerupNum < 3; ++powerupNum)
 		{
-			if (i15 == 2){
+			if (powerupNum == 2){
 				px = 50f;
 			}
-			if (i15 == 1){
+			if (powerupNum == 1){
 				px = 50f + 107f;
 			}
-			if (i15 == 0){
+			if (powerupNum == 0){
 				px = 50f + 107f + 107f;
 			}
 			
 			// The image list holds three names per power-up (normal, pressed, then pressed again),
 			// so power-up k uses entries k*3 to k*3+2, in POWERUPID order.
-			QuizQuestCreate.powerupPic[i15].button = NuiButton.Create("powerup", Example.comp.popupBlendRenderer, new UnityEngine.Vector2(0f, 0f), autoVar6[i15 * 3], autoVar6[i15 * 3 + 1], autoVar6[i15 * 3 + 2], 4f);
-			QuizQuestCreate.powerupPic[i15].button.parent = root;
-			QuizQuestCreate.powerupPic[i15].button.upTouchOffset = new Nui.TouchOffset(-10f);
+			QuizQuestCreate.powerupPic[powerupNum].button = NuiButton.Create("powerup", Example.comp.popupBlendRenderer, new UnityEngine.Vector2(0f, 0f), powerupbuttonpics[powerupNum * 3], powerupbuttonpics[powerupNum * 3 + 1], powerupbuttonpics[powerupNum * 3 + 2], 4f);
+			QuizQuestCreate.powerupPic[powerupNum].button.parent = root;
+			QuizQuestCreate.powerupPic[powerupNum].button.upTouchOffset = new Nui.TouchOffset(-10f);
 			
-			if (i15 == 0){
-				QuizQuestCreate.powerupPic[i15].info = NuiText.Create("poweruptext", Example.comp.popupFontRenderer, new UnityEngine.Vector2(40f, -15f), "x3", .4f, textColour, 4f);
+			if (powerupNum == 0){
+				QuizQuestCreate.powerupPic[powerupNum].info = NuiText.Create("poweruptext", Example.comp.popupFontRenderer, new UnityEngine.Vector2(40f, -15f), "x3", .4f, textColour, 4f);
 			}else{
-				QuizQuestCreate.powerupPic[i15].info = NuiText.Create("poweruptext", Example.comp.popupFontRenderer, new UnityEngine.Vector2(15f, -15f), "x3", .4f, textColour, 4f);
+				QuizQuestCreate.powerupPic[powerupNum].info = NuiText.Create("poweruptext", Example.comp.popupFontRenderer, new UnityEngine.Vector2(15f, -15f), "x3", .4f, textColour, 4f);
 			}
-			QuizQuestCreate.powerupPic[i15].info.parent = QuizQuestCreate.powerupPic[i15].button;
-			QuizQuestCreate.powerupPic[i15].button.hiddenRecursive = true;
-			QuizQuestCreate.powerupPic[i15].info.horizontalAnchor = Nui.HorizontalAnchor.Left;
+			QuizQuestCreate.powerupPic[powerupNum].info.parent = QuizQuestCreate.powerupPic[powerupNum].button;
+			QuizQuestCreate.powerupPic[powerupNum].button.hiddenRecursive = true;
+			QuizQuestCreate.powerupPic[powerupNum].info.horizontalAnchor = Nui.HorizontalAnchor.Left;
 			
-			powerup[i15].button = NuiButton.Create("powerup", Example.comp.mainBlend02Renderer, new UnityEngine.Vector2(px, py), autoVar6[i15 * 3], autoVar6[i15 * 3 + 1], autoVar6[i15 * 3 + 2], 5f);
-			powerup[i15].button.parent = root;
-			powerup[i15].button.upTouchOffset = new Nui.TouchOffset(-10f);
-			powerup[i15].active = false;
+			powerup[powerupNum].button = NuiButton.Create("powerup", Example.comp.mainBlend02Renderer, new UnityEngine.Vector2(px, py), powerupbuttonpics[powerupNum * 3], powerupbuttonpics[powerupNum * 3 + 1], powerupbuttonpics[powerupNum * 3 + 2], 5f);
+			powerup[powerupNum].button.parent = root;
+			powerup[powerupNum].button.upTouchOffset = new Nui.TouchOffset(-10f);
+			powerup[powerupNum].active = false;
 			
-			if (i15 == 0){
-				powerup[i15].info = NuiText.Create("poweruptext", Example.comp.fontRenderer, new UnityEngine.Vector2(-15f, -35f), "x3", .35f, textColour, 5f);
+			if (powerupNum == 0){
+				powerup[powerupNum].info = NuiText.Create("poweruptext", Example.comp.fontRenderer, new UnityEngine.Vector2(-15f, -35f), "x3", .35f, textColour, 5f);
 			}else
-			if (i15 == 1){
-				powerup[i15].info = NuiText.Create("poweruptext", Example.comp.fontRenderer, new UnityEngine.Vector2(-10f, -35f), "x3", .35f, textColour, 5f);
+			if (powerupNum == 1){
+				powerup[powerupNum].info = NuiText.Create("poweruptext", Example.comp.fontRenderer, new UnityEngine.Vector2(-10f, -35f), "x3", .35f, textColour, 5f);
 			}else{
-				powerup[i15].info = NuiText.Create("poweruptext", Example.comp.fontRenderer, new UnityEngine.Vector2(-5f, -20f), "x3", .35f, textColour, 5f);
+				powerup[powerupNum].info = NuiText.Create("poweruptext", Example.comp.fontRenderer, new UnityEngine.Vector2(-5f, -20f), "x3", .35f, textColour, 5f);
 			} 
 
-			powerup[i15].info.parent = powerup[i15].button;
-			powerup[i15].button.hiddenRecursive = true;
-			powerup[i15].info.horizontalAnchor = Nui.HorizontalAnchor.Left;
+			powerup[powerupNum].info.parent = powerup[powerupNum].button;
+			powerup[powerupNum].button.hiddenRecursive = true;
+			powerup[powerupNum].info.horizontalAnchor = Nui.HorizontalAnchor.Left;
 			
 			
 			// The loop index is copied into a local so each closure keeps its own power-up number.
-			// Capturing i15 directly would not give each handler its own value.
-			int curPowerup = i15;
-			powerup[i15].button.onTouchEnded += delegate(NuiButton a, CustomTouch b)
+			// Capturing powerupNum directly would not give each handler its own value.
+			int curPowerup = powerupNum;
+			powerup[powerupNum].button.onTouchEnded += delegate(NuiButton a, CustomTouch b)
 			{
 				ButtonProcesses.comp.processPowerup(curPowerup);
 			};
 
-			QuizQuestCreate.powerupPic[i15].button.onTouchEnded += delegate(NuiButton a, CustomTouch b)
+			QuizQuestCreate.powerupPic[powerupNum].button.onTouchEnded += delegate(NuiButton a, CustomTouch b)
 			{
 				ButtonProcesses.comp.processPowerupGameInfo(curPowerup);
 			};
