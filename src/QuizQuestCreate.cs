@@ -1689,10 +1689,10 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 			else
 			{
 			facebookButton.hiddenRecursive = false;
-			int num = QuizQuestQuestions.comp.getLevelIndex();
+			int levelIndex = QuizQuestQuestions.comp.getLevelIndex();
 			// The bonus token shown on the button is hidden before level index 6, or once the like
 			// has been recorded. The button itself is still shown while the user is logged out.
-			if (num < 6 || PlayerProgress.Getlikedonfacebook()){
+			if (levelIndex < 6 || PlayerProgress.Getlikedonfacebook()){
 				facebookToken.hidden = true;
 				facebookTokenText.hidden = true;
 			}
@@ -1789,12 +1789,12 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Fills the question panel and the four answer buttons for question num. It shuffles the
+	/// Fills the question panel and the four answer buttons for questionNumber. It shuffles the
 	/// answer order, records where the correct answer ended up, and wraps or shrinks text that is
 	/// too wide. All four answers are unlocked first, so a previous question's locks do not carry
 	/// over.
 	/// </summary>
-	public void setQuestionAndAnswers(int num)
+	public void setQuestionAndAnswers(int questionNumber)
 	{
 		
 		for (int i0 = 0; i0 < 4; i0++)
@@ -1817,12 +1817,12 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 			numRandomL[j] = ntemp;
 		}
 		
-		int i4 = 0;
+		int answerWordsLeft = 0;
 		float fscale = 0.75f;
 		
 		for (int i5 = 0; i5 < 4; i5++)
 		{
-			Answer[i5].line1.text = QuizQuestQuestions.comp.getAnswer(num, numRandomL[i5]);
+			Answer[i5].line1.text = QuizQuestQuestions.comp.getAnswer(questionNumber, numRandomL[i5]);
 			if (numRandomL[i5] == 0)
 			{
 				// This records the on-screen button (0–3) that now holds answer 0, the correct
@@ -1851,17 +1851,17 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 				int t = 0;
 				int n = 0;
 				string s = string.Empty;
-				questionString = QuizQuestQuestions.comp.getAnswer(num, numRandomL[i5]);
-				string[] textl2 = questionString.Split(new char[] { ' ' });
-				i4 = textl2.Length;
-				// This is a greedy word wrap. i4 counts words not yet placed and n is the next
+				questionString = QuizQuestQuestions.comp.getAnswer(questionNumber, numRandomL[i5]);
+				string[] answerlist = questionString.Split(new char[] { ' ' });
+				answerWordsLeft = answerlist.Length;
+				// This is a greedy word wrap. answerWordsLeft counts words not yet placed and n is the next
 				// word. When adding a word pushes the width past 520, the line is cut back to its
-				// length before that word (i6) and emitted. The word is then retried on an empty
+				// length before that word (lineLength) and emitted. The word is then retried on an empty
 				// line without advancing n.
-				while (i4 > 0)
+				while (answerWordsLeft > 0)
 				{
-					int i6 = s.Length;
-					string str = textl2[n];
+					int lineLength = s.Length;
+					string str = answerlist[n];
 					s = s + str + " ";
 					_twidth = NuiText.TextWidth(s, Example.comp.fontRenderer.fontSheet, fscale);
 					if (_twidth > 520f)
@@ -1869,7 +1869,7 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 						// s ends with a trailing space after every word, and the Substring removes
 						// the word that overflowed. For example, "Big Ben " followed by "London"
 						// gives "Big Ben London " (too wide), which is cut back to "Big Ben ".
-						s = s.Substring(0, i6);
+						s = s.Substring(0, lineLength);
 						// Only the first two lines have a text field. Words that would wrap onto a
 						// third line are still consumed, but they are shown nowhere.
 						if (t == 0)
@@ -1884,11 +1884,11 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 						s = string.Empty;
 						continue;
 					}
-					i4--;
+					answerWordsLeft--;
 					n++;
 					// On the last word, the partial line is written to whichever line is current,
 					// so a short tail after a break lands on line2.
-					if (i4 == 0)
+					if (answerWordsLeft == 0)
 					{
 						if (t == 0)
 						{
@@ -1916,34 +1916,34 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 			// after it.
 			fscale = 0.75f;
 		}
-		questionString = QuizQuestQuestions.comp.getQuestion(num);
+		questionString = QuizQuestQuestions.comp.getQuestion(questionNumber);
 		string[] textlist = questionString.Split(new char[] { ' ' });
 		fscale = 0.7f;
-		bool flag = false;
+		bool fitted = false;
 		int i = 0;
 		int lineCount = 0;
 		// The question is fitted by repeated passes. Each pass lowers the scale by 0.1 before
 		// wrapping at a width of 610, so the first try is about 0.6 and the next about 0.5. A pass
-		// stops early once a fourth line would be needed, leaving flag false so another smaller
+		// stops early once a fourth line would be needed, leaving fitted false so another smaller
 		// pass runs.
-		while (!flag)
+		while (!fitted)
 		{
 			fscale -= 0.1f;
 			// The line counter and word index are reset every pass, so each smaller scale re-wraps
 			// the whole question from the first word.
 			i = 0;
-			int i8 = 0;
+			int wordIndex = 0;
 			string s2 = string.Empty;
-			int i9 = textlist.Length;
-			while (i9 > 0)
+			int questionWordsLeft = textlist.Length;
+			while (questionWordsLeft > 0)
 			{
-				int i10 = s2.Length;
-				string str = textlist[i8];
+				int lineLength = s2.Length;
+				string str = textlist[wordIndex];
 				s2 = s2 + str + " ";
 				float _twidth2 = NuiText.TextWidth(s2, Example.comp.fontRenderer.fontSheet, fscale);
 				if (_twidth2 > 610f)
 				{
-					s2 = s2.Substring(0, i10);
+					s2 = s2.Substring(0, lineLength);
 					if (i == 0)
 					{
 						Question.line1.text = s2;
@@ -1957,7 +1957,7 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 						Question.line3.text = s2;
 					}
 					i++;
-					// The question has three lines at most. Reaching a fourth breaks out with flag
+					// The question has three lines at most. Reaching a fourth breaks out with fitted
 					// still false, which forces the outer loop to try again at the next smaller
 					// scale.
 					if (i == 3)
@@ -1967,9 +1967,9 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 					s2 = string.Empty;
 					continue;
 				}
-				i9--;
-				i8++;
-				if (i9 == 0)
+				questionWordsLeft--;
+				wordIndex++;
+				if (questionWordsLeft == 0)
 				{
 					if (i == 0)
 					{
@@ -1983,13 +1983,13 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 					{
 						Question.line3.text = s2;
 					}
-					flag = true;
+					fitted = true;
 					// A question that needs three lines at the first scale (about 0.6) is retried
 					// smaller, so it may fit in two lines. At 0.5 or below, three lines are
 					// accepted.
 					if (i == 2 && fscale > 0.5f)
 					{
-						flag = false;
+						fitted = false;
 					}
 					// lineCount is only set when the last word has been placed. It drives the
 					// vertical layout below and is 1 to 3 here.
@@ -2037,12 +2037,12 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 		
 	}
 	
-	public void SetpuzzleMapContainerHiddenRecursive(bool flag)
+	public void SetpuzzleMapContainerHiddenRecursive(bool state)
 	{
 		// The touch lock follows visibility, so a hidden map can never be scrolled. Friend
 		// pictures are always hidden here; whatever shows the map is expected to bring them back.
-		puzzleMapContainer.hiddenRecursive = flag;
-		mapSelectionTouch.locked = flag;
+		puzzleMapContainer.hiddenRecursive = state;
+		mapSelectionTouch.locked = state;
 		
 		
 		for (int i14 = 0; i14 < QuizQuestCreate.NUM_FRIENDS_SPRITES; i14++)
@@ -2135,15 +2135,15 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 				int i = Example.comp.getCurrentMapButton() - 1;
 				QuizQuestCreate.comp.mapButtons[i].button.scale = vector;
 				
-				int rr = QuizQuestQuestions.comp.getLevelIndex() - 1;
+				int lastLevel = QuizQuestQuestions.comp.getLevelIndex() - 1;
 				
-				// Every tenth level ends a chapter. For example, a level index of 10 gives rr = 9,
+				// Every tenth level ends a chapter. For example, a level index of 10 gives lastLevel = 9,
 				// so the chapter-end marker pulses together with the map button.
-				if ((rr % 10) == 9)
+				if ((lastLevel % 10) == 9)
 				{
 					QuizQuestCreate.comp.buttonChapterEnd.scale = vector;
 				}
-				if (Example.comp.isThisAPaywallButton(rr) == true)
+				if (Example.comp.isThisAPaywallButton(lastLevel) == true)
 				{
 					QuizQuestCreate.comp.buttonPaywall.scale = vector;
 				}
@@ -2158,30 +2158,30 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 				{
 					mapTransitionVars.time = 0.5f;
 					mapTransitionVars.currentdot++;
-					bool flag = false;
+					bool dotsDone = false;
 
 					// After the fourth dot, or at the first empty entry, the animation moves on to
 					// the last-dot pulse and its scale and direction are reset.
 					if (mapTransitionVars.currentdot == 4)
 					{
-						flag = true;
+						dotsDone = true;
 					}
 					if (mapTransitionVars.currentdot < 4)
 					{
-						int num13 = QuizQuestQuestions.comp.getLevelIndex() - 1;
+						int dotLevel = QuizQuestQuestions.comp.getLevelIndex() - 1;
 						// Dot data holds four entries per level, laid out as level * 4 + dot. For
 						// example, level index 3 uses entries 8 to 11. An entry of (0,0) marks the
 						// end of that level's dots, so a level can have fewer than four.
-						int muX = QuizQuestLeveldata.comp.dotMapSpriteCoordData[num13 * 4 + mapTransitionVars.currentdot].x;
-						int muY = QuizQuestLeveldata.comp.dotMapSpriteCoordData[num13 * 4 + mapTransitionVars.currentdot].y;
+						int dotX = QuizQuestLeveldata.comp.dotMapSpriteCoordData[dotLevel * 4 + mapTransitionVars.currentdot].x;
+						int dotY = QuizQuestLeveldata.comp.dotMapSpriteCoordData[dotLevel * 4 + mapTransitionVars.currentdot].y;
 						
-						if (muX == 0 && muY == 0)
+						if (dotX == 0 && dotY == 0)
 						{
-							flag = true;
+							dotsDone = true;
 						}
 					}
 				
-					if (flag == true)
+					if (dotsDone == true)
 					{
 						mapTransitionVars.scale = 1f;
 						mapTransitionVars.dir = 0;
@@ -2225,15 +2225,15 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 				i = Example.comp.getCurrentMapButton();
 				QuizQuestCreate.comp.mapButtons[i].button.scale = vector;
 				
-				int r = QuizQuestQuestions.comp.getLevelIndex();
+				int level = QuizQuestQuestions.comp.getLevelIndex();
 				
 				// Same chapter-end test as the first pulse, using the current level: index 9, 19,
 				// 29 and so on pulse the chapter-end marker.
-				if ((r % 10) == 9)
+				if ((level % 10) == 9)
 				{
 					QuizQuestCreate.comp.buttonChapterEnd.scale = vector;
 				}
-				if (Example.comp.isThisAPaywallButton(r) == true)
+				if (Example.comp.isThisAPaywallButton(level) == true)
 				{
 					QuizQuestCreate.comp.buttonPaywall.scale = vector;
 				}
