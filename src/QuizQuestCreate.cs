@@ -1554,7 +1554,7 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 		// 2 at 50, 107 apart. All sit at y 450.
 		px = 50f; py = 450f;
 		
-		for (int powerupNum = 0; powerupNum < 3; ++powerupNum)
+		for (int powerupNum = 0; powerupNum < QuizQuestCreate.NUMPOWERUPS; ++powerupNum)
 		{
 			if (powerupNum == 2){
 				px = 50f;
@@ -2057,14 +2057,13 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 		
 		// Index 0 is POWERUPID.POWERPILL. The reward adds 3 to the current count instead of
 		// setting it, and is saved straight away.
-		int num = 0;
+		int powerupIndex = (int)QuizQuestCreate.POWERUPID.POWERPILL;
 
 		//add the number to the existing powerups, this allows them to have more than the max 3
 		//they would only be able to use 3 a level, but also need to take into account what the player already has
-		int num2 = PlayerProgress.GetNumPowerups(num) + 3;
-		PlayerProgress.SetNumPowerups(num, num2);
+		PlayerProgress.SetNumPowerups(powerupIndex, PlayerProgress.GetNumPowerups(powerupIndex) + 3);
 		PlayerProgress.ForcePrefsSave();
-		QuizQuestQuestions.comp.UpDatePowerupText(num);
+		QuizQuestQuestions.comp.UpDatePowerupText(powerupIndex);
 	}
 
 	/// <summary>
