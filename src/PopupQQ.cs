@@ -826,9 +826,9 @@ public class PopupQQ : MonoBehaviour
 			case popupid.QUIZ_END_TUTORIAL1:
 			case popupid.QUIZ_END_TUTORIAL2:
 			case popupid.QUIZ_END_TUTORIAL3:
-				float temp2 = Mathf.Sin(popupTimer * 6);
-				temp2 *= 15;
-				Tutorials.comp.indexfinger.localPositionY = 10 + temp2;
+				float fingerOffset = Mathf.Sin(popupTimer * 6);
+				fingerOffset *= 15;
+				Tutorials.comp.indexfinger.localPositionY = 10 + fingerOffset;
 				break;
 				
 			case popupid.PROFILE_ACHIEVEMENTS:
@@ -1402,7 +1402,7 @@ public class PopupQQ : MonoBehaviour
 					}
 										
 					Color tc;
-					float temp23;
+					float alpha;
 					
 					
 					int qr = 0;
@@ -1480,15 +1480,15 @@ public class PopupQQ : MonoBehaviour
 					if(PopupQQ2.comp.ShowPremiumDemoMessage(0) == false)
 					{
 						tc = Color.yellow;
-						temp23 = popupTimer - 3;
-						temp23 *= 2;
-						if(temp23 > 1) {temp23 = 1;}
-						tc.a = temp23;
+						alpha = popupTimer - 3;
+						alpha *= 2;
+						if(alpha > 1) {alpha = 1;}
+						tc.a = alpha;
 						popuptext2.colour = tc;
 						
 						
 						tc = TreasureBoxPanel.colour;
-						tc.a = temp23;
+						tc.a = alpha;
 						TreasureBoxPanel.colour = tc;
 						TreasureBoxPanel.hidden = false;
 						
@@ -1517,14 +1517,14 @@ public class PopupQQ : MonoBehaviour
 					{
 						popupButton[0].hiddenRecursive = false;
 						tc = popupButton[0].upColour;
-						temp23 = popupTimer - 4;
-						temp23 *= 2;
-						if(temp23 > 1) {temp23 = 1;}
-						tc.a = temp23;
+						alpha = popupTimer - 4;
+						alpha *= 2;
+						if(alpha > 1) {alpha = 1;}
+						tc.a = alpha;
 						popupButton[0].upColour = tc;
 						
 						tc = popupLabel[0].colour;
-						tc.a = temp23;
+						tc.a = alpha;
 						popupLabel[0].colour = tc;
 					}
 				}
