@@ -1196,10 +1196,9 @@ public class PopupQQ : MonoBehaviour
 						statsLabel[7].colour = microCol;
 
 						statsDataLabel[7].hiddenRecursive = false;
-						int hld = 1;
 						// Level key from quests beaten: each three quests is one level, counting
 						// from 1. For example, 7 beaten -> 7/3 + 1 = 3 -> "statuslevel3Mess".
-						string s = "statuslevel" + (PlayerProgress.GetNumberOfQuestsBeaten() / 3 + hld) + "Mess";
+						string s = "statuslevel" + (PlayerProgress.GetNumberOfQuestsBeaten() / 3 + 1) + "Mess";
 						statsDataLabel[7].text = Supersonic.TextHandler.GetString(s);
 						microCol = statsDataLabel[7].colour;
 						scale2 = popupTimer - 9.5f;
@@ -1795,7 +1794,7 @@ public class PopupQQ : MonoBehaviour
 		case popupstatus.DISMISS_POPUP :
 			// Hides the powerup icons used by the intro and purchase popups. Then it re-enables
 			// the buttons that PRESTART disabled, before the popup is gone.
-			for(int i=0; i < 3; i++)
+			for(int i=0; i < QuizQuestCreate.NUMPOWERUPS; i++)
 			{
 				QuizQuestCreate.powerupPic[i].button.hiddenRecursive = true;
 			}
