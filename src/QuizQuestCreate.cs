@@ -1797,9 +1797,9 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 	public void setQuestionAndAnswers(int questionNumber)
 	{
 		
-		for (int i0 = 0; i0 < 4; i0++)
+		for (int buttonNum = 0; buttonNum < 4; buttonNum++)
 		{
-			ButtonProcesses.comp.setAnswerLocked(i0, false);
+			ButtonProcesses.comp.setAnswerLocked(buttonNum, false);
 		}
 		string questionString;
 		
@@ -1820,25 +1820,25 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 		int answerWordsLeft = 0;
 		float fscale = 0.75f;
 		
-		for (int i5 = 0; i5 < 4; i5++)
+		for (int buttonNum = 0; buttonNum < 4; buttonNum++)
 		{
-			Answer[i5].line1.text = QuizQuestQuestions.comp.getAnswer(questionNumber, numRandomL[i5]);
-			if (numRandomL[i5] == 0)
+			Answer[buttonNum].line1.text = QuizQuestQuestions.comp.getAnswer(questionNumber, numRandomL[buttonNum]);
+			if (numRandomL[buttonNum] == 0)
 			{
 				// This records the on-screen button (0–3) that now holds answer 0, the correct
 				// one. answerChosen compares the pressed button against this value, so it must be
 				// set before any button can be touched.
-				Example.comp.currentQuizStatus.correctAnswer = i5;
+				Example.comp.currentQuizStatus.correctAnswer = buttonNum;
 			}
 			
-			float _twidth = NuiText.TextWidth(Answer[i5].line1.text, Example.comp.fontRenderer.fontSheet, fscale);
+			float _twidth = NuiText.TextWidth(Answer[buttonNum].line1.text, Example.comp.fontRenderer.fontSheet, fscale);
 			
 			// 520 is the widest single line an answer button takes at scale 0.75. Anything wider
 			// goes to the wrapping path, which drops to scale 0.575 and may split over two lines.
 			if (_twidth <= 520f)
 			{
-				Answer[i5].line1.localPositionY = 35f;
-				Answer[i5].line2.text = string.Empty;
+				Answer[buttonNum].line1.localPositionY = 35f;
+				Answer[buttonNum].line2.text = string.Empty;
 			}
 			else
 			{
@@ -1846,12 +1846,12 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 				// final scale. It is put back to 0.75 at the end of the loop body, so each answer
 				// starts fresh.
 				fscale = 0.575f;
-				Answer[i5].line1.localPositionY = 50f;
-				Answer[i5].line2.localPositionY = 5f;
+				Answer[buttonNum].line1.localPositionY = 50f;
+				Answer[buttonNum].line2.localPositionY = 5f;
 				int t = 0;
 				int n = 0;
 				string s = string.Empty;
-				questionString = QuizQuestQuestions.comp.getAnswer(questionNumber, numRandomL[i5]);
+				questionString = QuizQuestQuestions.comp.getAnswer(questionNumber, numRandomL[buttonNum]);
 				string[] answerlist = questionString.Split(new char[] { ' ' });
 				answerWordsLeft = answerlist.Length;
 				// This is a greedy word wrap. answerWordsLeft counts words not yet placed and n is the next
@@ -1874,11 +1874,11 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 						// third line are still consumed, but they are shown nowhere.
 						if (t == 0)
 						{
-							Answer[i5].line1.text = s;
+							Answer[buttonNum].line1.text = s;
 						}
 						if (t == 1)
 						{
-							Answer[i5].line2.text = s;
+							Answer[buttonNum].line2.text = s;
 						}
 						t++;
 						s = string.Empty;
@@ -1892,11 +1892,11 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 					{
 						if (t == 0)
 						{
-							Answer[i5].line1.text = s;
+							Answer[buttonNum].line1.text = s;
 						}
 						if (t == 1)
 						{
-							Answer[i5].line2.text = s;
+							Answer[buttonNum].line2.text = s;
 						}
 					}
 				}
@@ -1905,13 +1905,13 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 				// is cleared.
 				if (t == 0)
 				{
-					Answer[i5].line1.localPositionY = 30f;
-					Answer[i5].line2.text = string.Empty;
+					Answer[buttonNum].line1.localPositionY = 30f;
+					Answer[buttonNum].line2.text = string.Empty;
 				}
 			}
 			
-			Answer[i5].line1.scale = new UnityEngine.Vector2(fscale, fscale);
-			Answer[i5].line2.scale = new UnityEngine.Vector2(fscale, fscale);
+			Answer[buttonNum].line1.scale = new UnityEngine.Vector2(fscale, fscale);
+			Answer[buttonNum].line2.scale = new UnityEngine.Vector2(fscale, fscale);
 			// Reset for the next answer. Without this, one long answer would shrink every answer
 			// after it.
 			fscale = 0.75f;
