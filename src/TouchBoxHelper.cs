@@ -10,19 +10,18 @@ public static class TouchBoxHelper {
 		float pixelWidth = camera.pixelWidth;
 		float pixelHeight = camera.pixelHeight;
 
-		// The names are swapped: x is shifted by half the width and y by half the height.
-		float xAdjustment = height * 0.5f;
-		float yAdjustment = width * 0.5f;
+		float yAdjustment = height * 0.5f;
+		float xAdjustment = width * 0.5f;
 
 		Rect newRect = new Rect();
 
 		newRect = touchBoxRect;
 
-		newRect.xMin += yAdjustment;
-		newRect.yMin += xAdjustment;
+		newRect.xMin += xAdjustment;
+		newRect.yMin += yAdjustment;
 		
-		newRect.xMax += yAdjustment;
-		newRect.yMax += xAdjustment;
+		newRect.xMax += xAdjustment;
+		newRect.yMax += yAdjustment;
 		
 		newRect.xMin /= width;
 		newRect.yMin /= height;
