@@ -106,16 +106,15 @@ public class TextDataCreator : MonoBehaviour {
 		}		
 	}
 	public string getTrophyName(int tnum){
-		string abc = Supersonic.TextHandler.GetString (this.trophydata [tnum].trophyname);
-		return abc;
+		return Supersonic.TextHandler.GetString (this.trophydata [tnum].trophyname);
 	}
 	public int seeIfTrophyWon(){
 		// Awards at most one trophy per call, the lowest index whose level threshold has been
 		// reached and that is not owned yet.
-		int tnum = QuizQuestQuestions.comp.getLevelIndex();
+		int levIndex = QuizQuestQuestions.comp.getLevelIndex();
 		
 		for (int loop=0; loop < 15; loop++){
-			if ( tnum >= trophydata[loop].levelnum && PlayerProgress.GetDoesPlayerOwnTrophy(loop) == 0){
+			if ( levIndex >= trophydata[loop].levelnum && PlayerProgress.GetDoesPlayerOwnTrophy(loop) == 0){
 				PlayerProgress.SetPlayerOwnsTrophy(loop);				
 				
 				PopupQQ.comp.QueueAPopup (PopupQQ.popupid.TROPHY_FOUND);
@@ -126,8 +125,7 @@ public class TextDataCreator : MonoBehaviour {
 
 	}
 	public string GetTrophyCollectionName(int tNum){
-		string abc = Supersonic.TextHandler.GetString (this.trophydata [tNum].collectionname);
-		return abc;
+		return Supersonic.TextHandler.GetString (this.trophydata [tNum].collectionname);
 	}
 	public bool seeIfChartBoostAd(int level){
 		if (this.chartBoostAds[level] > 0){
@@ -241,20 +239,20 @@ public class TextDataCreator : MonoBehaviour {
 			}
 			break;
 		case Quests.questType.COMPLETEXSPECIALS:
-				int numleft2 = 0;
+				int specialsleft = 0;
 			int levNum = QuizQuestQuestions.comp.getLevelIndex();
 				// Counts special levels from the current index to the end of the 100 rows.
 				for (int loop = levNum; loop < 100; loop++){
 				if (QuizQuestLeveldata.comp.levelData[loop].specialLevel == 1){
-					numleft2+=1;
+					specialsleft+=1;
 				}
 				}
-				if (numleft2 < required){
+				if (specialsleft < required){
 					return false;
 				}
 			break;
 		case Quests.questType.COMPLETEXACHIEVEMENTS:
-			int achievementsleft = 10-PlayerProgress.getNumberOfAchievements();
+			int achievementsleft = PlayerProgress.MAXACHIEVEMENTS-PlayerProgress.getNumberOfAchievements();
 			if (required > achievementsleft){
 				return false;
 			}
