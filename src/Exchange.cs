@@ -72,16 +72,16 @@ public class Exchange : MonoBehaviour
 		//added AorB variant
 		string dataName = "WBWS_Exchange";
 		// Variant 1 reads the "_B" table, and every other value reads the default one.
-		if(PlayerProgress.GetAorB()==(int)1) dataName = "WBWS_Exchange_B";
+		if(PlayerProgress.GetAorB()==1) dataName = "WBWS_Exchange_B";
 
-		string grammar = Data.instance.GetText(dataName);
+		string exchangeText = Data.instance.GetText(dataName);
 
 		TextUtils.LineFilter filter = new TextUtils.LineFilter();
 		// Only lines that start with "#" are kept as catalogue rows. Each row is tab-separated,
 		// and column 0 is not read.
 		filter.m_StartsWith.m_Require = new string[] {"#"};
 
-		string[] groups = TextUtils.Lines(grammar, filter);
+		string[] rows = TextUtils.Lines(exchangeText, filter);
 		
 		numSpecialItems = 0;
 		numLivesItems = 0;
@@ -90,11 +90,11 @@ public class Exchange : MonoBehaviour
 		numNextLevelItems = 0;
 		
 		int i=0;
-		foreach(string g in groups)
+		foreach(string row in rows)
 		{
 			// RemoveEmptyEntries drops blank cells, so an empty column shifts every later field
 			// left by one. Every row needs at least 9 non-empty cells, or split[8] throws.
-			string[] split = g.Split(new [] {'\t'}, StringSplitOptions.RemoveEmptyEntries);
+			string[] split = row.Split(new [] {'\t'}, StringSplitOptions.RemoveEmptyEntries);
 			
 			exchangeType et = exchangeType.No_Type;
 			// An unknown type string leaves the row as No_Type. It still takes a slot and counts
@@ -183,8 +183,8 @@ public class Exchange : MonoBehaviour
 		{
 			if(exchangedata[j].type == exchangeType.Buy_Special)
 			{
-				if(i == num && name1or2 == (int)0) return exchangedata[j].name;
-				else if(i == num && name1or2 == (int)1) return exchangedata[j].name2;
+				if(i == num && name1or2 == 0) return exchangedata[j].name;
+				else if(i == num && name1or2 == 1) return exchangedata[j].name2;
 				else i++;
 			}
 		}
@@ -200,8 +200,8 @@ public class Exchange : MonoBehaviour
 		{
 			if(exchangedata[j].type == exchangeType.Buy_Lives)
 			{
-				if(i == num && name1or2 == (int)0) return exchangedata[j].name;
-				else if(i == num && name1or2 == (int)1) return exchangedata[j].name2;
+				if(i == num && name1or2 == 0) return exchangedata[j].name;
+				else if(i == num && name1or2 == 1) return exchangedata[j].name2;
 				else i++;
 			}
 		}
@@ -217,8 +217,8 @@ public class Exchange : MonoBehaviour
 		{
 			if(exchangedata[j].type == exchangeType.Buy_Pups)
 			{
-				if(i == num && name1or2 == (int)0) return exchangedata[j].name;
-				else if(i == num && name1or2 == (int)1) return exchangedata[j].name2;
+				if(i == num && name1or2 == 0) return exchangedata[j].name;
+				else if(i == num && name1or2 == 1) return exchangedata[j].name2;
 				else i++;
 			}
 		}
