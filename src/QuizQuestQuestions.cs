@@ -52,8 +52,7 @@ public class QuizQuestQuestions : MonoBehaviour {
 		string[] words;
 		TextUtils.LineFilter lf = new TextUtils.LineFilter();
 
-		string QuestionFile = "QQ_Questions";
-		string Qtext = Data.instance.GetText(QuestionFile);
+		string Qtext = Data.instance.GetText("QQ_Questions");
 
 		lf.m_StartsWith.m_Require = new string[1]{"QUESTION"};
 		lines = Supersonic.TextUtils.Lines (Qtext, lf);
@@ -100,8 +99,7 @@ public class QuizQuestQuestions : MonoBehaviour {
 	/// </summary>
 	public void setQuestionNumberStringForInfo(){
 		int index = Example.comp.currentQuizStatus.index+1;
-		string mess = "" + index + "/" + Example.comp.currentQuizStatus.numQuestions;
-		QuizQuestCreate.comp.questionNum.text.text = mess;
+		QuizQuestCreate.comp.questionNum.text.text = "" + index + "/" + Example.comp.currentQuizStatus.numQuestions;
 	}
 	/// <summary>
 	/// Finds the row whose chapter and level match the player's zero-based progress plus one. If no
@@ -173,13 +171,12 @@ public class QuizQuestQuestions : MonoBehaviour {
 		}
 		}
 		Example.comp.currentQuizStatus.index = 0;
-		int qNum = Example.comp.currentQuizStatus.numberList[Example.comp.currentQuizStatus.index];
-		Example.comp.currentQuizStatus.questionNumber = qNum;
+		Example.comp.currentQuizStatus.questionNumber = Example.comp.currentQuizStatus.numberList[Example.comp.currentQuizStatus.index];
 		Example.comp.currentQuizStatus.numCorrect = 0;
 		Example.comp.currentQuizStatus.answerChosen = -1;
 		QuizQuestCreate.comp.setQuestionAndAnswers(Example.comp.currentQuizStatus.questionNumber);
 		// Clears all three power-up types at the start of the round and refreshes their counts.
-		for (int loop = 0; loop < 3; loop++){
+		for (int loop = 0; loop < QuizQuestCreate.NUMPOWERUPS; loop++){
 			QuizQuestCreate.comp.powerup[loop].active = false;
 			UpDatePowerupText(loop);
 		}
@@ -209,13 +206,13 @@ public class QuizQuestQuestions : MonoBehaviour {
 		
 	}
 	public void UpDateTimeToNextLifeText(){
-		// Status 0 leaves the label as it is. Only status 2 shows the countdown.
-		if (Example.gameStatus == 0) { return;}
+		// The start menu leaves the label as it is. Only the map selection shows the countdown.
+		if (Example.gameStatus == Example.START_MENU) { return;}
 		
 		if (PlayerProgress.getMaxRegenTokens () <= PlayerProgress.GetNumLives ()) {
 						QuizQuestCreate.comp.livesTimeToNextToken.hidden = true;
 				} else {
-					if (Example.gameStatus == 2){
+					if (Example.gameStatus == Example.MAP_SELECTION){
 						QuizQuestCreate.comp.livesTimeToNextToken.hidden = false;
 					}
 					else{
@@ -231,8 +228,7 @@ public class QuizQuestQuestions : MonoBehaviour {
 						timenow += (dt.DayOfYear * 24 * 60 * 60);
 
 						int timetonext = PlayerProgress.getTokenTime() - timenow;
-						string ms = "(" + PlayerProgress.makeasmalltimestring (timetonext) + ")";
-						QuizQuestCreate.comp.livesTimeToNextToken.text = ms;
+						QuizQuestCreate.comp.livesTimeToNextToken.text = "(" + PlayerProgress.makeasmalltimestring (timetonext) + ")";
 						
 				}
 
