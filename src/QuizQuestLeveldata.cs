@@ -21,7 +21,7 @@ public class QuizQuestLeveldata : MonoBehaviour {
 
 	public levels[] levelData = new levels[100];
 	public levelsMapSpriteCoords[] buttonMapSpriteCoordData = new levelsMapSpriteCoords[100];
-	public levelsMapSpriteCoords[] backgroundMapSpriteCoordData = new levelsMapSpriteCoords[199] ;
+	public levelsMapSpriteCoords[] backgroundMapSpriteCoordData = new levelsMapSpriteCoords[QuizQuestCreate.NUM_MAP_BACKGROUND_SPRITES] ;
 	/// <summary>
 	/// Four dot slots per DOTPOSONMAP row, so 400 slots allow 100 rows.
 	/// </summary>
@@ -73,8 +73,7 @@ public class QuizQuestLeveldata : MonoBehaviour {
 		string[] words;
 		TextUtils.LineFilter lf = new TextUtils.LineFilter();
 
-		string LeveldataFile = "QQ_Leveldata";
-		string Leveldata = Data.instance.GetText(LeveldataFile);
+		string Leveldata = Data.instance.GetText("QQ_Leveldata");
 
 		// Column 0 is the row tag, so data fields start at words[1]. Empty fields are dropped by
 		// the split, which shifts later columns left.
