@@ -179,7 +179,7 @@ public class Tutorials : MonoBehaviour
 						tutorialtext1.hidden=false;
 						tutorialtext1.text=TextHandler.GetString ("tutorialtext1Mess");
 						
-						lessonUserData[1]=0;
+						lessonUserData[(int)tutorialid.FIRST_POWERUP_POWERPILL]=0;
 						indexfinger.localPositionX=-340;
 					}
 					break;
@@ -191,7 +191,7 @@ public class Tutorials : MonoBehaviour
 						tutorialtext1.hidden=false;
 						tutorialtext1.text=TextHandler.GetString ("tutorialtext3Mess");
 						
-						lessonUserData[2]=0;
+						lessonUserData[(int)tutorialid.FIRST_POWERUP_FIFTYFIFTY]=0;
 						indexfinger.localPositionX=-210;
 					}
 					break;
@@ -203,7 +203,7 @@ public class Tutorials : MonoBehaviour
 						tutorialtext1.hidden=false;
 						tutorialtext1.text=TextHandler.GetString ("tutorialtext4Mess");
 						
-						lessonUserData[3]=0;
+						lessonUserData[(int)tutorialid.FIRST_POWERUP_SECONDCHANCE]=0;
 						indexfinger.localPositionX=-80;
 					}
 					break;
@@ -299,26 +299,25 @@ public class Tutorials : MonoBehaviour
 						if(Example.comp.doThisTutorial==Example.tutorial.TUTORIAL_FIRST_POWERUP_POWERPILL)
 						{
 							QueueATutorial(tutorialid.FIRST_POWERUP_POWERPILL);
-							// lessonUserData and lessonTimer are indexed by the tutorialid value:
-							// POWERPILL=1, FIFTYFIFTY=2, SECONDCHANCE=3.
-							lessonUserData[1]++;
-							lessonTimer[1]=0;
+							// lessonUserData and lessonTimer are indexed by the tutorialid value.
+							lessonUserData[(int)tutorialid.FIRST_POWERUP_POWERPILL]++;
+							lessonTimer[(int)tutorialid.FIRST_POWERUP_POWERPILL]=0;
 							Example.comp.doThisTutorial=Example.tutorial.TUTORIAL_NONE;
 						}
 						
 						if(Example.comp.doThisTutorial==Example.tutorial.TUTORIAL_FIRST_POWERUP_FIFTYFIFTY)
 						{
 							QueueATutorial(tutorialid.FIRST_POWERUP_FIFTYFIFTY);
-							lessonUserData[2]++;
-							lessonTimer[2]=0;
+							lessonUserData[(int)tutorialid.FIRST_POWERUP_FIFTYFIFTY]++;
+							lessonTimer[(int)tutorialid.FIRST_POWERUP_FIFTYFIFTY]=0;
 							Example.comp.doThisTutorial=Example.tutorial.TUTORIAL_NONE;
 						}
 							
 						if(Example.comp.doThisTutorial==Example.tutorial.TUTORIAL_FIRST_POWERUP_SECONDCHANCE)
 						{
 							QueueATutorial(tutorialid.FIRST_POWERUP_SECONDCHANCE);
-							lessonUserData[3]++;
-							lessonTimer[3]=0;
+							lessonUserData[(int)tutorialid.FIRST_POWERUP_SECONDCHANCE]++;
+							lessonTimer[(int)tutorialid.FIRST_POWERUP_SECONDCHANCE]=0;
 							Example.comp.doThisTutorial=Example.tutorial.TUTORIAL_NONE;
 						}
 					}
@@ -343,13 +342,13 @@ public class Tutorials : MonoBehaviour
 		{
 			QuizQuestCreate.comp.Answer[kk].button.disabledRecursive = false;
 		}
-		for (int kk=0;kk<3;kk++)
+		for (int kk=0;kk<QuizQuestCreate.NUMPOWERUPS;kk++)
 		{
 			QuizQuestCreate.comp.powerup[kk].button.disabledRecursive = false;
 		}
 		QuizQuestCreate.comp.pauseButton.disabledRecursive = false;
 		QuizQuestCreate.comp.Lives.button.disabledRecursive = false;
-		for (int kk=0;kk<15;kk++)
+		for (int kk=0;kk<QuizQuestCreate.NUM_MAP_BUTTONS;kk++)
 		{
 			QuizQuestCreate.comp.mapButtons[kk].button.disabled = false;
 		}
@@ -395,9 +394,9 @@ public class Tutorials : MonoBehaviour
 		                                       "TutorialBox.png", 
 		                                       5);
 
-		Color x = Color.white;
-		x.a = 0.95f;
-		tutorialbackground.colour = x;
+		Color backgroundCol = Color.white;
+		backgroundCol.a = 0.95f;
+		tutorialbackground.colour = backgroundCol;
 
 		tutorialbackground.parent = tutorialContainer;
 		
@@ -462,13 +461,13 @@ public class Tutorials : MonoBehaviour
 		{
 			QuizQuestCreate.comp.Answer[kk].button.disabledRecursive = true;
 		}
-		for (int kk=0;kk<3;kk++)
+		for (int kk=0;kk<QuizQuestCreate.NUMPOWERUPS;kk++)
 		{
 			QuizQuestCreate.comp.powerup[kk].button.disabledRecursive = true;
 		}
 		QuizQuestCreate.comp.pauseButton.disabledRecursive = true;
 		QuizQuestCreate.comp.Lives.button.disabledRecursive = true;
-		for (int kk=0;kk<15;kk++)
+		for (int kk=0;kk<QuizQuestCreate.NUM_MAP_BUTTONS;kk++)
 		{
 			QuizQuestCreate.comp.mapButtons[kk].button.disabled = true;
 		}
