@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public class AndroidFlurry : FlurrySystem {
 
-	private int numQueuedEvends = 0;
+	private int numQueuedEvents = 0;
 	
 	private string		_key;
 	private Flurry.Ads		__ads;
@@ -70,13 +70,12 @@ public class AndroidFlurry : FlurrySystem {
 		else
 		{
 			// Copied into a plain dictionary before being handed to the plugin.
-			var parameters1 = new Dictionary<string, string>(parameters);
-			FlurryAndroid.logEvent(eventName, parameters1, isTimed);
+			FlurryAndroid.logEvent(eventName, new Dictionary<string, string>(parameters), isTimed);
 		}
         
 		// Only this overload counts events, so events logged through the dictionary overload never
 		// trigger a session restart.
-		numQueuedEvends++;
+		numQueuedEvents++;
     }
 
     public
@@ -110,8 +109,8 @@ public class AndroidFlurry : FlurrySystem {
 
 	public void SubmitEvents()
 	{
-		if(numQueuedEvends > 0){
-			numQueuedEvends = 0;
+		if(numQueuedEvents > 0){
+			numQueuedEvents = 0;
 			_sessionActive = false;
 		}
 	}
