@@ -43,8 +43,8 @@ public abstract class CommonCB : CBSystem
 		base.CACHE_MORE_APPS_BEGIN(onCompletionAction);
 		System.Action done = null;
 		
-		System.Action<string>		onCached	= (a) => { done();  base.CACHE_MORE_APPS_END(true); };
-		System.Action<string, string>	onFailed	= (a, b) => { done();  base.CACHE_MORE_APPS_END(false); };
+		System.Action<string>		onCached	= (loc) => { done();  base.CACHE_MORE_APPS_END(true); };
+		System.Action<string, string>	onFailed	= (loc, error) => { done();  base.CACHE_MORE_APPS_END(false); };
 		
 		done = () =>
 		{
