@@ -220,18 +220,14 @@ public class DataDownload : MonoBehaviour
 
 	string		BuildUrl(string platform, string name, bool isLive, bool isWad)
 	{
-		string		url;
-
 		// Example: "<bucket>/data/android/texts/live/dv.txt?dummy=<ticks>" for the version,
 		// "…/texts.txt…" for the data; the tick count defeats HTTP caching.
-		url = string.Format("{0}/data/{1}/{2}/{3}/{4}.txt?dummy={5}", isLive == true ? liveBucketUrl : testBucketUrl,
+		return string.Format("{0}/data/{1}/{2}/{3}/{4}.txt?dummy={5}", isLive == true ? liveBucketUrl : testBucketUrl,
 																	platform,
 																	name,
 																	isLive == true ? "live" : "test",
 																	isWad == true ? name : "dv",
 																	DateTime.Now.Ticks);
-		
-		return url;
 	}
 
 	Dictionary<string,string>	ParseWad(string wad)
