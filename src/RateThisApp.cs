@@ -20,9 +20,7 @@ public class RateThisApp : MonoBehaviour {
 		// wait for supersonic configs to be ready
 		yield return StartCoroutine(Supersonic.ConfigHandler.WaitUntilReady());
 
-		var key = "iTunesReviewURL.Free";
-
-		m_Url = Supersonic.ConfigHandler.GetString(key);
+		m_Url = Supersonic.ConfigHandler.GetString("iTunesReviewURL.Free");
 		m_Title = Supersonic.TextHandler.GetString("ratethisappMess");
 		m_Message = Supersonic.TextHandler.GetString("ratethisappdescMess");
 
