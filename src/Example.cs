@@ -921,7 +921,7 @@ public float musicVolume;
 
 	// Level index taken before the screen switch. It is used for scroll position and the server
 	// update check.
-	int levelIndex = QuizQuestQuestions.comp.getLevelIndex();
+	int buttonMapSelected = QuizQuestQuestions.comp.getLevelIndex();
 
 	PopupQQ.comp.processPopup();
 	Tutorials.comp.processTutorial();
@@ -969,7 +969,7 @@ public float musicVolume;
 
 				QuizQuestCreate.comp.solidBackground.textureIndex = 1;
 
-		mapScrollY = -QuizQuestLeveldata.comp.buttonMapSpriteCoordData[levelIndex].y;
+		mapScrollY = -QuizQuestLeveldata.comp.buttonMapSpriteCoordData[buttonMapSelected].y;
                 testYBounds();			
 		mapScrollYSpeed = 0.0f;
 		showingChartboost = false;
@@ -1025,7 +1025,7 @@ public float musicVolume;
 				// at levels 0, 5, 10 and so on. The config value must not be 0, or the modulo
 				// throws.
 				int round = Supersonic.ConfigHandler.GetInt ("parseLevelCheck");
-				if (levelIndex % round == 0)
+				if (buttonMapSelected % round == 0)
 				{
 				updateMyFacebookLevel();	
 				}
@@ -1143,10 +1143,10 @@ public float musicVolume;
 
 					// Levels ending in 9 (10, 20, … counting from 1) also have the chapter-end
 					// button, which pulses too.
-					if (((levelIndex % 10) == 9) && isButtonOnScreen())
+					if (((buttonMapSelected % 10) == 9) && isButtonOnScreen())
 						QuizQuestCreate.comp.buttonChapterEnd.upColour = fluCol;
 					
-					if (isThisAPaywallButton(levelIndex))
+					if (isThisAPaywallButton(buttonMapSelected))
 						QuizQuestCreate.comp.buttonPaywall.upColour = fluCol;
 					}
 			}
@@ -1633,7 +1633,7 @@ public float musicVolume;
 	QuizQuestCreate.comp.pauseButton.hiddenRecursive = false;
                 QuizQuestCreate.comp.setMapSelectObjectsHidden(false);
 				QuizQuestCreate.comp.solidBackground.textureIndex = 1;
-				mapScrollY = -QuizQuestLeveldata.comp.buttonMapSpriteCoordData[levelIndex].y;
+				mapScrollY = -QuizQuestLeveldata.comp.buttonMapSpriteCoordData[buttonMapSelected].y;
 				testYBounds();
 				mapScrollYSpeed = 0.0f;
 		}

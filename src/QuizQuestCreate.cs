@@ -2134,15 +2134,15 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 				int i = Example.comp.getCurrentMapButton() - 1;
 				QuizQuestCreate.comp.mapButtons[i].button.scale = vector;
 				
-				int lastLevel = QuizQuestQuestions.comp.getLevelIndex() - 1;
+				int rr = QuizQuestQuestions.comp.getLevelIndex() - 1;
 				
-				// Every tenth level ends a chapter. For example, a level index of 10 gives lastLevel = 9,
+				// Every tenth level ends a chapter. For example, a level index of 10 gives rr = 9,
 				// so the chapter-end marker pulses together with the map button.
-				if ((lastLevel % 10) == 9)
+				if ((rr % 10) == 9)
 				{
 					QuizQuestCreate.comp.buttonChapterEnd.scale = vector;
 				}
-				if (Example.comp.isThisAPaywallButton(lastLevel) == true)
+				if (Example.comp.isThisAPaywallButton(rr) == true)
 				{
 					QuizQuestCreate.comp.buttonPaywall.scale = vector;
 				}
@@ -2224,15 +2224,15 @@ public class QuizQuestCreate : UnityEngine.MonoBehaviour
 				i = Example.comp.getCurrentMapButton();
 				QuizQuestCreate.comp.mapButtons[i].button.scale = vector;
 				
-				int level = QuizQuestQuestions.comp.getLevelIndex();
+				int r = QuizQuestQuestions.comp.getLevelIndex();
 				
 				// Same chapter-end test as the first pulse, using the current level: index 9, 19,
 				// 29 and so on pulse the chapter-end marker.
-				if ((level % 10) == 9)
+				if ((r % 10) == 9)
 				{
 					QuizQuestCreate.comp.buttonChapterEnd.scale = vector;
 				}
-				if (Example.comp.isThisAPaywallButton(level) == true)
+				if (Example.comp.isThisAPaywallButton(r) == true)
 				{
 					QuizQuestCreate.comp.buttonPaywall.scale = vector;
 				}
