@@ -920,7 +920,7 @@ public class PopupQQ : MonoBehaviour
 
 
 				quest1background.hiddenRecursive = false;
-				string qName = Quests.comp.findNameofValidQuestforSlotNum2(0, false, forceflag);
+				string qName = Quests.comp.findTitleofValidQuestforSlotNum(0, false, forceflag);
 				quest1Label.text = qName;
 				if(Quests.comp.hasPlayerBeatenQuestInSlot(0) == true || forceflag == true)
 				{
@@ -933,7 +933,7 @@ public class PopupQQ : MonoBehaviour
 				{
 					quest1Label.colour = brown;
 					quest1background.locked = false;
-					quest1Label2.text = Quests.comp.findNameofValidQuestforSlotNum3(0, false, forceflag);
+					quest1Label2.text = Quests.comp.findProgressofValidQuestforSlotNum(0, false, forceflag);
 					quest1Label2.colour = brown;
 				}
 				microCol = quest1background.upColour;
@@ -956,7 +956,7 @@ public class PopupQQ : MonoBehaviour
 
 
 				quest2background.hiddenRecursive = false;
-				qName = Quests.comp.findNameofValidQuestforSlotNum2(1, false, forceflag);
+				qName = Quests.comp.findTitleofValidQuestforSlotNum(1, false, forceflag);
 				quest2Label.text = qName;
 				if(Quests.comp.hasPlayerBeatenQuestInSlot(1) == true || forceflag == true)
 				{
@@ -969,7 +969,7 @@ public class PopupQQ : MonoBehaviour
 				{
 					quest2Label.colour = brown;
 					quest2background.locked = false;
-					quest2Label2.text = Quests.comp.findNameofValidQuestforSlotNum3(1, false, forceflag);
+					quest2Label2.text = Quests.comp.findProgressofValidQuestforSlotNum(1, false, forceflag);
 					quest2Label2.colour = brown;
 				}
 				microCol = quest2background.upColour;
@@ -987,7 +987,7 @@ public class PopupQQ : MonoBehaviour
 				}
 
 				quest3background.hiddenRecursive = false;
-				qName = Quests.comp.findNameofValidQuestforSlotNum2(2, false, forceflag);
+				qName = Quests.comp.findTitleofValidQuestforSlotNum(2, false, forceflag);
 				quest3Label.text = qName;
 				if(Quests.comp.hasPlayerBeatenQuestInSlot(2) == true || forceflag == true)
 				{
@@ -1000,7 +1000,7 @@ public class PopupQQ : MonoBehaviour
 				{
 					quest3Label.colour = brown;
 					quest3background.locked = false;
-					quest3Label2.text = Quests.comp.findNameofValidQuestforSlotNum3(2, false, forceflag);
+					quest3Label2.text = Quests.comp.findProgressofValidQuestforSlotNum(2, false, forceflag);
 					quest3Label2.colour = brown;
 				}
 				microCol = quest3background.upColour;
@@ -1088,11 +1088,11 @@ public class PopupQQ : MonoBehaviour
 
 						quest1background.hiddenRecursive = false;
 						quest1background.locked = false;
-						qName = Quests.comp.findNameofValidQuestforSlotNum2(0, false, false);
+						qName = Quests.comp.findTitleofValidQuestforSlotNum(0, false, false);
 						quest1Label.text = qName;
 						quest1Label.colour = brown;
 						quest1background.locked = false;
-						quest1Label2.text = Quests.comp.findNameofValidQuestforSlotNum3(0, false, false);
+						quest1Label2.text = Quests.comp.findProgressofValidQuestforSlotNum(0, false, false);
 						quest1Label2.colour = brown;
 
 						scale2 = popupTimer - 5.5f;
@@ -1115,11 +1115,11 @@ public class PopupQQ : MonoBehaviour
 
 						quest2background.hiddenRecursive = false;
 						quest2background.locked = false;
-						qName = Quests.comp.findNameofValidQuestforSlotNum2(1, false, false);
+						qName = Quests.comp.findTitleofValidQuestforSlotNum(1, false, false);
 						quest2Label.text = qName;
 						quest2Label.colour = brown;
 						quest2background.locked = false;
-						quest2Label2.text = Quests.comp.findNameofValidQuestforSlotNum3(1, false, false);
+						quest2Label2.text = Quests.comp.findProgressofValidQuestforSlotNum(1, false, false);
 						quest2Label2.colour = brown;
 
 
@@ -1143,11 +1143,11 @@ public class PopupQQ : MonoBehaviour
 
 						quest3background.hiddenRecursive = false;
 						quest3background.locked = false;
-						qName = Quests.comp.findNameofValidQuestforSlotNum2(2, false, false);
+						qName = Quests.comp.findTitleofValidQuestforSlotNum(2, false, false);
 						quest3Label.text = qName;
 						quest3Label.colour = brown;
 						quest3background.locked = false;
-						quest3Label2.text = Quests.comp.findNameofValidQuestforSlotNum3(2, false, false);
+						quest3Label2.text = Quests.comp.findProgressofValidQuestforSlotNum(2, false, false);
 						quest3Label2.colour = brown;
 
 

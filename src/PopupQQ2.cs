@@ -1458,15 +1458,15 @@ public class PopupQQ2 : MonoBehaviour {
 			return;
 		}
 
-		string temp_quest = Quests.comp.findNameofValidQuestforSlotNum2(0, false, false);
+		string temp_quest = Quests.comp.findTitleofValidQuestforSlotNum(0, false, false);
 
 		PopupQQ.comp.quest1Label.text = temp_quest;
 
-		temp_quest = Quests.comp.findNameofValidQuestforSlotNum2(1, false, false);
+		temp_quest = Quests.comp.findTitleofValidQuestforSlotNum(1, false, false);
 
 		PopupQQ.comp.quest2Label.text = temp_quest;
 
-		temp_quest = Quests.comp.findNameofValidQuestforSlotNum2(2, false, false);
+		temp_quest = Quests.comp.findTitleofValidQuestforSlotNum(2, false, false);
 
 		PopupQQ.comp.quest3Label.text = temp_quest;
 
@@ -1496,7 +1496,7 @@ public class PopupQQ2 : MonoBehaviour {
 
 			PopupQQ.comp.quest1background.disabled = false;
 
-			PopupQQ.comp.quest1Label2.text = Quests.comp.findNameofValidQuestforSlotNum3(0, false, false); 
+			PopupQQ.comp.quest1Label2.text = Quests.comp.findProgressofValidQuestforSlotNum(0, false, false); 
 
 			PopupQQ.comp.quest1Label2.colour = PopupQQ.comp.brown;
 		}
@@ -1519,7 +1519,7 @@ public class PopupQQ2 : MonoBehaviour {
 
 			PopupQQ.comp.quest2background.disabled = false;
 			
-			PopupQQ.comp.quest2Label2.text = Quests.comp.findNameofValidQuestforSlotNum3(1, false, false); 
+			PopupQQ.comp.quest2Label2.text = Quests.comp.findProgressofValidQuestforSlotNum(1, false, false); 
 			
 			PopupQQ.comp.quest2Label2.colour = PopupQQ.comp.brown;
 		}
@@ -1541,7 +1541,7 @@ public class PopupQQ2 : MonoBehaviour {
 
 			PopupQQ.comp.quest3background.disabled = false;
 			
-			PopupQQ.comp.quest3Label2.text = Quests.comp.findNameofValidQuestforSlotNum3(2, false, false); 
+			PopupQQ.comp.quest3Label2.text = Quests.comp.findProgressofValidQuestforSlotNum(2, false, false); 
 			
 			PopupQQ.comp.quest3Label2.colour = PopupQQ.comp.brown;
 		}

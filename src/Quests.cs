@@ -991,7 +991,7 @@ public class Quests : MonoBehaviour
 		return false;
 	}
 
-	public string findNameofValidQuestforSlotNum3(int slot, bool forcereportcompleted,bool showlastgroup)
+	public string findProgressofValidQuestforSlotNum(int slot, bool forcereportcompleted,bool showlastgroup)
 	{
 		int qSetNum = findFirstNonCompleteQuestGroup();
 
@@ -1097,7 +1097,7 @@ public class Quests : MonoBehaviour
 		return s;
 	}
 
-	public string findNameofValidQuestforSlotNum2(int slot,  bool forcereportcompleted,bool showlastgroup)
+	public string findTitleofValidQuestforSlotNum(int slot,  bool forcereportcompleted,bool showlastgroup)
 	{
 		int qSetNum = findFirstNonCompleteQuestGroup();
 
