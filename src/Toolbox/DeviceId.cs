@@ -57,8 +57,7 @@ namespace Toolbox
 
             AndroidJavaClass secure = new AndroidJavaClass("android.provider.Settings$Secure");
             // Reads ANDROID_ID through the content resolver of the current activity.
-            string deviceUniqueIdentifier = secure.CallStatic<string>("getString", contentResolver, "android_id");
-            _id = deviceUniqueIdentifier;
+            _id = secure.CallStatic<string>("getString", contentResolver, "android_id");
         }
 
       /// <summary>
@@ -102,8 +101,7 @@ namespace Toolbox
                         sb.Append(result[i].ToString("X2"));
                     }
 
-                    string hexEncoded = sb.ToString();
-                    MacAddresses.Add(hexEncoded);
+                    MacAddresses.Add(sb.ToString());
 
                 }
             }
