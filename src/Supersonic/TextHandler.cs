@@ -41,8 +41,7 @@ public static class TextHandler
 
 		if(file==null)
 		{
-		string filename="TGtext";
-		file = (TextAsset)Resources.Load (filename, typeof(TextAsset));
+		file = (TextAsset)Resources.Load ("TGtext", typeof(TextAsset));
 		}
 		
 		string[] lines=TextUtils.Lines (file.text);
